@@ -284,7 +284,7 @@ public class GameAssistant : MonoBehaviour
 	bool AssistReminder ()
 	{
 		bool t = false;
-		if (GameManager.myState == GameManager.State.TITLE && UIControlsOverlay.StartPage == UIControlsOverlay.PageChoice.NONE) {
+		if (GameManager.myState == GameManager.State.TITLE && UIControlsOverlay.StartPage == UIControlsOverlay.PageID.NONE) {
 			// Game input is blocked for as long as the reminder is up; both exit branches turn it
 			// back on.
 			GameManager.listenToInput = false;

@@ -76,8 +76,8 @@ public class GameInit : MonoBehaviour {
 
             // The starter purse is 0 coins and 5 gems, saved at once so a crash cannot replay the
             // bonus.
-            GameManager.AddCoinPurse(0, save:true);
-            GameManager.AddGemPurse(5, save:true);
+            GameManager.AddCoinPurse(0, alsoSaveToData:true);
+            GameManager.AddGemPurse(5, alsoSaveToData:true);
             GameManager.SaveGame();
 
             PlayerPrefs.DeleteKey(GameConstants.QUESTDATA_SAVE);

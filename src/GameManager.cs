@@ -379,7 +379,7 @@ public class GameManager : UIInputListener
                 if (playerCharacter.clearForJump)
                 {
                     if (firstInput) playerCharacter.Alert();
-                    else playerCharacter.Jump();
+                    else playerCharacter.Jump(false);
                     done = true;
                 }
                 else
@@ -1161,7 +1161,7 @@ public class GameManager : UIInputListener
             }
             if (go)
             {
-                if (wgo.myState == WindowGameOver.State.INACTIVE)
+                if (wgo.myState == WindowGameOver.State.INVISIBLE)
                 {
                     wgo.Activate();
                 }
@@ -1503,7 +1503,7 @@ public class GameManager : UIInputListener
             playerCharacter.RecentlyRevived = true;
 
             playerCharacter.ListeningToInput = false;
-            playerCharacter.Jump();
+            playerCharacter.Jump(false);
 
             if (bossBattle)
             {

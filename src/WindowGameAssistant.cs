@@ -150,7 +150,7 @@ public class WindowGameAssistant : UIInputListener {
 		
 		// The avatar button stays locked unless SetInteractivePicture ran before Start.
 		if (!avatarInteractive) {
-			buttonAvatar.Lock(false);	
+			buttonAvatar.Lock(false, false);	
 		}
 	}
 	

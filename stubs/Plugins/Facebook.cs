@@ -1,0 +1,39 @@
+// Stand-in for the Facebook SDK for Unity (FB, FBResult, FacebookDelegate and the Init delegates). No
+// Facebook here: Init completes, Login logs in, Feed prints what it would post and answers with no error.
+using System;
+
+namespace Facebook
+{
+    public delegate void FacebookDelegate(FBResult result);
+    public delegate void InitDelegate();
+    public delegate void HideUnityDelegate(bool isUnityShown);
+}
+
+public class FBResult
+{
+    public string Error { get; private set; }
+    public string Text { get; private set; }
+    public FBResult(string text) { Text = text; }
+}
+
+public static class FB
+{
+    public static bool IsLoggedIn { get; private set; }
+    public static void Init(Facebook.InitDelegate onInitComplete, Facebook.HideUnityDelegate onHideUnity = null)
+    {
+        onInitComplete();
+    }
+    public static void Login(string scope = "", Facebook.FacebookDelegate callback = null)
+    {
+        IsLoggedIn = true;
+        if (callback != null) callback(new FBResult("logged in: " + scope));
+    }
+    public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "",
+                            string linkDescription = "", string picture = "", string mediaSource = "",
+                            string actionName = "", string actionLink = "", string reference = "",
+                            Facebook.FacebookDelegate callback = null)
+    {
+        Console.WriteLine("[Facebook] feed: " + linkName + " | " + linkCaption + " | " + link);
+        if (callback != null) callback(new FBResult("posted"));
+    }
+}

@@ -1,0 +1,104 @@
+// Stand-in for the Google Mobile Ads plug-in (BannerView, InterstitialAd, AdRequest, AdSize and the
+// event arguments). No ad network here: a load succeeds on a reachable network, what is shown is printed,
+// and a shown interstitial is closed as a player closing it would.
+using System;
+using UnityEngine;
+using GoogleMobileAds.Common;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdSize
+    {
+        public static readonly AdSize Banner = new AdSize(320, 50);
+        public int Width { get; private set; }
+        public int Height { get; private set; }
+        public AdSize(int width, int height) { Width = width; Height = height; }
+    }
+
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public Builder AddTestDevice(string deviceId) { return this; }
+            public AdRequest Build() { return new AdRequest(); }
+        }
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    /// <summary>The platform side of both ad kinds: here, the console.</summary>
+    internal class ConsoleAdClient : IGoogleMobileAdsBannerClient, IGoogleMobileAdsInterstitialClient
+    {
+        string unit;
+        bool loaded;
+        internal bool shown;
+        internal Action<AdFailedToLoadEventArgs> answer;
+        internal Action closed;
+
+        public void CreateBannerView(string adUnitId, AdSize adSize, AdPosition position) { unit = adUnitId + " at " + position; }
+        public void CreateInterstitialAd(string adUnitId) { unit = adUnitId; }
+        public void LoadAd(AdRequest request)
+        {
+            loaded = Application.internetReachability != NetworkReachability.NotReachable;
+            answer(loaded ? null : new AdFailedToLoadEventArgs { Message = "Network Error" });
+        }
+        public bool IsLoaded() { return loaded; }
+        public void ShowBannerView() { shown = true; Console.WriteLine("[Ads] banner " + unit); }
+        public void HideBannerView() { shown = false; }
+        public void DestroyBannerView() { shown = loaded = false; }
+        public void ShowInterstitial()
+        {
+            if (!loaded) return;
+            Console.WriteLine("[Ads] interstitial " + unit);
+            loaded = false;
+            closed();
+        }
+        public void DestroyInterstitial() { loaded = false; }
+    }
+
+    public class BannerView
+    {
+        readonly ConsoleAdClient client = new ConsoleAdClient();
+        public event EventHandler<EventArgs> AdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            client.CreateBannerView(adUnitId, adSize, position);
+            client.answer = failed =>
+            {
+                if (failed == null) { if (AdLoaded != null) AdLoaded(this, EventArgs.Empty); }
+                else if (AdFailedToLoad != null) AdFailedToLoad(this, failed);
+            };
+        }
+        public bool IsShown { get { return client.shown; } }
+        public void LoadAd(AdRequest request) { client.LoadAd(request); }
+        public void Show() { client.ShowBannerView(); }
+        public void Hide() { client.HideBannerView(); }
+        public void Destroy() { client.DestroyBannerView(); }
+    }
+
+    public class InterstitialAd
+    {
+        readonly ConsoleAdClient client = new ConsoleAdClient();
+        public event EventHandler<EventArgs> AdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
+        public event EventHandler<EventArgs> AdClosed;
+        public InterstitialAd(string adUnitId)
+        {
+            client.CreateInterstitialAd(adUnitId);
+            client.answer = failed =>
+            {
+                if (failed == null) { if (AdLoaded != null) AdLoaded(this, EventArgs.Empty); }
+                else if (AdFailedToLoad != null) AdFailedToLoad(this, failed);
+            };
+            client.closed = () => { if (AdClosed != null) AdClosed(this, EventArgs.Empty); };
+        }
+        public void LoadAd(AdRequest request) { client.LoadAd(request); }
+        public bool IsLoaded() { return client.IsLoaded(); }
+        public void Show() { client.ShowInterstitial(); }
+        public void Destroy() { client.DestroyInterstitial(); }
+    }
+}
