@@ -50,6 +50,33 @@ namespace GooglePlayGames.Native
 
 namespace GooglePlayGames
 {
+    /// <summary>Runs the plug-in's answers on the game's thread at the next frame, as the service's
+    /// callbacks arrive after the call that asked for them.</summary>
+    internal class PlayGamesHelperObject : MonoBehaviour
+    {
+        static PlayGamesHelperObject instance;
+        static readonly List<Action> queue = new List<Action>();
+
+        public static void RunOnGameThread(Action action)
+        {
+            if (instance == null)
+            {
+                queue.Clear();
+                GameObject go = new GameObject("PlayGames_QueueRunner");
+                DontDestroyOnLoad(go);
+                instance = go.AddComponent<PlayGamesHelperObject>();
+            }
+            queue.Add(action);
+        }
+
+        void Update()
+        {
+            Action[] due = queue.ToArray();
+            queue.Clear();
+            foreach (Action a in due) a();
+        }
+    }
+
     public class PlayGamesPlatform : ISocialPlatform, ILocalUser
     {
         static PlayGamesPlatform instance;
@@ -70,8 +97,11 @@ namespace GooglePlayGames
         public string userName { get { return signedIn ? "Player" : ""; } }
         public void Authenticate(Action<bool> callback)
         {
-            signedIn = Application.internetReachability != NetworkReachability.NotReachable;
-            callback(signedIn);
+            PlayGamesHelperObject.RunOnGameThread(() =>
+            {
+                signedIn = Application.internetReachability != NetworkReachability.NotReachable;
+                callback(signedIn);
+            });
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)

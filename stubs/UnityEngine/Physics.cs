@@ -8,7 +8,7 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger = true;
+        public bool isTrigger;
         public Vector2 offset;
         public Rigidbody2D attachedRigidbody
         {
@@ -119,6 +119,13 @@ namespace UnityEngine
                     if (rb != null) rb.Step(dt);
                 }
             List<Collider2D> cs = Colliders();
+            foreach (Collider2D c in cs)
+            {
+                Rigidbody2D rb = c.attachedRigidbody;
+                if (c.isTrigger || rb == null || rb.isKinematic) continue;
+                foreach (Collider2D o in cs)
+                    if (!o.isTrigger && o.attachedRigidbody == null && Touch(c, o)) Separate(c, o, rb);
+            }
             HashSet<KeyValuePair<Collider2D, Collider2D>> now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
             for (int i = 0; i < cs.Count; i++)
             {
@@ -126,7 +133,7 @@ namespace UnityEngine
                 for (int j = i + 1; j < cs.Count; j++)
                 {
                     Rigidbody2D rj = cs[j].attachedRigidbody;
-                    if ((ri == null && rj == null) || ri == rj) continue;
+                    if ((ri == null && rj == null) || ri == rj || !(cs[i].isTrigger || cs[j].isTrigger)) continue;
                     if (Touch(cs[i], cs[j])) now.Add(new KeyValuePair<Collider2D, Collider2D>(cs[i], cs[j]));
                 }
             }
@@ -136,6 +143,20 @@ namespace UnityEngine
                 if (!now.Contains(p) && !p.Key.destroyed && !p.Value.destroyed) Notify(p, "OnTriggerExit2D");
             contacts.Clear();
             foreach (KeyValuePair<Collider2D, Collider2D> p in now) contacts.Add(p);
+        }
+
+        /// <summary>A moving body stops against a solid collider with no body, pushed out the shortest way.</summary>
+        static void Separate(Collider2D c, Collider2D solid, Rigidbody2D rb)
+        {
+            Bounds a = c.bounds, b = solid.bounds;
+            float right = b.max.x - a.min.x, left = a.max.x - b.min.x, up = b.max.y - a.min.y, down = a.max.y - b.min.y;
+            float push = Mathf.Min(Mathf.Min(right, left), Mathf.Min(up, down));
+            Vector3 move;
+            if (push == up) { move = new Vector3(0, up); if (rb.velocity.y < 0) rb.velocity.y = 0; }
+            else if (push == down) { move = new Vector3(0, -down); if (rb.velocity.y > 0) rb.velocity.y = 0; }
+            else if (push == right) { move = new Vector3(right, 0); if (rb.velocity.x < 0) rb.velocity.x = 0; }
+            else { move = new Vector3(-left, 0); if (rb.velocity.x > 0) rb.velocity.x = 0; }
+            rb.transform.position += move;
         }
 
         static void Notify(KeyValuePair<Collider2D, Collider2D> p, string message)
