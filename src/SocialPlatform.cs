@@ -283,7 +283,7 @@ public class SocialPlatform : OnStateLoadedListener
 					//suppress
 				}
 
-				GameManager.CloudQuestSaveTriggered = true;
+				GameManager.CloudSaveTriggered = true;
 
 				Debug.Log("ToSaveData");
 				Debug.Log(gsToSave.ToString());
@@ -329,7 +329,7 @@ public class SocialPlatform : OnStateLoadedListener
                     //suppress
                 }
 
-                GameManager.CloudSaveTriggered = true;
+                GameManager.CloudQuestSaveTriggered = true;
 
                 Debug.Log("ToSaveQuestData");
 
