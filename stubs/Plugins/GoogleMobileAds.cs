@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads plug-in (BannerView, InterstitialAd, AdRequest, AdSize and the
-// event arguments). No ad network here: a load succeeds on a reachable network, what is shown is printed,
-// and a shown interstitial is closed as a player closing it would.
+// event arguments). No ad network here: a load succeeds on a reachable network, a loaded banner shows until
+// hidden, what is shown is printed, and a shown interstitial is closed on a later frame as a player closing
+// it would.
 using System;
 using UnityEngine;
 using GoogleMobileAds.Common;
@@ -46,15 +47,23 @@ namespace GoogleMobileAds.Api
             answer(loaded ? null : new AdFailedToLoadEventArgs { Message = "Network Error" });
         }
         public bool IsLoaded() { return loaded; }
-        public void ShowBannerView() { shown = true; Console.WriteLine("[Ads] banner " + unit); }
-        public void HideBannerView() { shown = false; }
+        public void ShowBannerView()
+        {
+            shown = true;
+            if (loaded) Console.WriteLine("[Ads] banner " + unit);
+        }
+        public void HideBannerView()
+        {
+            if (shown && loaded) Console.WriteLine("[Ads] banner hidden " + unit);
+            shown = false;
+        }
         public void DestroyBannerView() { shown = loaded = false; }
         public void ShowInterstitial()
         {
             if (!loaded) return;
             Console.WriteLine("[Ads] interstitial " + unit);
             loaded = false;
-            closed();
+            PluginCallbacks.Later(closed);
         }
         public void DestroyInterstitial() { loaded = false; }
     }
@@ -74,7 +83,11 @@ namespace GoogleMobileAds.Api
             };
         }
         public bool IsShown { get { return client.shown; } }
-        public void LoadAd(AdRequest request) { client.LoadAd(request); }
+        public void LoadAd(AdRequest request)
+        {
+            client.LoadAd(request);
+            if (client.IsLoaded()) client.ShowBannerView();
+        }
         public void Show() { client.ShowBannerView(); }
         public void Hide() { client.HideBannerView(); }
         public void Destroy() { client.DestroyBannerView(); }

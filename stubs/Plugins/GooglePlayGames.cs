@@ -1,6 +1,7 @@
 // Stand-in for the Google Play Games plug-in (PlayGamesPlatform, OnStateLoadedListener and the multiplayer
-// types its delegates name). No Google service here: sign-in answers by the network setting, cloud slots
-// are files beside PlayerPrefs, leaderboards keep the best score in memory.
+// types its delegates name). No Google service here: sign-in answers on a later frame by the network
+// setting, cloud slots are files beside PlayerPrefs (an empty slot loads as no data), leaderboards keep the
+// best score and achievements their progress in memory.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,12 +38,12 @@ namespace GooglePlayGames.Native
         public void LoadState(int slot, OnStateLoadedListener listener)
         {
             string file = SlotFile(slot);
-            if (File.Exists(file)) listener.OnStateLoaded(true, slot, File.ReadAllBytes(file));
-            else listener.OnStateLoaded(false, slot, null);
+            listener.OnStateLoaded(true, slot, File.Exists(file) ? File.ReadAllBytes(file) : null);
         }
         public void UpdateState(int slot, byte[] data, OnStateLoadedListener listener)
         {
-            File.WriteAllBytes(SlotFile(slot), data ?? new byte[0]);
+            if (data == null) File.Delete(SlotFile(slot));
+            else File.WriteAllBytes(SlotFile(slot), data);
             listener.OnStateSaved(true, slot);
         }
     }
@@ -57,6 +58,7 @@ namespace GooglePlayGames
         bool signedIn;
         /// <summary>The best score reported to each leaderboard.</summary>
         public readonly Dictionary<string, long> BestScores = new Dictionary<string, long>();
+        readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
 
         public static PlayGamesPlatform Instance { get { return instance ?? (instance = new PlayGamesPlatform()); } }
         public static PlayGamesPlatform Activate()
@@ -70,8 +72,11 @@ namespace GooglePlayGames
         public string userName { get { return signedIn ? "Player" : ""; } }
         public void Authenticate(Action<bool> callback)
         {
-            signedIn = Application.internetReachability != NetworkReachability.NotReachable;
-            callback(signedIn);
+            PluginCallbacks.Later(() =>
+            {
+                signedIn = Application.internetReachability != NetworkReachability.NotReachable;
+                callback(signedIn);
+            });
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)
@@ -81,8 +86,16 @@ namespace GooglePlayGames
             if (!BestScores.TryGetValue(board, out best) || score > best) BestScores[board] = score;
             callback(true);
         }
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback(signedIn); }
-        public void ShowAchievementsUI() { Debug.Log("[Play Games] achievements"); }
+        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            if (signedIn) achievements[achievementID] = progress;
+            callback(signedIn);
+        }
+        public void ShowAchievementsUI()
+        {
+            Console.WriteLine("[Play Games] achievements:");
+            foreach (KeyValuePair<string, double> a in achievements) Console.WriteLine("  " + a.Key + " " + a.Value + "%");
+        }
         public void ShowLeaderboardUI() { ShowLeaderboardUI(""); }
         public void ShowLeaderboardUI(string board)
         {
