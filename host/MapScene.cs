@@ -61,7 +61,9 @@ public static partial class Scenes
         GameObject player = Obj("Player", null, -4, -0.6f);
         player.tag = "Player";
         Add<SpriteRenderer>(player).sprite = Art("bird");
-        Add<Rigidbody2D>(player).gravityScale = 0;
+        Rigidbody2D body = Add<Rigidbody2D>(player);
+        body.gravityScale = 0;
+        body.mass = 1.5f; // a jump's reach is the first level's tree spacing
         Add<BoxCollider2D>(player).size = new Vector2(0.6f, 0.6f);
         Anim(player, new AnimatorController()
             .Then("ALERTED", "READY JUMP", 0.3f).Then("BLOW", "FALL", 0.5f).Then("DIE START", "DIE", 0.5f));
@@ -100,11 +102,11 @@ public static partial class Scenes
         tg.treeWithPoacherBatch = new List<GameObject>();
         for (int i = 0; i < 8; i++)
         {
-            GameObject tree = Tree("Tree " + (i + 1), tg.gameObject, -4 + i * GameConstants.NORMAL_TREE_DISTANCE, false);
+            GameObject tree = Tree("Tree " + (i + 1), tg.gameObject, -4 + i * GameConstants.NORMAL_TREE_DISTANCE * 0.75f, false);
             tg.treeBatch.Add(tree);
-            if (i < 4) tg.treesList.Add(tree); else tree.SetActive(false);
+            if (i < 5) tg.treesList.Add(tree); else tree.SetActive(false);
         }
-        tg.treeBatchIndex = 4;
+        tg.treeBatchIndex = 5;
         for (int i = 0; i < 3; i++)
         {
             GameObject tree = Tree("Poacher Tree " + (i + 1), tg.gameObject, 30, true);
@@ -249,8 +251,8 @@ public static partial class Scenes
         GameObject tree = Obj(name, parent, x, 0);
         Add<SpriteRenderer>(tree).sprite = Art("tree");
         GameTree gt = Add<GameTree>(tree);
-        Box("Tree Top", tree, 0, -1.2f, 3f, 0.4f, false);
-        Box("Jump Platform", tree, 0, -0.6f, 3f, 0.8f, true, "JumpPlatform");
+        Box("Tree Top", tree, 0, -1.2f, 2f, 0.4f, false);
+        Box("Jump Platform", tree, 0, -0.6f, 2f, 0.8f, true, "JumpPlatform");
         gt.treeSpike = Box("Spike", tree, 0, 1, 0.4f, 0.4f, true, "KillsPlayer");
         gt.treeSpike.SetActive(false);
         gt.treeSpike2 = Box("Spike 2", tree, 0, 2, 0.4f, 0.4f, true, "KillsPlayer");
