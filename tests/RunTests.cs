@@ -25,7 +25,7 @@ public static class Runs
         Assert.True(Host.Tap("Button Level 1"));
         Assert.True(Host.WaitFor(() => Host.Scene == "Map01"));
         Host.Wait(1.5f);
-        if (GameObject.Find("Controls Overlay(Clone)") != null) { Host.TapEmpty(); Host.Wait(0.5f); }
+        while (GameObject.Find("Controls Overlay(Clone)") != null) { Host.TapEmpty(); Host.Wait(0.3f); } // a page per unlocked control
         if (assistant) return;
         // The title asks whether the assistant should help: no.
         Assert.True(Host.WaitFor(() => GameObject.Find("Button Assistant Next") != null, 5));
@@ -63,5 +63,83 @@ public class RunTests
         // No more taps: the bird falls off the tree and the life ends.
         Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.GAMEOVER, 5));
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.CONTINUE_PROMPT, 3));
+    }
+
+    [Fact]
+    public void GlideLiftKickAndDiveAtTheirLevels()
+    {
+        Runs.Enter(5);
+        Host.TapEmpty();
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 2));
+        Runs.JumpTrees(1);
+        Host.TapEmpty(); // jump
+        Assert.True(Host.WaitFor(() => !Runs.Player.clearForJump, 1));
+        Host.Wait(0.2f);
+        Host.TapEmpty(); // in the air: glide
+        Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.GLIDE, 1));
+        Host.Swipe("up");
+        Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.PROPEL_UP_TRAVEL, 1));
+        Host.Swipe("down");
+        Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.DIVE_TRAVEL, 1));
+        Assert.True(Host.WaitFor(() => Runs.Player.clearForJump || Runs.Player.myState == PlayerCharacter.State.GAMEOVER, 3));
+        Assert.True(Runs.Player.clearForJump);
+        Host.Swipe("right");
+        Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.KICK_TRAVEL, 1));
+        Assert.Equal(1, PlayerCharacter.GlideCount);
+        Assert.Equal(1, PlayerCharacter.LiftCount);
+        Assert.Equal(1, PlayerCharacter.DiveCount);
+        Assert.Equal(1, PlayerCharacter.DashCount);
+    }
+
+    [Fact]
+    public void AtLevelOneSwipesAndAirTapsDoNothing()
+    {
+        Runs.Enter(1);
+        Host.TapEmpty();
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 2));
+        Runs.JumpTrees(1);
+        Host.TapEmpty();
+        Host.Wait(0.2f);
+        Host.TapEmpty();
+        Host.Swipe("up");
+        Host.Swipe("down");
+        Assert.Equal(0, PlayerCharacter.GlideCount + PlayerCharacter.LiftCount + PlayerCharacter.DiveCount);
+    }
+
+    [Fact]
+    public void CoinsPickedUpAddToThePurse()
+    {
+        Runs.Enter(1);
+        Host.TapEmpty();
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 2));
+        long before = GameManager.CoinPurse;
+        GameObject coin = GameObject.Find("Collectibles").transform.GetChild(0).gameObject;
+        coin.SetActive(true);
+        coin.transform.position = Runs.Player.transform.position;
+        Host.Wait(0.1f);
+        Assert.Equal(before + 1, GameManager.CoinPurse);
+        Host.Wait(0.5f);
+        Assert.Equal(before + 1, GameManager.CoinPurse); // taken once
+    }
+
+    [Fact]
+    public void TheNetPoachersCatchAndAnEagleEndTheLife()
+    {
+        Runs.Enter(1);
+        Host.TapEmpty();
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 2));
+        Poacher poacher = (Poacher)UnityEngine.Object.FindObjectOfType(typeof(Poacher));
+        Runs.Player.transform.position = poacher.myNet.transform.position;
+        Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.GAMEOVER, 1));
+
+        Runs.Enter(1);
+        Host.TapEmpty();
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 2));
+        GameManager.Score = 10; // the eagles come from score 10
+        Assert.True(Host.WaitFor(() => UnityEngine.Object.FindObjectOfType(typeof(ObstacleRunAcrossScreen)) != null, 5));
+        ObstacleRunAcrossScreen eagle = (ObstacleRunAcrossScreen)UnityEngine.Object.FindObjectOfType(typeof(ObstacleRunAcrossScreen));
+        Host.Wait(0.1f); // its Start places it at the edge of the screen
+        eagle.transform.position = Runs.Player.transform.position;
+        Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.GAMEOVER, 1));
     }
 }
