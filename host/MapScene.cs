@@ -63,7 +63,7 @@ public static partial class Scenes
         Add<SpriteRenderer>(player).sprite = Art("bird");
         Rigidbody2D body = Add<Rigidbody2D>(player);
         body.gravityScale = 0;
-        body.mass = 1.5f; // a jump's reach is the first level's tree spacing
+        body.mass = 1.65f; // a jump reaches the next tree at the first level's spacing
         Add<BoxCollider2D>(player).size = new Vector2(0.6f, 0.6f);
         Anim(player, new AnimatorController()
             .Then("ALERTED", "READY JUMP", 0.3f).Then("BLOW", "FALL", 0.5f).Then("DIE START", "DIE", 0.5f));

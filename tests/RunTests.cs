@@ -34,13 +34,46 @@ public static class Runs
         Assert.True(Host.WaitFor(() => GameManager.listenToInput && GameManager.myState == GameManager.State.TITLE, 5));
     }
 
+    /// <summary>The bird stands on a tree, ready to jump.</summary>
+    public static bool Standing
+    {
+        get { return Player.clearForJump && Player.ListeningToInput && Player.rigidbody2D.velocity.y == 0; }
+    }
+
+    /// <summary>Starts the run with the first tap.</summary>
+    public static void Go()
+    {
+        Host.TapEmpty();
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 2));
+    }
+
+    /// <summary>Plays on for that much game time, jumping whenever the bird stands on a tree.</summary>
+    public static void KeepJumping(float seconds)
+    {
+        float end = Time.time + seconds;
+        do
+        {
+            if (Standing) Host.TapEmpty();
+            else if (GameManager.Level >= 2 && Player.ListeningToInput && Player.rigidbody2D.velocity.y < -1f
+                     && Player.myState != PlayerCharacter.State.GLIDE) Host.TapEmpty(); // glide over a wide gap
+            else Engine.Frame(Host.FrameTime);
+        }
+        while (Time.time < end && Player.myState != PlayerCharacter.State.GAMEOVER);
+    }
+
+    /// <summary>Plays on until the bird has just jumped off a tree.</summary>
+    public static void Airborne()
+    {
+        Assert.True(Host.WaitFor(() => { KeepJumping(0); return Player.myState == PlayerCharacter.State.JUMP_TRAVEL && Player.rigidbody2D.velocity.y > 1f; }, 10));
+    }
+
     /// <summary>Taps as soon as the bird stands on a tree, until it has reached that many trees.</summary>
     public static void JumpTrees(int trees)
     {
         int target = GameManager.TreesPassed + trees;
         while (GameManager.TreesPassed < target)
         {
-            Assert.True(Host.WaitFor(() => Player.clearForJump || Player.myState == PlayerCharacter.State.GAMEOVER, 5));
+            Assert.True(Host.WaitFor(() => Standing || Player.myState == PlayerCharacter.State.GAMEOVER, 5));
             Assert.NotEqual(PlayerCharacter.State.GAMEOVER, Player.myState);
             Host.TapEmpty();
             Host.WaitFor(() => !Player.clearForJump, 1);

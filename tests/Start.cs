@@ -20,6 +20,7 @@ public static class Start
         Directory.CreateDirectory(dir);
         Environment.SetEnvironmentVariable("GAME_PREFS", Path.Combine(dir, "prefs.txt"));
         Environment.SetEnvironmentVariable("GAME_OFFLINE", null);
+        UnityEngine.Random.seed = 1;
         Restart();
         return dir;
     }

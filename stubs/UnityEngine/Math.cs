@@ -152,7 +152,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        public static System.Random source = new System.Random();
+        static System.Random source = new System.Random();
+        public static int seed { set { source = new System.Random(value); } }
         /// <summary>Whole numbers: max is excluded.</summary>
         public static int Range(int min, int max) { return max <= min ? min : source.Next(min, max); }
         /// <summary>Floats: max is included.</summary>

@@ -57,6 +57,7 @@ namespace UnityEngine
         public bool isKinematic;
         bool sleeping;
         Vector2 pendingForce;
+        internal Vector3 lastMove;
 
         public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
         public void AddForce(Vector2 force, ForceMode2D mode)
@@ -71,10 +72,12 @@ namespace UnityEngine
 
         internal void Step(float dt)
         {
+            lastMove = Vector3.zero;
             if (isKinematic || sleeping) return;
             velocity += (Physics2D.gravity * gravityScale + pendingForce / mass) * dt;
             pendingForce = Vector2.zero;
-            transform.position += (Vector3)(velocity * dt);
+            lastMove = velocity * dt;
+            transform.position += lastMove;
         }
     }
 
@@ -145,15 +148,18 @@ namespace UnityEngine
             foreach (KeyValuePair<Collider2D, Collider2D> p in now) contacts.Add(p);
         }
 
-        /// <summary>A moving body stops against a solid collider with no body, pushed out the shortest way.</summary>
+        /// <summary>A moving body stops against a solid collider with no body: on its top when it came from
+        /// above, under it when it came from below, else against its nearer side.</summary>
         static void Separate(Collider2D c, Collider2D solid, Rigidbody2D rb)
         {
             Bounds a = c.bounds, b = solid.bounds;
             float right = b.max.x - a.min.x, left = a.max.x - b.min.x, up = b.max.y - a.min.y, down = a.max.y - b.min.y;
-            float push = Mathf.Min(Mathf.Min(right, left), Mathf.Min(up, down));
+            const float skin = 0.01f;
+            bool fromAbove = a.min.y - rb.lastMove.y >= b.max.y - skin, fromBelow = a.max.y - rb.lastMove.y <= b.min.y + skin;
+            float push = fromAbove ? up : fromBelow ? down : Mathf.Min(right, left);
             Vector3 move;
-            if (push == up) { move = new Vector3(0, up); if (rb.velocity.y < 0) rb.velocity.y = 0; }
-            else if (push == down) { move = new Vector3(0, -down); if (rb.velocity.y > 0) rb.velocity.y = 0; }
+            if (fromAbove) { move = new Vector3(0, up); if (rb.velocity.y < 0) rb.velocity.y = 0; }
+            else if (fromBelow) { move = new Vector3(0, -down); if (rb.velocity.y > 0) rb.velocity.y = 0; }
             else if (push == right) { move = new Vector3(right, 0); if (rb.velocity.x < 0) rb.velocity.x = 0; }
             else { move = new Vector3(-left, 0); if (rb.velocity.x > 0) rb.velocity.x = 0; }
             rb.transform.position += move;
