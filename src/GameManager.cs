@@ -1199,7 +1199,7 @@ public class GameManager : UIInputListener
                 // and spitoon.
                 if (ShieldButton.GetStatus() || Input.GetKeyDown(KeyCode.S))
                 {
-                    if (playerCharacter.ActivePower != PlayerCharacter.PowerUp.NONE && !ShieldButton.Cooldown && CoinPurse >= PlayerCharacter.powerUp[0].coinCost)
+                    if (playerCharacter.ActivePower != PlayerCharacter.PowerUp.SHIELD && !ShieldButton.Cooldown && CoinPurse >= PlayerCharacter.powerUp[0].coinCost)
                     {
                         playerCharacter.PowerUpActivate(PlayerCharacter.PowerUp.SHIELD);
                         ShieldCount++;
