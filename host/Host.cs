@@ -71,6 +71,11 @@ public static class Host
     {
         Input.Feed(TouchPhase.Began, from);
         Engine.Frame(FrameTime);
+        if (to != from)
+        {
+            Input.Feed(TouchPhase.Moved, to);
+            Engine.Frame(FrameTime);
+        }
         Input.Feed(TouchPhase.Ended, to);
         Engine.Frame(FrameTime);
     }

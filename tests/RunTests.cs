@@ -28,11 +28,13 @@ public static class Runs
         while (GameObject.Find("Controls Overlay(Clone)") != null) { Host.TapEmpty(); Host.Wait(0.3f); } // a page per unlocked control
         if (assistant) return;
         // The title asks whether the assistant should help: no.
-        Assert.True(Host.WaitFor(() => GameObject.Find("Button Assistant Next") != null, 5));
+        Assert.True(Host.WaitFor(() => Assistant != null && Assistant.myState == WindowGameAssistant.State.WAIT_FOR_INPUT, 5));
         Host.Wait(0.5f);
         Assert.True(Host.Tap("Button Assistant Next"));
         Assert.True(Host.WaitFor(() => GameManager.listenToInput && GameManager.myState == GameManager.State.TITLE, 5));
     }
+
+    public static WindowGameAssistant Assistant { get { return (WindowGameAssistant)UnityEngine.Object.FindObjectOfType(typeof(WindowGameAssistant)); } }
 
     /// <summary>The bird stands on a tree, ready to jump.</summary>
     public static bool Standing

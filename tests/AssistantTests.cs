@@ -1,0 +1,31 @@
+using UnityEngine;
+using Xunit;
+
+public class AssistantTests
+{
+    [Fact]
+    public void OnAFirstStartTheHintsWaitForTheirInputAndAnEarlyDeathGetsAFreeRevive()
+    {
+        Runs.Enter(1, assistant: true);
+        Runs.Go();
+        Assert.True(Host.WaitFor(() => Runs.Assistant != null && Runs.Assistant.myState == WindowGameAssistant.State.WAIT_FOR_INPUT, 5));
+        string hint = GameObject.Find("Assistant Text").GetComponent<TextMesh>().text;
+        Host.Wait(2f);
+        Assert.NotNull(Runs.Assistant); // a tap hint waits for the tap
+        Assert.Equal(hint, GameObject.Find("Assistant Text").GetComponent<TextMesh>().text);
+        Host.TapEmpty();
+        Assert.True(Host.WaitFor(() => Runs.Assistant == null || Runs.Assistant.myState != WindowGameAssistant.State.WAIT_FOR_INPUT, 2));
+
+        // An early death: the assistant offers a free revive and waits for the tap.
+        Runs.Enter(1);
+        Runs.Go();
+        long gems = GameManager.GemPurse;
+        Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.GAMEOVER, 30));
+        Assert.True(Host.WaitFor(() => Runs.Assistant != null && GameObject.Find("Assistant Text").GetComponent<TextMesh>().text.Contains("gem"), 10));
+        Host.Wait(2f);
+        Assert.NotEqual(GameManager.State.CONTINUE_CUTSCENE, GameManager.myState);
+        Host.TapEmpty();
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.COUNTDOWN_RESUME, 15));
+        Assert.Equal(gems, GameManager.GemPurse); // the free gem pays the revive
+    }
+}
