@@ -650,7 +650,7 @@ public class GameManager : UIInputListener
         {
             if (msp != null && msp.GetMessage(MenuShop.Message.CLOSE))
             {                
-                if (wc.myState != WindowContinue.State.IDLE)
+                if (wc.myState == WindowContinue.State.INVISIBLE)
                 {
                     msp.Disappear();
                     wc.Show();
@@ -1116,10 +1116,10 @@ public class GameManager : UIInputListener
             // animation is seen first.
             if ((GameTimer - gameOverTimerStart) >= 1.5f)
             {
-                // The window is shown again whenever it has no pending message and is invisible or
-                // idle. This also covers coming back from the shop.
+                // The window is shown once it has no pending message and is not already up. This
+                // also covers coming back from the shop.
                 if ((wc.GetMessage(WindowContinue.Message.NONE) &&
-                    (wc.myState == WindowContinue.State.INVISIBLE || wc.myState == WindowContinue.State.IDLE)))
+                    (wc.myState != WindowContinue.State.IDLE)))
                 {
                     wc.Show();
                 }
