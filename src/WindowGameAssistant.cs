@@ -324,7 +324,7 @@ public class WindowGameAssistant : UIInputListener {
 						
 						switch (requiredInput) {
 						case RequiredInput.TAP:					
-							if (Status == InputStatus.RELEASED) {
+							if (Status == InputStatus.TAP) {
 								Value = Message.NEXT;	
 							}
 							break;

@@ -130,7 +130,7 @@ public class WindowNotification : UIInputListener {
 			else if (nextButton.GetStatus(true)) {						
 				Value = Message.NEXT;						
 			}
-			else if (Status == InputStatus.RELEASED) {			
+			else if (Status == InputStatus.TAP) {			
 				Status = InputStatus.RELEASED;																
 				if (ActiveButton == ButtonActive.HINT) {					
 					Value = Message.SHOW_HINT;
