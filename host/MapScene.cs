@@ -138,7 +138,7 @@ public static partial class Scenes
         GameObject obstacles = Box("Obstacle Area", null, 0, 0, 17.8f, 10, true, "ObstacleArea");
         ObstacleGenerator og = Add<ObstacleGenerator>(obstacles);
         og.obsPrefabs = new List<GameObject> { Eagle() };
-        og.startsAtScore = 10;
+        og.startsAtScore = 25;
         og.startsAtLevel = 1;
 
         GameObject background = Obj("Parallax Background");

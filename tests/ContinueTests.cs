@@ -3,21 +3,10 @@ using Xunit;
 
 public class ContinueTests
 {
-    /// <summary>Falls three times: the first two deaths take the assistant's free revive, the third asks.</summary>
     static void DieAndWaitForThePrompt()
     {
         Runs.Go();
-        for (int death = 0; death < 2; death++)
-        {
-            Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.GAMEOVER, 15)); // no taps: it falls
-            Assert.True(Host.WaitFor(() => Runs.Assistant != null && Runs.Assistant.myState == WindowGameAssistant.State.WAIT_FOR_INPUT, 5));
-            Host.Wait(0.5f);
-            Host.TapEmpty();
-            Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 15));
-            Runs.KeepJumping(4); // through the revived bird's halo, then it falls again
-        }
-        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.CONTINUE_PROMPT, 15));
-        Host.Wait(2f);
+        Runs.DieToThePrompt();
     }
 
     [Fact]

@@ -8,7 +8,7 @@ public static class Runs
     public static PlayerCharacter Player { get { return GameObject.Find("Player").GetComponent<PlayerCharacter>(); } }
 
     /// <summary>A new install at that level, through the menus into the map, the run's title showing.</summary>
-    public static void Enter(int level, bool assistant = false, long coins = 0, long gems = 5)
+    public static void Enter(int level, bool assistant = false, long coins = 0, long gems = 5, long exp = 0)
     {
         Start.Install();
         Host.Boot();
@@ -17,6 +17,7 @@ public static class Runs
         GameManager.myGameSaveData.SetForcedAssistant(assistant);
         GameManager.myGameSaveData.SetCoinPurse(coins);
         GameManager.myGameSaveData.SetGemPurse(gems);
+        GameManager.myGameSaveData.SetGameExp(exp);
         GameManager.SaveGame();
         Assert.True(Host.Tap("Button Play"));
         Assert.True(Host.WaitFor(() => Host.Scene == "mapselect"));
@@ -24,10 +25,15 @@ public static class Runs
         if (GameObject.Find("Window Daily Challenge(Clone)") != null) { Host.Tap("Button OK"); Host.Wait(1); }
         Assert.True(Host.Tap("Button Level 1"));
         Assert.True(Host.WaitFor(() => Host.Scene == "Map01"));
+        Title(assistant);
+    }
+
+    /// <summary>The map's title: the controls overlay's pages, then, without the assistant, its offer declined.</summary>
+    public static void Title(bool assistant = false)
+    {
         Host.Wait(1.5f);
         while (GameObject.Find("Controls Overlay(Clone)") != null) { Host.TapEmpty(); Host.Wait(0.3f); } // a page per unlocked control
         if (assistant) return;
-        // The title asks whether the assistant should help: no.
         Assert.True(Host.WaitFor(() => Assistant != null && Assistant.myState == WindowGameAssistant.State.WAIT_FOR_INPUT, 5));
         Host.Wait(0.5f);
         Assert.True(Host.Tap("Button Assistant Next"));
@@ -40,6 +46,24 @@ public static class Runs
     public static bool Standing
     {
         get { return Player.clearForJump && Player.ListeningToInput && Player.rigidbody2D.velocity.y == 0; }
+    }
+
+    /// <summary>On a tree (or dropping onto it), and a jump now lands on the next tree: it is a jump's reach
+    /// ahead, or the bird is near the end of its tree.</summary>
+    public static bool TimeToJump
+    {
+        get
+        {
+            if (!Player.clearForJump || !Player.ListeningToInput || Player.rigidbody2D.velocity.y > 0) return false;
+            float bird = Player.transform.position.x, next = 99, edge = 99;
+            foreach (GameObject tree in GameObject.Find("Trees").GetComponent<TreeGenerator>().treesList)
+            {
+                float d = tree.transform.position.x - bird;
+                if (d > 1.3f) next = Mathf.Min(next, d);
+                else if (d > -1.3f) edge = d + 1.3f; // how far the tree's end still reaches past the bird
+            }
+            return edge < 0.6f || (Standing && next <= 3.3f); // a tap takes two frames
+        }
     }
 
     /// <summary>Starts the run with the first tap.</summary>
@@ -55,12 +79,28 @@ public static class Runs
         float end = Time.time + seconds;
         do
         {
-            if (Standing) Host.TapEmpty();
-            else if (GameManager.Level >= 2 && Player.ListeningToInput && Player.rigidbody2D.velocity.y < -1f
+            if (TimeToJump) Host.TapEmpty();
+            else if (!Standing && GameManager.Level >= 2 && Player.ListeningToInput && Player.rigidbody2D.velocity.y < -1f
                      && Player.myState != PlayerCharacter.State.GLIDE) Host.TapEmpty(); // glide over a wide gap
             else Engine.Frame(Host.FrameTime);
         }
         while (Time.time < end && Player.myState != PlayerCharacter.State.GAMEOVER);
+    }
+
+    /// <summary>Stops playing: the first two deaths take the assistant's free revive, the third asks to continue.</summary>
+    public static void DieToThePrompt()
+    {
+        for (int death = 0; death < 2; death++)
+        {
+            Assert.True(Host.WaitFor(() => Player.myState == PlayerCharacter.State.GAMEOVER, 15)); // no taps: it falls
+            Assert.True(Host.WaitFor(() => Assistant != null && Assistant.myState == WindowGameAssistant.State.WAIT_FOR_INPUT, 5));
+            Host.Wait(0.5f);
+            Host.TapEmpty();
+            Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 15));
+            KeepJumping(4); // through the revived bird's halo, then it falls again
+        }
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.CONTINUE_PROMPT, 15));
+        Host.Wait(2f);
     }
 
     /// <summary>Plays on until the bird has just jumped off a tree.</summary>
@@ -75,7 +115,7 @@ public static class Runs
         int target = GameManager.TreesPassed + trees;
         while (GameManager.TreesPassed < target)
         {
-            Assert.True(Host.WaitFor(() => Standing || Player.myState == PlayerCharacter.State.GAMEOVER, 5));
+            Assert.True(Host.WaitFor(() => TimeToJump || Player.myState == PlayerCharacter.State.GAMEOVER, 5));
             Assert.NotEqual(PlayerCharacter.State.GAMEOVER, Player.myState);
             Host.TapEmpty();
             Host.WaitFor(() => !Player.clearForJump, 1);
@@ -170,7 +210,7 @@ public class RunTests
         Runs.Enter(1);
         Host.TapEmpty();
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 2));
-        GameManager.Score = 10; // the eagles come from score 10
+        GameManager.Score = 25; // the eagles come from score 25
         Assert.True(Host.WaitFor(() => UnityEngine.Object.FindObjectOfType(typeof(ObstacleRunAcrossScreen)) != null, 5));
         ObstacleRunAcrossScreen eagle = (ObstacleRunAcrossScreen)UnityEngine.Object.FindObjectOfType(typeof(ObstacleRunAcrossScreen));
         Host.Wait(0.1f); // its Start places it at the edge of the screen

@@ -1,0 +1,72 @@
+using UnityEngine;
+using Xunit;
+
+public class EndOfRunTests
+{
+    static string TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+
+    [Fact]
+    public void GameOverAwardsExperienceLevelsUpClaimsTheDailyChallengeSavesAndRetries()
+    {
+        Runs.Enter(1, exp: GameConstants.EXP_REQ - 20);
+        Runs.Go();
+        // Twenty trees: the challenge's score, and the experience for the next level: the bird escapes.
+        Assert.True(Host.WaitFor(() => { Runs.KeepJumping(0); return GameManager.myState == GameManager.State.ESCAPE_SPECIAL; }, 40));
+        Assert.Equal(20, GameManager.Score);
+        Assert.True(Host.WaitFor(() => { Runs.KeepJumping(0); return GameManager.myState == GameManager.State.GAME_OVER; }, 20));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.LEVEL_UP, 20));
+        Assert.Equal(2, GameManager.Level);
+        Assert.Equal("2", TextOf("New Level"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NOTIFY_UNLOCK, 5));
+        Host.Wait(2f);
+        Assert.Contains("glide", TextOf("Notice").ToLower());
+        Assert.True(Host.Tap("Button Hint")); // the new control's help page
+        Assert.True(Host.WaitFor(() => GameObject.Find("Help Page GLIDE") != null, 3));
+        Host.Wait(1f);
+        Assert.True(Host.Tap("Button Close Help"));
+        Assert.True(Host.WaitFor(() => GameObject.Find("Window Challenge Complete(Clone)") != null, 10));
+        Host.Wait(1f);
+        Assert.True(Host.Tap("Button Claim"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 5));
+        Assert.Equal("20", TextOf("Final Score"));
+
+        GameSaveData saved = GameSaveData.LoadFromPlayerPref();
+        Assert.Equal(2, saved.GetGameLevel());
+        Assert.Equal(20, saved.GetHighscore(0));
+        Assert.Equal(DailyChallenge.RewardCoins + GameManager.questGoldenBugsCount, saved.GetCoinPurse());
+        Assert.Equal(2, saved.GetDailyChallengeLevel());
+        Assert.True(saved.IsDailyChallengeCompleted());
+
+        Host.Wait(3f);
+        Assert.True(Host.Tap("Button Next")); // after a level-up the window offers the next run
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.INIT || GameManager.myState == GameManager.State.INTRO_TIPS, 5));
+        Assert.Equal("Map01", Host.Scene);
+    }
+
+    [Fact]
+    public void TheMapsBestScoreIsKeptAcrossRuns()
+    {
+        Runs.Enter(1);
+        Runs.Go();
+        Runs.JumpTrees(12);
+        Runs.DieToThePrompt();
+        Assert.True(Host.Tap("Button Skip"));
+        Assert.True(Host.WaitFor(() => GameObject.Find("Window Challenge Complete(Clone)") != null, 20));
+        Host.Wait(1f);
+        Assert.True(Host.Tap("Button Claim"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 20));
+        long best = GameManager.Score;
+        Assert.Equal(best, GameSaveData.LoadFromPlayerPref().GetHighscore(0));
+        Host.Wait(3f);
+        Assert.True(Host.Tap("Button Retry"));
+        Runs.Title();
+        Assert.Equal(best, GameManager.HighScore);
+
+        Runs.Go();
+        Runs.DieToThePrompt();
+        Assert.True(Host.Tap("Button Skip"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 20));
+        Assert.True(GameManager.Score < best);
+        Assert.Equal(best, GameSaveData.LoadFromPlayerPref().GetHighscore(0));
+    }
+}
