@@ -236,7 +236,7 @@ public class GameManager : UIInputListener
         tempScore = 0;
         Paused = false;
         gameOver = false;
-        HighScore = myGameSaveData.GetHighscore(mapIndex);
+        HighScore = myGameSaveData.GetHighscore(QuestManager.mapIndex - 1);
         CoinPurse = myGameSaveData.GetCoinPurse();
         Level = myGameSaveData.GetGameLevel();
         Exp = myGameSaveData.GetGameExp();
