@@ -68,5 +68,11 @@ public class EndOfRunTests
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 20));
         Assert.True(GameManager.Score < best);
         Assert.Equal(best, GameSaveData.LoadFromPlayerPref().GetHighscore(0));
+        Assert.Equal(best, GooglePlayGames.PlayGamesPlatform.Instance.BestScores["leaderboard_map01"]);
+        Host.Wait(3f);
+        Assert.True(Host.Tap("Button Leaderboards"));
+        Assert.True(Host.Tap("Button Share"));
+        Host.Wait(0.5f);
+        Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.FB_SHARE));
     }
 }
