@@ -317,6 +317,7 @@ public static partial class Scenes
     static GameObject ListItem<T>(string name, out T item) where T : UIWindowListItem
     {
         GameObject go = Prefab(name);
+        go.layer = UILayer;
         Add<BoxCollider2D>(go).size = new Vector2(4, 1);
         item = Add<T>(go);
         item.darkTint = Obj("Dark Tint", go);

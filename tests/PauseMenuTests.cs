@@ -1,0 +1,82 @@
+using UnityEngine;
+using Xunit;
+
+public class PauseMenuTests
+{
+    static string TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+
+    static void Pause()
+    {
+        Assert.True(Host.Tap("Button-Pause"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.HELP, 2));
+        Host.Wait(0.5f);
+    }
+
+    [Fact]
+    public void HelpPagesTurnTheAboutScreenOpensAndClosesAndResumeCountsDown()
+    {
+        Runs.Enter(3);
+        Runs.Go();
+        Runs.JumpTrees(1);
+        Pause();
+        Assert.True(GameManager.Paused);
+        Assert.NotNull(GameObject.Find("Help Page JUMP"));
+        Assert.Equal("1/3", TextOf("Page"));
+        Assert.True(Host.Tap("Button Next Page"));
+        Host.Wait(0.2f);
+        Assert.NotNull(GameObject.Find("Help Page GLIDE"));
+        Assert.Null(GameObject.Find("Help Page JUMP"));
+        Assert.True(Host.Tap("Button Previous Page"));
+        Host.Wait(0.2f);
+        Assert.NotNull(GameObject.Find("Help Page JUMP"));
+
+        Assert.True(Host.Tap("Button About"));
+        Assert.True(Host.WaitFor(() => GameObject.Find("About Screen(Clone)") != null && GameManager.myState == GameManager.State.ABOUT, 3));
+        Host.Wait(0.5f);
+        Assert.True(Host.Tap("Button Close About"));
+        Assert.True(Host.WaitFor(() => GameObject.Find("About Screen(Clone)") == null && GameManager.myState == GameManager.State.HELP, 3));
+
+        Host.Wait(0.5f);
+        Assert.True(Host.Tap("Button Resume"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.COUNTDOWN_RESUME, 2));
+        Assert.Equal("3", TextOf("Countdown(Clone)"));
+        Host.Wait(1.05f);
+        Assert.Equal("2", TextOf("Countdown(Clone)"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 3));
+        Assert.False(GameManager.Paused);
+    }
+
+    [Fact]
+    public void OptionsTurnSoundAndBackgroundOffForThisAndTheNextRunAndQuitSaves()
+    {
+        Runs.Enter(1, coins: 7);
+        Runs.Go();
+        Pause();
+        Assert.True(Host.Tap("Button Options"));
+        Assert.True(Host.WaitFor(() => GameObject.Find("Window Options(Clone)") != null, 2));
+        Host.Wait(0.5f);
+        Assert.True(Host.Tap("Button Sound"));
+        Assert.True(Host.Tap("Button Background"));
+        Host.Wait(0.2f);
+        Assert.False(OptionsManager.isSoundEnabled);
+        Assert.Null(GameObject.Find("Parallax Background"));
+        Assert.Equal(0, PlayerPrefs.GetInt(GameConstants.OPTIONS_AUDIO));
+        Assert.Equal(0, PlayerPrefs.GetInt(GameConstants.OPTIONS_VISUAL));
+        Assert.True(Host.Tap("Button Close Options"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.HELP, 2));
+        Host.Wait(0.5f);
+
+        Assert.True(Host.Tap("Button Quit"));
+        Assert.True(Host.WaitFor(() => Host.Scene == "mainmenu", 12));
+        Assert.Equal(7, GameSaveData.LoadFromPlayerPref().GetCoinPurse());
+
+        Assert.True(Host.Tap("Button Play"));
+        Assert.True(Host.WaitFor(() => Host.Scene == "mapselect"));
+        Host.Wait(1);
+        Assert.True(Host.Tap("Button Level 1"));
+        Assert.True(Host.WaitFor(() => Host.Scene == "Map01"));
+        Host.Wait(1);
+        Assert.Null(GameObject.Find("Parallax Background"));
+        Assert.False(OptionsManager.isSoundEnabled);
+    }
+}
