@@ -199,8 +199,6 @@ public class GameManager : UIInputListener
 
     void Start()
     {
-        OptionsManager.Initialize();
-
         if (bossBattle)
         {
             playerCharacter.life = GameConstants.PLAYER_MAX_LIFE;
@@ -227,6 +225,7 @@ public class GameManager : UIInputListener
         // We need to do this to set the player initial position
         playerCharacter.transform.position = playerMarker.transform.position;
         myState = State.INIT;
+        OptionsManager.Initialize();
         benchmarkTimerStart = GameTimer;
         TreesPassed = -1;
         // The score starts one below zero, so the first increment makes it 0. A boss battle starts
