@@ -8,7 +8,7 @@ public class MenuTests
     static TextMesh TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>(); }
 
     /// <summary>A new start of the game up to the scene of that name.</summary>
-    public static void StartAt(string scene)
+    internal static void StartAt(string scene)
     {
         Host.Boot();
         Assert.True(Host.WaitFor(() => Host.Scene == "mainmenu", 20), "boot reaches the title screen");

@@ -80,3 +80,81 @@ public class PauseMenuTests
         Assert.False(OptionsManager.isSoundEnabled);
     }
 }
+
+public class UpgradeAndShopTests
+{
+    static string TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+
+    static void OpenFromPause(string button, string menu)
+    {
+        Assert.True(Host.Tap("Button-Pause"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.HELP, 2));
+        Host.Wait(0.5f);
+        Assert.True(Host.Tap(button));
+        Assert.True(Host.WaitFor(() => GameObject.Find(menu) != null, 2));
+        Host.Wait(1f);
+    }
+
+    [Fact]
+    public void BuyingASkillLevelTakesItsCostRaisesAndSavesTheLevelAndTheNextUseHasItsStats()
+    {
+        Runs.Enter(10, coins: 1000);
+        Runs.Go();
+        OpenFromPause("Button-Upgrade", "Menu Upgrade(Clone)");
+        Assert.Equal(5, Runs.All<MenuUpgradeListItem>().Length);
+        SkillTable.SKILL_ID shield = SkillTable.SKILL_ID.SKILL_SHIELD;
+        Assert.Equal(SkillTable.GetDuration(shield, 1).ToString(), TextOf("Duration"));
+        Assert.Equal(SkillTable.GetDuration(shield, 2).ToString(), TextOf("Next Duration"));
+
+        Assert.True(Host.Tap("Button Buy Coin"));
+        Host.Wait(0.1f);
+        Assert.Equal(1000 - SkillTable.GetCost(shield, 2), GameManager.CoinPurse);
+        Assert.Equal(2, PlayerCharacter.GetCurrentSkillLevel(shield));
+        Assert.Equal(2, GameSaveData.LoadFromPlayerPref().GetShieldLevel());
+        Assert.Equal(SkillTable.GetDuration(shield, 2), PlayerCharacter.powerUp[0].duration);
+
+        Assert.True(Host.Tap("Button Close"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.HELP, 2));
+    }
+
+    [Fact]
+    public void WithoutTheCoinsOrTheLevelNoSkillLevelIsSold()
+    {
+        Runs.Enter(10, coins: 100);
+        Runs.Go();
+        OpenFromPause("Button-Upgrade", "Menu Upgrade(Clone)");
+        Assert.Null(GameObject.Find("Button Buy Coin"));
+
+        Runs.Enter(8, coins: 1000);
+        Runs.Go();
+        OpenFromPause("Button-Upgrade", "Menu Upgrade(Clone)");
+        Assert.Null(GameObject.Find("Button Buy Coin"));
+        Assert.Equal(1, PlayerCharacter.GetCurrentSkillLevel(SkillTable.SKILL_ID.SKILL_SHIELD));
+        Assert.Equal(1000, GameManager.CoinPurse);
+    }
+
+    [Fact]
+    public void TheShopListsItsProductsAndTheUnpaidStoreCreditsNothing()
+    {
+        Runs.Enter(1, gems: 5);
+        Runs.Go();
+        OpenFromPause("Button Shop", "Menu Shop(Clone)");
+        MenuShopListItem[] items = Runs.All<MenuShopListItem>();
+        Assert.Equal(ShopItemTable.GetItemCount(), items.Length);
+        Assert.Equal("$" + ShopItemTable.GetPrice(0), items[0].textCost.text);
+        Assert.Equal(ShopItemTable.GetName(0), items[0].textName.text);
+
+        Assert.True(Host.Tap("Button Buy"));
+        Host.Wait(0.5f);
+        Assert.Equal(5, GameManager.GemPurse);
+        Assert.True(Host.Tap("Button Close Shop"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.HELP, 2));
+
+        Host.Wait(0.5f);
+        Assert.True(Host.Tap("Button Quests"));
+        Assert.True(Host.WaitFor(() => GameObject.Find("Menu Quest Log(Clone)") != null && GameManager.myState == GameManager.State.QUESTLOG_MENU, 2));
+        Host.Wait(1f);
+        Assert.True(Host.Tap("Button Close Quests"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.HELP, 2));
+    }
+}

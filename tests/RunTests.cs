@@ -40,6 +40,15 @@ public static class Runs
         Assert.True(Host.WaitFor(() => GameManager.listenToInput && GameManager.myState == GameManager.State.TITLE, 5));
     }
 
+    /// <summary>The scripts of that kind on the active objects of the scene.</summary>
+    public static T[] All<T>()
+    {
+        var found = new System.Collections.Generic.List<T>();
+        foreach (GameObject go in Engine.Objects())
+            if (go.activeInHierarchy && go.GetComponent<T>() != null) found.Add(go.GetComponent<T>());
+        return found.ToArray();
+    }
+
     public static WindowGameAssistant Assistant { get { return (WindowGameAssistant)UnityEngine.Object.FindObjectOfType(typeof(WindowGameAssistant)); } }
 
     /// <summary>The bird stands on a tree, ready to jump.</summary>
