@@ -30,6 +30,15 @@ public class PauseMenuTests
         Host.Wait(0.2f);
         Assert.NotNull(GameObject.Find("Help Page JUMP"));
 
+        // A watched video from the help window pays 50 coins, with a notice.
+        long coins = GameManager.CoinPurse;
+        Assert.True(Host.Tap("Button Free Coins"));
+        Host.Wait(1f);
+        Assert.Equal(coins + 50, GameManager.CoinPurse);
+        Assert.Contains("50", TextOf("Notice"));
+        Assert.True(Host.Tap("Button Notice Next"));
+        Assert.True(Host.WaitFor(() => GameObject.Find("Window Notification(Clone)") == null, 3));
+
         Assert.True(Host.Tap("Button About"));
         Assert.True(Host.WaitFor(() => GameObject.Find("About Screen(Clone)") != null && GameManager.myState == GameManager.State.ABOUT, 3));
         Host.Wait(0.5f);
