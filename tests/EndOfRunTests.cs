@@ -8,13 +8,13 @@ public class EndOfRunTests
     [Fact]
     public void GameOverAwardsExperienceLevelsUpClaimsTheDailyChallengeSavesAndRetries()
     {
-        Runs.Enter(1, exp: GameConstants.EXP_REQ - 20);
+        Runs.Enter(1, exp: GameConstants.EXP_REQ - 30);
         Runs.Go();
-        // Twenty trees: the challenge's score, and the experience for the next level: the bird escapes.
+        // Twenty trees: the challenge's score, and with the twenty-jump quest, the experience for the next level: the bird escapes.
         Assert.True(Host.WaitFor(() => { Runs.KeepJumping(0); return GameManager.myState == GameManager.State.ESCAPE_SPECIAL; }, 40));
         Assert.Equal(20, GameManager.Score);
         Assert.True(Host.WaitFor(() => { Runs.KeepJumping(0); return GameManager.myState == GameManager.State.GAME_OVER; }, 20));
-        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.LEVEL_UP, 20));
+        Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.LEVEL_UP));
         Assert.Equal(2, GameManager.Level);
         Assert.Equal("2", TextOf("New Level"));
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NOTIFY_UNLOCK, 5));
@@ -33,7 +33,7 @@ public class EndOfRunTests
         GameSaveData saved = GameSaveData.LoadFromPlayerPref();
         Assert.Equal(2, saved.GetGameLevel());
         Assert.Equal(20, saved.GetHighscore(0));
-        Assert.Equal(DailyChallenge.RewardCoins + GameManager.questGoldenBugsCount, saved.GetCoinPurse());
+        Assert.Equal(DailyChallenge.RewardCoins + GameManager.questGoldenBugsCount + 10, saved.GetCoinPurse()); // and the quest's
         Assert.Equal(2, saved.GetDailyChallengeLevel());
         Assert.True(saved.IsDailyChallengeCompleted());
 
@@ -51,7 +51,7 @@ public class EndOfRunTests
         Runs.JumpTrees(12);
         Runs.DieToThePrompt();
         Assert.True(Host.Tap("Button Skip"));
-        Assert.True(Host.WaitFor(() => GameObject.Find("Window Challenge Complete(Clone)") != null, 20));
+        Assert.True(Runs.PastQuests(() => GameObject.Find("Window Challenge Complete(Clone)") != null));
         Host.Wait(1f);
         Assert.True(Host.Tap("Button Claim"));
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 20));
@@ -65,7 +65,7 @@ public class EndOfRunTests
         Runs.Go();
         Runs.DieToThePrompt();
         Assert.True(Host.Tap("Button Skip"));
-        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 20));
+        Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT));
         Assert.True(GameManager.Score < best);
         Assert.Equal(best, GameSaveData.LoadFromPlayerPref().GetHighscore(0));
         Assert.Equal(best, GooglePlayGames.PlayGamesPlatform.Instance.BestScores["leaderboard_map01"]);

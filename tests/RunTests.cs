@@ -103,6 +103,19 @@ public static class Runs
         Host.Wait(2f);
     }
 
+    /// <summary>After the run: closes each done quest's window and claims the daily challenge as they show,
+    /// until the condition holds.</summary>
+    public static bool PastQuests(Func<bool> condition, float seconds = 20)
+    {
+        return Host.WaitFor(() =>
+        {
+            if (condition()) return true;
+            if (GameManager.myState == GameManager.State.COMPLETE_QUEST) Host.TapEmpty();
+            else if (GameObject.Find("Button Claim") != null) Host.Tap("Button Claim");
+            return condition();
+        }, seconds);
+    }
+
     /// <summary>Plays on until the bird has just jumped off a tree.</summary>
     public static void Airborne()
     {
