@@ -244,10 +244,11 @@ public class QuestManager : MonoBehaviour {
         // sees the same notification state.
         AnimatorStateInfo estate = screenNotification.GetCurrentAnimatorStateInfo(0); 
 
-        // Completions are only collected in these play states; in the others status changes wait
-        // until play resumes.
+        // Completions are collected in play and at game over, so a quest met in the last frame of
+        // play is saved before the game-over check shows it; in the other states they wait.
         if (GameManager.myState == GameManager.State.NORMAL ||
             GameManager.myState == GameManager.State.ESCAPE_SPECIAL ||
+            GameManager.myState == GameManager.State.GAME_OVER ||
             GameManager.myState == GameManager.State.GAME_OVER_WAIT)
         {
             if (QuestListActive != null)

@@ -71,4 +71,17 @@ public class QuestTests
         LogSection("Button Locked Quests", "Upgrade your shield");
         LogSection("Button Completed Quests", "Jump on 20 trees");
     }
+
+    [Fact]
+    public void AQuestMetAsTheRunEndsIsSavedWithTheOthers()
+    {
+        Runs.Enter(1);
+        Runs.Go();
+        Runs.DieToThePrompt();
+        // Met in the run's last frame of play, after the quest manager's last look.
+        QuestManager.GetQuestData(ID.DODGEEAGLE).status = true;
+        Assert.True(Host.Tap("Button Skip"));
+        Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT));
+        Assert.Equal('1', SavedQuests[Slot(ID.DODGEEAGLE)]);
+    }
 }
