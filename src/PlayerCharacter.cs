@@ -903,11 +903,11 @@ public class PlayerCharacter : MonoBehaviour
 			if(!invincible)
 			{
 				if(other.tag == GameConstants.TAG_KILLS_PLAYER && other.name.StartsWith(GameConstants.NAME_BLACK_FEATHERBLADE))
-					GameManager.questIsAvoidBlackFeatherblades = true;
+					GameManager.questIsAvoidBlackFeatherblades = false;
 				else if(other.tag == GameConstants.TAG_KILLS_PLAYER && other.name.StartsWith(GameConstants.NAME_WHITE_FEATHERBLADE))
-					GameManager.questIsAvoidWhiteFeatherblades = true;
+					GameManager.questIsAvoidWhiteFeatherblades = false;
 				else if(other.tag == GameConstants.TAG_KILLS_PLAYER && other.name.StartsWith(GameConstants.NAME_WHIRLPOOL))
-					GameManager.questIsAvoidWhirlpool = true;
+					GameManager.questIsAvoidWhirlpool = false;
 				
 				// check if its a harmless boss (skip checking)
 				bool check = true;

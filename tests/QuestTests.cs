@@ -84,4 +84,22 @@ public class QuestTests
         Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT));
         Assert.Equal('1', SavedQuests[Slot(ID.DODGEEAGLE)]);
     }
+
+    [Fact]
+    public void TheBirdHitByABladeOrWhirlpoolHasNotAvoidedIt()
+    {
+        Runs.Enter(1);
+        Runs.Go();
+        foreach (string name in new[] { GameConstants.NAME_BLACK_FEATHERBLADE, GameConstants.NAME_WHITE_FEATHERBLADE, GameConstants.NAME_WHIRLPOOL })
+        {
+            GameObject hit = new GameObject(name);
+            hit.tag = GameConstants.TAG_KILLS_PLAYER;
+            hit.AddComponent<BoxCollider2D>().isTrigger = true;
+            hit.transform.position = Runs.Player.transform.position;
+        }
+        Host.Wait(0.1f);
+        Assert.False(GameManager.questIsAvoidBlackFeatherblades);
+        Assert.False(GameManager.questIsAvoidWhiteFeatherblades);
+        Assert.False(GameManager.questIsAvoidWhirlpool);
+    }
 }
