@@ -37,12 +37,7 @@ public class QuestBeatTheBoss : Quest
                     }
                     else if (QuestID == QuestManager.QUEST_ID.BEATTHEBOSS_IN2MINS)
                     {
-                        // This sets status while the timer is below the limit even if the boss is
-                        // still alive.
-                        if (GameManager.GameTimer < requiredTimeToKill)
-                            status = true;
-
-                        if (boss.DieCount >= numOfKills)
+                        if (boss.HP <= 0 && GameManager.GameTimer < requiredTimeToKill)
                             status = true;
                     }
                     else if (QuestID == QuestManager.QUEST_ID.BEATTHEBOSS_WITHOUTREVIVE)

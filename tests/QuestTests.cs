@@ -102,4 +102,28 @@ public class QuestTests
         Assert.False(GameManager.questIsAvoidWhiteFeatherblades);
         Assert.False(GameManager.questIsAvoidWhirlpool);
     }
+
+    [Fact]
+    public void BeatTheBossInTwoMinutesNeedsTheBossBeaten()
+    {
+        Start.Install();
+        GameManager.myState = GameManager.State.NORMAL;
+        Boss boss = new GameObject("boss").AddComponent<Boss>();
+        boss.enabled = false;
+        boss.HP = 100;
+        QuestBeatTheBoss q = new GameObject("q").AddComponent<QuestBeatTheBoss>();
+        q.QuestID = ID.BEATTHEBOSS_IN2MINS;
+        q.requiredTimeToKill = 120;
+        q.boss = boss;
+        GameManager.GameTimer = 30;
+        Engine.Frame(1 / 60f);
+        Assert.False(q.status); // the boss still flies
+        GameManager.GameTimer = 130;
+        boss.HP = 0;
+        Engine.Frame(1 / 60f);
+        Assert.False(q.status); // too late
+        GameManager.GameTimer = 60;
+        Engine.Frame(1 / 60f);
+        Assert.True(q.status);
+    }
 }
