@@ -90,7 +90,7 @@ public class BossBird : Boss {
 			// The death fall only completes once the body drops below the screen bottom; DieCount
 			// is bumped here, not when HP hits zero.
 			if(myTransform.position.y < screenP1.y) { //offscreen
-				DieCount++;
+				PlayerPrefs.SetInt(GameConstants.QUEST_BEAT_RAZORWINGS, ++DieCount);
 				gameObject.SetActive(false);
 				GameManager.myState = GameManager.State.ESCAPE_SPECIAL;
 			}

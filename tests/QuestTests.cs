@@ -126,4 +126,30 @@ public class QuestTests
         Engine.Frame(1 / 60f);
         Assert.True(q.status);
     }
+
+    static BossBird Bird()
+    {
+        GameObject cam = new GameObject("cam");
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>();
+        GameObject go = new GameObject("boss");
+        go.AddComponent<Animator>();
+        BossBird bird = go.AddComponent<BossBird>();
+        Engine.Frame(1 / 60f);
+        return bird;
+    }
+
+    [Fact]
+    public void ABeatenBossIsCountedForTheNextStarts()
+    {
+        Start.Install();
+        BossBird bird = Bird();
+        bird.myState = BossBird.State.DIE;
+        bird.transform.position = new Vector3(0, -100, 0); // fallen off the screen
+        Engine.Frame(1 / 60f);
+        Assert.Equal(GameManager.State.ESCAPE_SPECIAL, GameManager.myState);
+
+        Start.Restart();
+        Assert.Equal(1, Bird().DieCount);
+    }
 }
