@@ -49,7 +49,7 @@ public static partial class Scenes
         return go;
     }
 
-    static void Map(string mapId)
+    static void Map(string mapId, bool bossBattle = false)
     {
         slot = 0;
         GameObject music = Obj("Music");
@@ -140,6 +140,7 @@ public static partial class Scenes
         og.obsPrefabs = new List<GameObject> { Eagle() };
         og.startsAtScore = 25;
         og.startsAtLevel = 1;
+        og.enabled = !bossBattle; // no eagles in the boss battle
 
         GameObject background = Obj("Parallax Background");
         ParallaxManager parallax = Add<ParallaxManager>(background);
@@ -244,6 +245,7 @@ public static partial class Scenes
         gm.starSprite = Art("star");
         gm.crownSprite = Art("crown");
         MapWindows(gm);
+        if (bossBattle) BossBattle(gm, pc);
     }
 
     static GameObject Tree(string name, GameObject parent, float x, bool withPoacher)

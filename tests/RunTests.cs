@@ -7,8 +7,8 @@ public static class Runs
 {
     public static PlayerCharacter Player { get { return GameObject.Find("Player").GetComponent<PlayerCharacter>(); } }
 
-    /// <summary>A new install at that level, through the menus into the map, the run's title showing.</summary>
-    public static void Enter(int level, bool assistant = false, long coins = 0, long gems = 5, long exp = 0)
+    /// <summary>A new install at that level, through the menus into the map (or its boss map), the run's title showing.</summary>
+    public static void Enter(int level, bool assistant = false, long coins = 0, long gems = 5, long exp = 0, bool boss = false)
     {
         Start.Install();
         Host.Boot();
@@ -23,8 +23,8 @@ public static class Runs
         Assert.True(Host.WaitFor(() => Host.Scene == "mapselect"));
         Host.Wait(1);
         if (GameObject.Find("Window Daily Challenge(Clone)") != null) { Host.Tap("Button OK"); Host.Wait(1); }
-        Assert.True(Host.Tap("Button Level 1"));
-        Assert.True(Host.WaitFor(() => Host.Scene == "Map01"));
+        Assert.True(Host.Tap(boss ? "Button Boss 1" : "Button Level 1"));
+        Assert.True(Host.WaitFor(() => Host.Scene == (boss ? "Map02" : "Map01")));
         Title(assistant);
     }
 
