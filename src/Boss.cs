@@ -61,11 +61,9 @@ public class Boss : MonoBehaviour {
 		hpBar.localScale = new Vector3(1, (float)HP / (float)maxHP, 1);
 	}
 	/// <summary>
-	/// Returns true only when the hit passes the 0.1 s gap; isDamaged tells the same for this call.
+	/// Returns true only when the hit passes the 0.1 s gap; isDamaged stays set until the boss reacts.
 	/// </summary>
 	public bool TakeDamage(int damage, Vector3 position) {
-
-		isDamaged = false;
 
 		if (	GameManager.GameTimer-damageTimer >= 0.1f || 
 		   		damageTimer==0)
