@@ -21,6 +21,7 @@ public static partial class Scenes
             clips.Then(attack, "IDLE", 1f).Event(attack, "NotifyCanExecuteAttack", 0.4f);
         Anim(go, clips);
         BossBird boss = Add<BossBird>(go);
+        BossQuests(GameObject.Find("Quests"), boss, pc);
         boss.HP = 100;
         Box("Boss Hitbox", go, 0, 0, 1.6f, 1.6f, true, "Boss");
         Add<BossMelee>(Box("Claw", go, -0.9f, -0.4f, 0.6f, 0.6f, true, "BossMelee")).parent = boss;

@@ -193,7 +193,7 @@ public static partial class Scenes
 
         QuestManager quests = Add<QuestManager>(Obj("Quests"));
         quests.MapID = mapId;
-        Quests(quests.gameObject);
+        if (!bossBattle) Quests(quests.gameObject);
         quests.screenNotification = Anim(Obj("Quest Notification", ui), new AnimatorController { entry = "INVISIBLE" }
             .Then("APPEAR", "IDLE", 0.3f).Then("DISAPPEAR", "INVISIBLE", 0.3f).Then("BOUNCE", "IDLE", 0.3f));
         quests.completedQText = Text("Quests Completed", ui, 7, 3.6f);

@@ -51,4 +51,16 @@ public static partial class Scenes
         Quest<QuestRating>(quests, ID.RATING_2STAR, TXT.TXT_QUEST_RATING_2STAR);
         Quest<QuestShieldUpTime>(quests, ID.SHIELDUPSEC5, TXT.TXT_QUEST_SHIELD_SEC5, 6).minimumTime = 5;
     }
+
+    /// <summary>The boss map's quests, judged from the eagle's fight.</summary>
+    static void BossQuests(GameObject quests, Boss boss, PlayerCharacter pc)
+    {
+        QuestBeatTheBoss beat = Quest<QuestBeatTheBoss>(quests, ID.BEATTHEBOSS, TXT.TXT_QUEST_BEATTHEBOSS_TIMES1, 5);
+        beat.boss = boss; beat.player = pc; beat.numOfKills = 1;
+        QuestBeatTheBoss quick = Quest<QuestBeatTheBoss>(quests, ID.BEATTHEBOSS_IN2MINS, TXT.TXT_QUEST_BEATTHEBOSS_IN2MINUTES, 5);
+        quick.boss = boss; quick.player = pc; quick.requiredTimeToKill = 120;
+        QuestCombo combo = Quest<QuestCombo>(quests, ID.COMBO3, TXT.TXT_QUEST_COMBO3, 5);
+        combo.boss = boss; combo.numOfCombos = 3;
+        Quest<QuestRazorWingsSkill>(quests, ID.AVOIDATTACK_CLAW, TXT.TXT_QUEST_AVOIDATTACK_CLAW, 5);
+    }
 }

@@ -93,11 +93,7 @@ public class BossTests
         score = GameManager.Score;
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.AWARD_EXP, 30));
         Assert.Equal(score + 10 * life, GameManager.Score);
-        Assert.True(Host.WaitFor(() =>
-        {
-            if (GameObject.Find("Window Challenge Complete(Clone)") != null) Host.Tap("Button Claim");
-            return GameManager.myState == GameManager.State.GAME_OVER_WAIT;
-        }, 60));
+        Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 60));
         Assert.Equal(GameManager.Score.ToString(), GameObject.Find("Final Score").GetComponent<TextMesh>().text);
         Assert.Equal(GameManager.Score, GameSaveData.LoadFromPlayerPref().GetHighscore(1));
         Assert.Equal(0, Engine.Errors);
