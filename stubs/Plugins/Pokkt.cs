@@ -11,8 +11,10 @@ public class PokktManagerHandler
     public const int CoinsPerVideo = 10;
     static readonly PokktManagerHandler handler = new PokktManagerHandler();
 
+#pragma warning disable CA2255 // the Java side is there from the start, as the device's plug-in is
     [ModuleInitializer]
     internal static void Register() { AndroidJavaClass.Register("com.pelrera.PelreRaMovies.PokktManagerHandler", typeof(PokktManagerHandler)); }
+#pragma warning restore CA2255
 
     public static object instance() { return handler; }
     public bool isVideoAvailablePokkt() { return true; }
