@@ -59,7 +59,7 @@ public static partial class Scenes
     static GameObject prefabs;
     static GameObject Prefab(string name)
     {
-        if (prefabs == null || prefabs.transform == null || !prefabs) { prefabs = Obj("(prefabs)"); prefabs.SetActive(false); }
+        if (prefabs == null) { prefabs = Obj("(prefabs)"); prefabs.SetActive(false); } // == null: also once destroyed with its scene
         return Obj(name, prefabs);
     }
 

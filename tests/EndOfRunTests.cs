@@ -3,8 +3,6 @@ using Xunit;
 
 public class EndOfRunTests
 {
-    static string TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
-
     [Fact]
     public void GameOverAwardsExperienceLevelsUpClaimsTheDailyChallengeSavesAndRetries()
     {
@@ -16,10 +14,10 @@ public class EndOfRunTests
         Assert.True(Host.WaitFor(() => { Runs.KeepJumping(0); return GameManager.myState == GameManager.State.GAME_OVER; }, 20));
         Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.LEVEL_UP));
         Assert.Equal(2, GameManager.Level);
-        Assert.Equal("2", TextOf("New Level"));
+        Assert.Equal("2", Runs.TextOf("New Level"));
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NOTIFY_UNLOCK, 5));
         Host.Wait(2f);
-        Assert.Contains("glide", TextOf("Notice").ToLower());
+        Assert.Contains("glide", Runs.TextOf("Notice").ToLower());
         Assert.True(Host.Tap("Button Hint")); // the new control's help page
         Assert.True(Host.WaitFor(() => GameObject.Find("Help Page GLIDE") != null, 3));
         Host.Wait(1f);
@@ -28,7 +26,7 @@ public class EndOfRunTests
         Host.Wait(1f);
         Assert.True(Host.Tap("Button Claim"));
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 5));
-        Assert.Equal("20", TextOf("Final Score"));
+        Assert.Equal("20", Runs.TextOf("Final Score"));
 
         GameSaveData saved = GameSaveData.LoadFromPlayerPref();
         Assert.Equal(2, saved.GetGameLevel());

@@ -5,8 +5,6 @@ using Xunit;
 /// <summary>Boot, title screen, map selection and comics, driven through the host as a player would.</summary>
 public class MenuTests
 {
-    static TextMesh TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>(); }
-
     /// <summary>A new start of the game up to the scene of that name.</summary>
     internal static void StartAt(string scene)
     {
@@ -68,18 +66,16 @@ public class MenuTests
 
 public class MapSelectTests
 {
-    static string TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
-
     [Fact]
     public void MapSelectionShowsPurseAndPagesAndUnlocksALockedMap()
     {
         Start.Install();
         MenuTests.StartAt("mapselect");
-        Assert.Equal("0", TextOf("Coins"));
-        Assert.Equal("5", TextOf("Gems"));
-        Assert.Equal("1", TextOf("Level"));
-        Assert.Equal("??", TextOf("Level Highscore"));
-        Assert.Equal("??/??", TextOf("Level Quests"));
+        Assert.Equal("0", Runs.TextOf("Coins"));
+        Assert.Equal("5", Runs.TextOf("Gems"));
+        Assert.Equal("1", Runs.TextOf("Level"));
+        Assert.Equal("??", Runs.TextOf("Level Highscore"));
+        Assert.Equal("??/??", Runs.TextOf("Level Quests"));
 
         Assert.True(Host.Tap("Button Next"));
         Assert.True(Host.WaitFor(() => GameObject.Find("Map Page 2") != null && GameObject.Find("Map Page 1") == null));
@@ -91,11 +87,11 @@ public class MapSelectTests
         Assert.True(Host.Tap("Button Boss 1")); // needs level 5
         Assert.True(Host.WaitFor(() => GameObject.Find("Window Map Locked(Clone)") != null));
         Host.Wait(0.5f);
-        Assert.Contains("5", TextOf("Message"));
+        Assert.Contains("5", Runs.TextOf("Message"));
         Assert.True(Host.Tap("Button Unlock"));
         Assert.True(Host.WaitFor(() => GameManager.myGameSaveData.GetGameLevel() == 5));
         Host.Wait(1);
-        Assert.Equal("5", TextOf("Level"));
+        Assert.Equal("5", Runs.TextOf("Level"));
         Start.Restart();
         GameInit.InitializeGameSaveData();
         Assert.Equal(5, GameManager.myGameSaveData.GetGameLevel());
@@ -110,8 +106,8 @@ public class MapSelectTests
         Assert.NotNull(GameObject.Find("Window Beta Rewards(Clone)"));
         Assert.True(Host.Tap("Button Close"));
         Host.Wait(1);
-        Assert.Equal("3000", TextOf("Coins"));
-        Assert.Equal("35", TextOf("Gems"));
+        Assert.Equal("3000", Runs.TextOf("Coins"));
+        Assert.Equal("35", Runs.TextOf("Gems"));
         Assert.False(MapSelection.giveBetaRewards);
         Assert.Null(GameObject.Find("Window Beta Rewards(Clone)"));
 
@@ -129,9 +125,9 @@ public class MapSelectTests
         Assert.True(Host.Tap("Button Daily Challenge"));
         Assert.True(Host.WaitFor(() => GameObject.Find("Window Daily Challenge(Clone)") != null));
         Host.Wait(0.5f);
-        Assert.Equal(DailyChallenge.TargetScore.ToString(), TextOf("Target Score"));
-        Assert.Equal(DailyChallenge.RewardCoins.ToString(), TextOf("Reward Coins"));
-        Assert.Equal(DailyChallenge.RewardGems.ToString(), TextOf("Reward Gems"));
+        Assert.Equal(DailyChallenge.TargetScore.ToString(), Runs.TextOf("Target Score"));
+        Assert.Equal(DailyChallenge.RewardCoins.ToString(), Runs.TextOf("Reward Coins"));
+        Assert.Equal(DailyChallenge.RewardGems.ToString(), Runs.TextOf("Reward Gems"));
         Assert.True(Host.Tap("Button OK"));
         Assert.True(Host.WaitFor(() => GameObject.Find("Window Daily Challenge(Clone)") == null));
     }

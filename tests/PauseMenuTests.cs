@@ -3,8 +3,6 @@ using Xunit;
 
 public class PauseMenuTests
 {
-    static string TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
-
     static void Pause()
     {
         Assert.True(Host.Tap("Button-Pause"));
@@ -21,7 +19,7 @@ public class PauseMenuTests
         Pause();
         Assert.True(GameManager.Paused);
         Assert.NotNull(GameObject.Find("Help Page JUMP"));
-        Assert.Equal("1/3", TextOf("Page"));
+        Assert.Equal("1/3", Runs.TextOf("Page"));
         Assert.True(Host.Tap("Button Next Page"));
         Host.Wait(0.2f);
         Assert.NotNull(GameObject.Find("Help Page GLIDE"));
@@ -35,7 +33,7 @@ public class PauseMenuTests
         Assert.True(Host.Tap("Button Free Coins"));
         Host.Wait(1f);
         Assert.Equal(coins + 50, GameManager.CoinPurse);
-        Assert.Contains("50", TextOf("Notice"));
+        Assert.Contains("50", Runs.TextOf("Notice"));
         Assert.True(Host.Tap("Button Notice Next"));
         Assert.True(Host.WaitFor(() => GameObject.Find("Window Notification(Clone)") == null, 3));
 
@@ -48,9 +46,9 @@ public class PauseMenuTests
         Host.Wait(0.5f);
         Assert.True(Host.Tap("Button Resume"));
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.COUNTDOWN_RESUME, 2));
-        Assert.Equal("3", TextOf("Countdown(Clone)"));
+        Assert.Equal("3", Runs.TextOf("Countdown(Clone)"));
         Host.Wait(1.05f);
-        Assert.Equal("2", TextOf("Countdown(Clone)"));
+        Assert.Equal("2", Runs.TextOf("Countdown(Clone)"));
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 3));
         Assert.False(GameManager.Paused);
     }
@@ -92,8 +90,6 @@ public class PauseMenuTests
 
 public class UpgradeAndShopTests
 {
-    static string TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
-
     static void OpenFromPause(string button, string menu)
     {
         Assert.True(Host.Tap("Button-Pause"));
@@ -112,8 +108,8 @@ public class UpgradeAndShopTests
         OpenFromPause("Button-Upgrade", "Menu Upgrade(Clone)");
         Assert.Equal(5, Runs.All<MenuUpgradeListItem>().Length);
         SkillTable.SKILL_ID shield = SkillTable.SKILL_ID.SKILL_SHIELD;
-        Assert.Equal(SkillTable.GetDuration(shield, 1).ToString(), TextOf("Duration"));
-        Assert.Equal(SkillTable.GetDuration(shield, 2).ToString(), TextOf("Next Duration"));
+        Assert.Equal(SkillTable.GetDuration(shield, 1).ToString(), Runs.TextOf("Duration"));
+        Assert.Equal(SkillTable.GetDuration(shield, 2).ToString(), Runs.TextOf("Next Duration"));
 
         Assert.True(Host.Tap("Button Buy Coin"));
         Host.Wait(0.1f);

@@ -5,7 +5,6 @@ using ID = QuestManager.QUEST_ID;
 
 public class QuestTests
 {
-    static string TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
     static int Slot(ID id) { return QuestManager.QuestListTotal.IndexOf(QuestManager.GetQuestData(id)); }
     static string SavedQuests { get { return GameSaveData.LoadFromPlayerPref().GetQuestMap(0); } }
 
@@ -19,9 +18,9 @@ public class QuestTests
     static void LogSection(string button, string row)
     {
         Assert.True(Host.Tap(button));
-        Assert.True(Host.WaitFor(() => Log().Contains(row) && TextOf("Quest Reward Exp") == "10", 3), button + ": " + string.Join(", ", Log()));
-        Assert.Equal("10", TextOf("Quest Reward Coins"));
-        Assert.Equal("1", TextOf("Quest Reward Gems"));
+        Assert.True(Host.WaitFor(() => Log().Contains(row) && Runs.TextOf("Quest Reward Exp") == "10", 3), button + ": " + string.Join(", ", Log()));
+        Assert.Equal("10", Runs.TextOf("Quest Reward Coins"));
+        Assert.Equal("1", Runs.TextOf("Quest Reward Gems"));
     }
 
     [Fact]
@@ -37,7 +36,7 @@ public class QuestTests
         Assert.True(Host.Tap("Button Quest Notification"));
         Assert.True(Host.WaitFor(() => Log().Length > 0, 3));
         Assert.Equal("Jump on 20 trees", Log()[MenuQuestLog.currentSelection]);
-        Assert.True(Host.WaitFor(() => TextOf("Section") == StringTable.StringById(StringTable.STRING_ID.TXT_COMPLETED), 1));
+        Assert.True(Host.WaitFor(() => Runs.TextOf("Section") == StringTable.StringById(StringTable.STRING_ID.TXT_COMPLETED), 1));
         Assert.True(Host.Tap("Button Close Quests"));
         Host.Wait(1);
         Assert.True(Host.Tap("Button Resume"));
@@ -47,7 +46,7 @@ public class QuestTests
         long coins = GameManager.CoinPurse, gems = GameManager.GemPurse;
         Assert.True(Host.Tap("Button Skip"));
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.COMPLETE_QUEST, 20));
-        Assert.Equal("Jump on 20 trees", TextOf("Quest").Trim());
+        Assert.Equal("Jump on 20 trees", Runs.TextOf("Quest").Trim());
         Assert.Equal(coins + 10, GameManager.CoinPurse);
         Assert.Equal(gems + 1, GameManager.GemPurse);
         Assert.True(Host.WaitFor(() => GameObject.Find("Button Quest Next") != null, 5));

@@ -40,6 +40,9 @@ public static class Runs
         Assert.True(Host.WaitFor(() => GameManager.listenToInput && GameManager.myState == GameManager.State.TITLE, 5));
     }
 
+    /// <summary>The text the active object of that name shows.</summary>
+    public static string TextOf(string name) { return GameObject.Find(name).GetComponent<TextMesh>().text; }
+
     /// <summary>The scripts of that kind on the active objects of the scene.</summary>
     public static T[] All<T>()
     {
