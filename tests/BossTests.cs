@@ -96,6 +96,7 @@ public class BossTests
         Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 60));
         Assert.Equal(GameManager.Score.ToString(), GameObject.Find("Final Score").GetComponent<TextMesh>().text);
         Assert.Equal(GameManager.Score, GameSaveData.LoadFromPlayerPref().GetHighscore(1));
+        Assert.Equal(0, Count("Boss Hit") + Count("ProjectileWhirlpool")); // its hit effects and whirlpools have gone
         Assert.Equal(0, Engine.Errors);
     }
 }

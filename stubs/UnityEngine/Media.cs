@@ -129,7 +129,7 @@ namespace UnityEngine
                 SendMessage(e.Key, null);
             }
             KeyValuePair<string, float> n;
-            if (state == s && controller.next.TryGetValue(s, out n) && stateTime >= n.Value) Enter(n.Key);
+            if (State == s && controller.next.TryGetValue(s, out n) && stateTime >= n.Value) Enter(n.Key);
         }
     }
 }
