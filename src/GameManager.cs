@@ -1323,30 +1323,30 @@ public class GameManager : UIInputListener
             // runs once per use.
             if (playerCharacter.startShieldCooldown)
             {
-                if (CoinPurse > PlayerCharacter.powerUp[1].coinCost && DashButton.myState != Button.State.COOLDOWN) DashButton.EnterIdleState();
-                if (CoinPurse > PlayerCharacter.powerUp[2].coinCost && SpitoonButton.myState != Button.State.COOLDOWN) SpitoonButton.EnterIdleState();
+                if (CoinPurse >= PlayerCharacter.powerUp[1].coinCost && DashButton.myState != Button.State.COOLDOWN) DashButton.EnterIdleState();
+                if (CoinPurse >= PlayerCharacter.powerUp[2].coinCost && SpitoonButton.myState != Button.State.COOLDOWN) SpitoonButton.EnterIdleState();
 
-                if (CoinPurse > PlayerCharacter.powerUp[0].coinCost)
+                if (CoinPurse >= PlayerCharacter.powerUp[0].coinCost)
                     ShieldButton.EnterCooldownState(PlayerCharacter.powerUp[0].cooldown);
                 playerCharacter.startShieldCooldown = false;
             }
 
             if (playerCharacter.startDashCooldown)
             {
-                if (CoinPurse > PlayerCharacter.powerUp[0].coinCost && ShieldButton.myState != Button.State.COOLDOWN) ShieldButton.EnterIdleState();
-                if (CoinPurse > PlayerCharacter.powerUp[2].coinCost && SpitoonButton.myState != Button.State.COOLDOWN) SpitoonButton.EnterIdleState();
+                if (CoinPurse >= PlayerCharacter.powerUp[0].coinCost && ShieldButton.myState != Button.State.COOLDOWN) ShieldButton.EnterIdleState();
+                if (CoinPurse >= PlayerCharacter.powerUp[2].coinCost && SpitoonButton.myState != Button.State.COOLDOWN) SpitoonButton.EnterIdleState();
 
-                if (CoinPurse > PlayerCharacter.powerUp[1].coinCost)
+                if (CoinPurse >= PlayerCharacter.powerUp[1].coinCost)
                     DashButton.EnterCooldownState(PlayerCharacter.powerUp[1].cooldown);
                 playerCharacter.startDashCooldown = false;
             }
 
             if (playerCharacter.startSpitoonCooldown)
             {
-                if (CoinPurse > PlayerCharacter.powerUp[0].coinCost && ShieldButton.myState != Button.State.COOLDOWN) ShieldButton.EnterIdleState();
-                if (CoinPurse > PlayerCharacter.powerUp[1].coinCost && DashButton.myState != Button.State.COOLDOWN) DashButton.EnterIdleState();
+                if (CoinPurse >= PlayerCharacter.powerUp[0].coinCost && ShieldButton.myState != Button.State.COOLDOWN) ShieldButton.EnterIdleState();
+                if (CoinPurse >= PlayerCharacter.powerUp[1].coinCost && DashButton.myState != Button.State.COOLDOWN) DashButton.EnterIdleState();
 
-                if (CoinPurse > PlayerCharacter.powerUp[2].coinCost)
+                if (CoinPurse >= PlayerCharacter.powerUp[2].coinCost)
                     SpitoonButton.EnterCooldownState(PlayerCharacter.powerUp[2].cooldown);
                 playerCharacter.startSpitoonCooldown = false;
             }

@@ -34,6 +34,7 @@ public class PowerUpTests
         Assert.Equal(PlayerCharacter.PowerUp.SPITOON, pc.ActivePower);
         Assert.Equal(coins - PlayerCharacter.powerUp[2].coinCost, GameManager.CoinPurse);
         Assert.NotNull(Object.FindObjectOfType(typeof(ProjectileStraight)));
+        GameManager.CoinPurse = PlayerCharacter.powerUp[2].coinCost; // the coins left are its cost: still a cooldown
         Runs.KeepJumping(1.5f);
         Assert.Equal(PlayerCharacter.PowerUp.NONE, pc.ActivePower);
         Assert.Equal(Button.State.COOLDOWN, gm.SpitoonButton.myState);
