@@ -889,10 +889,12 @@ public class GameManager : UIInputListener
                         case 6:
                             UIControlsOverlay.StartPage = UIControlsOverlay.PageID.SHIELD;
                             GameAssistant.AssistantWanted = true;
+							myGameSaveData.SetForcedAssistant (true);
                             break;
                         case 7:
                             UIControlsOverlay.StartPage = UIControlsOverlay.PageID.POWDASH;
                             GameAssistant.AssistantWanted = true;
+							myGameSaveData.SetForcedAssistant (true);
                             break;
                         case 8:
                             UIControlsOverlay.StartPage = UIControlsOverlay.PageID.SPITOON;

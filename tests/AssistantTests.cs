@@ -28,4 +28,17 @@ public class AssistantTests
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.COUNTDOWN_RESUME, 15));
         Assert.Equal(gems, GameManager.GemPurse); // the free gem pays the revive
     }
+
+    [Fact]
+    public void ALevelUpToSixClosedWithNextKeepsTheShieldLessonForTheNextStart()
+    {
+        Runs.Enter(5, exp: GameConstants.EXP_REQ - 1);
+        Runs.Go();
+        Assert.True(Host.WaitFor(() => { Runs.KeepJumping(0); return GameManager.myState == GameManager.State.ESCAPE_SPECIAL; }, 20));
+        Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.NOTIFY_UNLOCK, 40));
+        Host.Wait(2f);
+        Assert.True(Host.Tap("Button Notice Next"));
+        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT, 20));
+        Assert.True(GameSaveData.LoadFromPlayerPref().IsForcedAssistant());
+    }
 }
