@@ -1134,7 +1134,7 @@ public class GameManager : UIInputListener
                         if (wc.GetMessage(WindowContinue.Message.GET_GEM))
                         {
                             // The gem shop opens on top of the prompt. When the shop closes while
-                            // this window isn't IDLE, the SHOP_MENU branch comes back to
+                            // this window is INVISIBLE, the SHOP_MENU branch comes back to
                             // CONTINUE_PROMPT.
                             wc.Hide();
                             ShowShopMenu(MenuShop.Section.SHOP, 0);

@@ -185,10 +185,13 @@ public class QuestManager : MonoBehaviour {
     }
 
     // Use this for initialization
-    void Start () {
+    void Awake () {
         // MapID is expected as "Map" plus a number, e.g. "Map03" gives 3; any other form makes
         // Convert throw.
         mapIndex = Convert.ToInt32(MapID.Remove(0, 3)); //MapXX
+    }
+
+    void Start () {
 
         QuestData = new List<byte>();
         QuestListActive = new List<Quest>();
