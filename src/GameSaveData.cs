@@ -486,10 +486,6 @@ public class GameSaveData
 		{
 			newGSDATA.dailyChallengeCompleted = Convert.ToChar(mainExp[19]);
 		}
-		// Parsing replaces the global save data as a side effect, so even a cloud copy parsed for
-		// merging becomes GameManager.myGameSaveData.
-		GameManager.myGameSaveData = newGSDATA;
-		Debug.Log("GameSaveData after loading"+newGSDATA.ToString());
 		return newGSDATA;
 	}
 
@@ -563,8 +559,6 @@ public class GameSaveData
 			GameManager.isCloudNull = true;
 			return;
 		}
-		// FromBytes replaces GameManager.myGameSaveData with the cloud copy, so the merge below
-		// compares that copy against itself.
 		GameSaveData cloudGSData =  FromBytes (cloudData);
 		GameManager.myGameSaveData.MergeWith(cloudGSData);
 		
@@ -663,20 +657,14 @@ public class GameSaveData
 			for(int i = 0;i<cloud.QuestMaps.Count;i++)
 			{
 				// Bitwise OR of per-stage flags: "0110" merged with "1010" gives "1110". Any
-				// character other than '1' becomes '0'.
-				char[] Local = QuestMaps[i].ToCharArray();
-				char[] Cloud = cloud.QuestMaps[i].ToCharArray();
+				// character other than '1' becomes '0'; the shorter string is padded with '0'.
+				char[] Local = QuestMaps[i].PadRight(cloud.QuestMaps[i].Length, '0').ToCharArray();
+				char[] Cloud = cloud.QuestMaps[i].PadRight(Local.Length, '0').ToCharArray();
 				string newLocal = string.Empty;
 				string newCloud = string.Empty;
-				// Reading index zero throws on an empty map string, and the catch then skips the
-				// save.
-				Debug.Log(QuestMaps[i][0]);
-
-				// Walks only the length of this object's map; a shorter cloud string throws, and
-				// longer cloud flags are dropped.
 				for(int j = 0;j<Local.Length;j++)
 				{
-					if(QuestMaps[i][j] == '1' || cloud.QuestMaps[i][j] == '1')
+					if(Local[j] == '1' || Cloud[j] == '1')
 					{
 						Local[j] = '1';
 						Cloud[j] = '1';

@@ -38,16 +38,16 @@ public class PluginTests
         SocialPlatform.PostToLeaderboard(GameConstants.TEST_LEADERBOARDID, 80);
         Assert.Equal(120, PlayGamesPlatform.Instance.BestScores[GameConstants.TEST_LEADERBOARDID]);
 
-        // A new start with a different local save: the cloud copy comes back and is kept locally.
+        // A new start with more coins locally: the merge keeps the larger of each value and saves it.
         Start.Restart();
         GameInit.InitializeGameSaveData();
-        GameManager.myGameSaveData.SetCoinPurse(10);
+        GameManager.myGameSaveData.SetCoinPurse(2000);
         Assert.True(SignIn());
         SocialPlatform.LoadState(GameConstants.GameDataIndex);
         Assert.True(SocialPlatform.isLoadingSuccess);
-        Assert.Equal(1234, GameManager.myGameSaveData.GetCoinPurse());
+        Assert.Equal(2000, GameManager.myGameSaveData.GetCoinPurse());
         Assert.Equal(7, GameManager.myGameSaveData.GetGameLevel());
-        Assert.Equal(1234, GameSaveData.FromString(PlayerPrefs.GetString("GAMESAVE")).GetCoinPurse());
+        Assert.Equal(2000, GameSaveData.FromString(PlayerPrefs.GetString("GAMESAVE")).GetCoinPurse());
 
         Start.Restart();
         Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
