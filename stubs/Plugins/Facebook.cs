@@ -1,6 +1,8 @@
 // Stand-in for the Facebook SDK for Unity (FB, FBResult, FacebookDelegate and the Init delegates). No
-// Facebook here: Init completes, Login logs in, Feed prints what it would post and answers with no error.
+// Facebook here: Init completes, Login logs in, Feed prints what it would post and answers with no error;
+// with the network unreachable (GAME_OFFLINE=1) Login and Feed fail as the SDK's do, answering with an error.
 using System;
+using UnityEngine;
 
 namespace Facebook
 {
@@ -13,7 +15,7 @@ public class FBResult
 {
     public string Error { get; private set; }
     public string Text { get; private set; }
-    public FBResult(string text) { Text = text; }
+    public FBResult(string text, string error = null) { Text = text; Error = error; }
 }
 
 public static class FB
@@ -25,15 +27,17 @@ public static class FB
     }
     public static void Login(string scope = "", Facebook.FacebookDelegate callback = null)
     {
-        IsLoggedIn = true;
-        if (callback != null) callback(new FBResult("logged in: " + scope));
+        bool offline = Application.internetReachability == NetworkReachability.NotReachable;
+        if (!offline) IsLoggedIn = true;
+        if (callback != null) callback(offline ? new FBResult("", "network unreachable") : new FBResult("logged in: " + scope));
     }
     public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "",
                             string linkDescription = "", string picture = "", string mediaSource = "",
                             string actionName = "", string actionLink = "", string reference = "",
                             Facebook.FacebookDelegate callback = null)
     {
-        Console.WriteLine("[Facebook] feed: " + linkName + " | " + linkCaption + " | " + link);
-        if (callback != null) callback(new FBResult("posted"));
+        bool offline = Application.internetReachability == NetworkReachability.NotReachable;
+        if (!offline) Console.WriteLine("[Facebook] feed: " + linkName + " | " + linkCaption + " | " + link);
+        if (callback != null) callback(offline ? new FBResult("", "network unreachable") : new FBResult("posted"));
     }
 }
