@@ -1,7 +1,8 @@
 // Stand-in for the device's video ad plug-in (the Java class com.pelrera.PelreRaMovies.PokktManagerHandler
-// that PokketDemo reaches through AndroidJavaClass). No video network here: a video is always available,
-// watching one "plays" at once and reports the coins it earned to the game by message, as the Java side
-// does through UnityPlayer.UnitySendMessage. Its other calls are accepted and do nothing.
+// that PokketDemo reaches through AndroidJavaClass). No video network here: a video is available while the
+// network is reachable and none is with it unreachable (GAME_OFFLINE=1); watching one "plays" at once and
+// reports the coins it earned to the game by message, as the Java side does through
+// UnityPlayer.UnitySendMessage. Its other calls are accepted and do nothing.
 using System.Runtime.CompilerServices;
 using UnityEngine;
 
@@ -17,9 +18,10 @@ public class PokktManagerHandler
 #pragma warning restore CA2255
 
     public static object instance() { return handler; }
-    public bool isVideoAvailablePokkt() { return true; }
+    public bool isVideoAvailablePokkt() { return Application.internetReachability != NetworkReachability.NotReachable; }
     public void getVideo()
     {
+        if (!isVideoAvailablePokkt()) return;
         System.Console.WriteLine("[Video ads] video played");
         UnitySendMessage.To("VideoOfferwallProvider", "coinsResponseListener", CoinsPerVideo.ToString());
     }
