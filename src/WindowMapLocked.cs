@@ -40,7 +40,7 @@ public class WindowMapLocked : MonoBehaviour {
 
 		// Unlock stays usable only if this map is at most one past the player's current map index.
 		if (mapIndex - 1 > GameManager.mapIndex) {	
-			buttonUnlock.Lock (true, true);
+			buttonUnlock.Lock (true, false);
 		}
 
 		SoundManager.PlaySfx(SoundManager.SfxIndex.HIT);

@@ -80,6 +80,11 @@ public class MapSelectTests
         Assert.True(Host.Tap("Button Next"));
         Assert.True(Host.WaitFor(() => GameObject.Find("Map Page 2") != null && GameObject.Find("Map Page 1") == null));
         Host.Wait(1);
+        Assert.True(Host.Tap("Button Boss 2")); // needs level 15, too far to unlock
+        Host.Wait(1);
+        Assert.False(Host.Tap("Button Unlock"));
+        Assert.True(Host.Tap("Button Close"));
+        Host.Wait(1);
         Assert.True(Host.Tap("Button Prev"));
         Assert.True(Host.WaitFor(() => GameObject.Find("Map Page 1") != null));
         Host.Wait(1);
