@@ -1,6 +1,6 @@
 using UnityEngine;
 
-/// <summary>The boss map (Map02): the map scene's run with the eagle boss, its hitboxes, positions,
+/// <summary>The boss maps (Map02, Map04): the map scene's run with the eagle boss, its hitboxes, positions,
 /// featherblades and whirlpools, its HP bar, the combo counter and the bird's five hearts.</summary>
 public static partial class Scenes
 {

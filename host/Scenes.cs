@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public static partial class Scenes
 {
-    public static readonly string[] Names = { "boot", "mainmenu", "mapselect", "comics", "Map01", "Map02" };
+    public static readonly string[] Names = { "boot", "mainmenu", "mapselect", "comics", "Map01", "Map02", "Map03", "Map04" };
     /// <summary>The layer of the buttons: a tap on a button looks for colliders of its own layer only.</summary>
     const int UILayer = 5;
 
@@ -21,7 +21,7 @@ public static partial class Scenes
             case 1: MainMenu(); break;
             case 2: MapSelect(); break;
             case 3: Comics(); break;
-            case 5: Map(Names[index], true); break;
+            case 5: case 7: Map(Names[index], true); break;
             default: Map(Names[index]); break;
         }
     }

@@ -100,6 +100,15 @@ public class MapSelectTests
         Start.Restart();
         GameInit.InitializeGameSaveData();
         Assert.Equal(5, GameManager.myGameSaveData.GetGameLevel());
+        MenuTests.StartAt("mainmenu");
+        GameManager.myGameSaveData.SetGameLevel(15);
+        Assert.True(Host.Tap("Button Play"));
+        Assert.True(Host.WaitFor(() => Host.Scene == "mapselect"));
+        Host.Wait(1);
+        Assert.True(Host.Tap("Button Next"));
+        Host.Wait(2);
+        Assert.True(Host.Tap("Button Level 2"));
+        Assert.True(Host.WaitFor(() => Host.Scene == "Map03" && QuestManager.mapIndex == 3));
     }
 
     [Fact]
