@@ -90,6 +90,9 @@ public class DailyChallenge {
 			isCompleted = false;
 			IsRewardsClaimed = false;
 			GameManager.myGameSaveData.SetDailyChallengeCompleted(false);
+			// Saved with today as the last launch, so a second start today finds both.
+			GameManager.myGameSaveData.SetDateLastLaunched();
+			GameManager.SaveGame();
 		} else if(!isCompleted) {
 			IsAvailable = true;
 		}

@@ -47,8 +47,8 @@ public class GameInit : MonoBehaviour {
 
     /// <summary>
     /// Must run after OptionsManager's prefs are set and before anything reads
-    /// GameManager.myGameSaveData. It assigns the save on both branches, then reads the last
-    /// launch date from it and records today as the new last launch.
+    /// GameManager.myGameSaveData. It assigns the save on both branches and then reads the last
+    /// launch date from it.
     /// </summary>
     public static void InitializeGameSaveData()
     {
@@ -99,7 +99,6 @@ public class GameInit : MonoBehaviour {
             Debug.Log("mygamesavedata: " + GameManager.myGameSaveData.ToString());
         }
         GameManager.dateLastLaunched = GameManager.myGameSaveData.GetDateLastLaunched();
-        PlayerPrefs.SetString(GameConstants.DATETIME_LASTLAUNCHED, DateTime.Now.ToBinary().ToString());
 
         isDone = true;
 

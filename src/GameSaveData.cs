@@ -117,6 +117,7 @@ public class GameSaveData
 
 	public void SetDateLastLaunched()
 	{
+		dateLastLaunched = DateTime.Now;
 		PlayerPrefs.SetString(GameConstants.DATETIME_LASTLAUNCHED, dateLastLaunched.ToBinary().ToString());
 	}
 

@@ -153,12 +153,17 @@ public class MapSelectTests
         GameInit.InitializeGameSaveData();
         DailyChallenge.Initialize();
         Assert.True(DailyChallenge.IsAvailable); // first run: a new challenge
-        // The install was yesterday: today's first start offers the next challenge.
+        DailyChallenge.ClaimRewards();
+        GameManager.SaveGame();
+        // The install was yesterday: today's first start, and a second one, offer the next challenge.
         PlayerPrefs.SetString(GameConstants.DATETIME_LASTLAUNCHED, System.DateTime.Now.AddDays(-1).ToBinary().ToString());
-        Start.Restart();
-        GameInit.InitializeGameSaveData();
-        DailyChallenge.Initialize();
-        Assert.True(DailyChallenge.IsAvailable);
+        for (int i = 0; i < 2; i++)
+        {
+            Start.Restart();
+            GameInit.InitializeGameSaveData();
+            DailyChallenge.Initialize();
+            Assert.True(DailyChallenge.IsAvailable);
+        }
         DailyChallenge.ClaimRewards();
         GameManager.SaveGame();
 
@@ -167,7 +172,7 @@ public class MapSelectTests
         DailyChallenge.Initialize();
         Assert.False(DailyChallenge.IsAvailable);
         Assert.True(DailyChallenge.IsRewardsClaimed);
-        Assert.Equal(2, DailyChallenge.ChallengeLevel);
+        Assert.Equal(3, DailyChallenge.ChallengeLevel);
     }
 
     [Fact]
