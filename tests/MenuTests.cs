@@ -80,6 +80,11 @@ public class MapSelectTests
         Assert.True(Host.Tap("Button Next"));
         Assert.True(Host.WaitFor(() => GameObject.Find("Map Page 2") != null && GameObject.Find("Map Page 1") == null));
         Host.Wait(1);
+        Assert.True(Host.Tap("Button Boss 2")); // needs level 15, too far to unlock
+        Host.Wait(1);
+        Assert.False(Host.Tap("Button Unlock"));
+        Assert.True(Host.Tap("Button Close"));
+        Host.Wait(1);
         Assert.True(Host.Tap("Button Prev"));
         Assert.True(Host.WaitFor(() => GameObject.Find("Map Page 1") != null));
         Host.Wait(1);
@@ -95,6 +100,15 @@ public class MapSelectTests
         Start.Restart();
         GameInit.InitializeGameSaveData();
         Assert.Equal(5, GameManager.myGameSaveData.GetGameLevel());
+        MenuTests.StartAt("mainmenu");
+        GameManager.myGameSaveData.SetGameLevel(15);
+        Assert.True(Host.Tap("Button Play"));
+        Assert.True(Host.WaitFor(() => Host.Scene == "mapselect"));
+        Host.Wait(1);
+        Assert.True(Host.Tap("Button Next"));
+        Host.Wait(2);
+        Assert.True(Host.Tap("Button Level 2"));
+        Assert.True(Host.WaitFor(() => Host.Scene == "Map03" && QuestManager.mapIndex == 3));
     }
 
     [Fact]
@@ -139,12 +153,17 @@ public class MapSelectTests
         GameInit.InitializeGameSaveData();
         DailyChallenge.Initialize();
         Assert.True(DailyChallenge.IsAvailable); // first run: a new challenge
-        // The install was yesterday: today's first start offers the next challenge.
+        DailyChallenge.ClaimRewards();
+        GameManager.SaveGame();
+        // The install was yesterday: today's first start, and a second one, offer the next challenge.
         PlayerPrefs.SetString(GameConstants.DATETIME_LASTLAUNCHED, System.DateTime.Now.AddDays(-1).ToBinary().ToString());
-        Start.Restart();
-        GameInit.InitializeGameSaveData();
-        DailyChallenge.Initialize();
-        Assert.True(DailyChallenge.IsAvailable);
+        for (int i = 0; i < 2; i++)
+        {
+            Start.Restart();
+            GameInit.InitializeGameSaveData();
+            DailyChallenge.Initialize();
+            Assert.True(DailyChallenge.IsAvailable);
+        }
         DailyChallenge.ClaimRewards();
         GameManager.SaveGame();
 
@@ -153,7 +172,7 @@ public class MapSelectTests
         DailyChallenge.Initialize();
         Assert.False(DailyChallenge.IsAvailable);
         Assert.True(DailyChallenge.IsRewardsClaimed);
-        Assert.Equal(2, DailyChallenge.ChallengeLevel);
+        Assert.Equal(3, DailyChallenge.ChallengeLevel);
     }
 
     [Fact]
