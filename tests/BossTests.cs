@@ -52,6 +52,7 @@ public class BossTests
         // Phase 1: the claw or black featherblades; a hit costs a heart.
         Assert.Subset(new HashSet<string> { "MELEE PREP", "LAUNCH_PROJECTILE" }, Fight(() => Runs.Player.life == 4, 30));
         Assert.True(Host.WaitFor(() => GameObject.Find("Heart 5") == null, 2));
+        Assert.False(QuestManager.GetQuestData(QuestManager.QUEST_ID.BEATTHEBOSS_IN2MINS).status); // it still flies
 
         // The shield turns black featherblades back into the eagle; a spitoon bullet hits it.
         Fight(() => eagle.myState == BossBird.State.ATTACK_WAIT && eagle.GetComponent<Animator>().State == "LAUNCH_PROJECTILE", 20);
@@ -89,6 +90,9 @@ public class BossTests
         Host.Key("D");
         Fight(() => GameManager.myState == GameManager.State.ESCAPE_SPECIAL && eagle.comboManager.comboCount == 0, 5);
         Assert.Equal(1, eagle.DieCount);
+        Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.QUEST_BEAT_RAZORWINGS)); // counted for the next starts
+        Assert.True(QuestManager.GetQuestData(QuestManager.QUEST_ID.BEATTHEBOSS_IN2MINS).status);
+        Assert.False(GameManager.questIsAvoidBlackFeatherblades || GameManager.questIsAvoidWhiteFeatherblades); // both kinds hit the bird
         int life = Runs.Player.life;
         score = GameManager.Score;
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.AWARD_EXP, 30));

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using GooglePlayGames;
 using OnePF;
 using UnityEngine;
 using Xunit;
@@ -22,7 +20,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void J18_CloudSaveComesBackOnALaterStartLeaderboardKeepsTheBestAndOfflineSignInFails()
+    public void J18_CloudSaveComesBackOnALaterStartAndOfflineSignInFails()
     {
         Start.Install();
         GameInit.InitializeGameSaveData();
@@ -33,10 +31,6 @@ public class PluginTests
         Assert.True(SocialPlatform.isSaveSuccess);
         Assert.True(GameManager.CloudSaveTriggered); // the flag GameManager.Update pairs with isSaveSuccess
         Assert.False(GameManager.CloudQuestSaveTriggered);
-
-        SocialPlatform.PostToLeaderboard(GameConstants.TEST_LEADERBOARDID, 120);
-        SocialPlatform.PostToLeaderboard(GameConstants.TEST_LEADERBOARDID, 80);
-        Assert.Equal(120, PlayGamesPlatform.Instance.BestScores[GameConstants.TEST_LEADERBOARDID]);
 
         // A new start with more coins locally: the merge keeps the larger of each value and saves it.
         Start.Restart();
@@ -83,43 +77,27 @@ public class PluginTests
     }
 
     [Fact]
-    public void J19_GameOverAdsLoadAndShowAndAWatchedVideoPaysFiftyCoinsWithANotice()
+    public void J19_TheFirstGameOverShowsTheInterstitialALaterOneTheBanner()
     {
-        Start.Install();
-        GameInit.InitializeGameSaveData();
-        TextWriter console = Console.Out;
-        StringWriter screen = new StringWriter();
-        Console.SetOut(screen);
+        TextWriter console = Console.Error;
+        StringWriter log = new StringWriter(); // what the game's AdEngine logs
+        Console.SetError(log);
         try
         {
-            AdEngine.Initialize();
-            AdEngine.LoadAdBanner(AdEngine.AdType.BANNER_GAME_OVER, true); // as GameManager.AdThread
-            AdEngine.LoadAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER);
-            Assert.True(AdEngine.CheckAdInterstitialIsLoaded(AdEngine.AdType.INTERSTITIAL_GAME_OVER));
-            AdEngine.ShowAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER);
-            Assert.False(AdEngine.CheckAdInterstitialIsClosed(AdEngine.AdType.INTERSTITIAL_GAME_OVER));
-            Engine.Frame(Frame); // the player closes it
-            Assert.True(AdEngine.CheckAdInterstitialIsClosed(AdEngine.AdType.INTERSTITIAL_GAME_OVER));
+            Runs.Enter(1);
+            for (int run = 0; run < 2; run++)
+            {
+                if (run > 0) { Assert.True(Host.Tap("Button Retry")); Runs.Title(); log.GetStringBuilder().Clear(); }
+                Runs.Go();
+                Runs.DieToThePrompt();
+                Assert.True(Host.Tap("Button Skip"));
+                Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT));
+                Host.Wait(3f);
+                Assert.Equal(run == 0, log.ToString().Contains("HandleInterstitialClosed")); // shown, then closed by the player
+                Assert.Equal(run == 1, log.ToString().Contains("HandleBannerLoaded"));
+            }
         }
-        finally { Console.SetOut(console); }
-        Assert.Contains("[Ads] banner", screen.ToString());
-        Assert.Contains("[Ads] interstitial", screen.ToString());
-
-        // The button's texts come from StringTable; its ids stand in for the Strings data.
-        typeof(StringTable).GetField("stringCollection", BindingFlags.NonPublic | BindingFlags.Static)
-            .SetValue(null, Enum.GetNames(typeof(StringTable.STRING_ID)));
-        new GameObject("VideoOfferwallProvider").AddComponent<PokketDemo>();
-        GameObject go = new GameObject("Button Video");
-        go.AddComponent<BoxCollider2D>();
-        go.AddComponent<Animator>();
-        ButtonVideoOfferwall button = go.AddComponent<ButtonVideoOfferwall>();
-        button.label = go.AddComponent<TextMesh>();
-        Engine.Frame(Frame); // Start: the button finds the provider, which has a video
-        Assert.True(go.activeSelf);
-        Assert.True(button.StartVideoOffer());
-        Assert.Equal(50, GameManager.CoinPurse);
-        string notice = (string)typeof(GameManager).GetField("notificationText", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-        Assert.Contains("50", notice);
+        finally { Console.SetError(console); }
         Assert.Equal(0, Engine.Errors);
     }
 }

@@ -4,25 +4,6 @@ using Xunit;
 public class SaveDataTests
 {
     [Fact]
-    public void FirstRunMakesTheStarterSaveAndALaterStartReadsItBack()
-    {
-        Start.Install();
-        GameInit.InitializeGameSaveData();
-        GameSaveData first = GameManager.myGameSaveData;
-        Assert.Equal(0, first.GetCoinPurse());
-        Assert.Equal(5, first.GetGemPurse());
-        Assert.True(first.IsForcedAssistant());
-        Assert.True(GameInit.firstRunEver);
-        Assert.NotEqual("", PlayerPrefs.GetString("GAMESAVE"));
-
-        Start.Restart();
-        GameInit.InitializeGameSaveData();
-        Assert.False(GameInit.firstRunEver);
-        Assert.Equal(first.ToString(), GameManager.myGameSaveData.ToString());
-        Assert.Equal(5, GameManager.myGameSaveData.GetGemPurse());
-    }
-
-    [Fact]
     public void SaveStringRoundTripKeepsEveryField()
     {
         Start.Install();

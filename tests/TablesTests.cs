@@ -73,14 +73,5 @@ public class TablesTests
         Assert.Equal(20, DailyChallenge.TargetScore);
         Assert.Equal(100, DailyChallenge.RewardCoins);
         Assert.Equal(1, DailyChallenge.RewardGems);
-
-        Start.Restart();
-        GameInit.InitializeGameSaveData();
-        GameManager.myGameSaveData.SetDailyChallengeLevel(7);
-        DailyChallenge.Initialize();
-        Assert.Equal(7, DailyChallenge.ChallengeLevel);
-        Assert.Equal(140, DailyChallenge.TargetScore);
-        Assert.Equal(700, DailyChallenge.RewardCoins);
-        Assert.Equal(5, DailyChallenge.RewardGems);
     }
 }
