@@ -8,31 +8,26 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time, deltaTime, unscaledTime;
+        public static float time, deltaTime;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
-        public static int frameCount;
         internal static void Advance(float dt)
         {
             deltaTime = dt * timeScale;
             time += deltaTime;
-            unscaledTime += dt;
-            frameCount++;
         }
-        internal static void Reset() { time = deltaTime = unscaledTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f; frameCount = 0; }
+        internal static void Reset() { time = deltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
     }
 
-    public enum KeyCode { None, Escape, S, D, F }
+    public enum KeyCode { Escape, S, D, F }
 
     public static class Input
     {
@@ -65,7 +60,7 @@ namespace UnityEngine
         public static int width = 1280, height = 720;
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -137,7 +132,6 @@ namespace UnityEngine
         }
         public static void DeleteKey(string key) { Values.Remove(key); Write(); }
         public static void DeleteAll() { Values.Clear(); Write(); }
-        public static void Save() { Write(); }
     }
 
     public class TextAsset : Object
@@ -176,14 +170,12 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) { Console.Error.WriteLine("warning: " + message); }
         public static void LogError(object message) { Console.Error.WriteLine("error: " + message); }
     }
 
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public float nearClipPlane = 0.3f;
         public float aspect { get { return Aspect; } }
         public static Camera main
