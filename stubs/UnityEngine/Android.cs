@@ -41,7 +41,6 @@ namespace UnityEngine
             if (!classes.TryGetValue(className, out type)) throw new Exception("Java class not found: " + className);
         }
         public T CallStatic<T>(string method, params object[] args) { return Wrap<T>(Invoke(type, null, method, args)); }
-        public void CallStatic(string method, params object[] args) { Invoke(type, null, method, args); }
         public T GetStatic<T>(string field)
         {
             PropertyInfo p = type.GetProperty(field, BindingFlags.Public | BindingFlags.Static);

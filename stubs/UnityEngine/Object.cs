@@ -8,9 +8,6 @@ using System.Reflection;
 namespace UnityEngine
 {
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
-    public class RequireComponent : Attribute { public RequireComponent(Type t) { } }
 
     public class Object
     {
@@ -28,10 +25,8 @@ namespace UnityEngine
         public static implicit operator bool(Object o) { return !Dead(o); }
         public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
         public override int GetHashCode() { return base.GetHashCode(); }
-        public override string ToString() { return name; }
 
         public static void Destroy(Object obj) { Engine.Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { Engine.Destroy(obj, t); }
         public static void DestroyObject(Object obj) { Engine.Destroy(obj, 0f); }
         public static void DontDestroyOnLoad(Object obj)
         {
@@ -61,7 +56,6 @@ namespace UnityEngine
         public int layer;
         public Transform transform { get; private set; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -70,7 +64,6 @@ namespace UnityEngine
             components.Add(transform);
             Engine.Register(this);
         }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeSelfField; } }
         public bool activeInHierarchy
         {
@@ -103,7 +96,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return transform.ChildComponent<T>(); }
         public T[] GetComponentsInChildren<T>() { return transform.ChildComponents<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return transform.ChildComponents<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return transform.GetComponentInParent<T>(); }
         public void SendMessage(string method, object value) { Engine.Send(this, method, value); }
         // Unity 4 shortcut properties.
         public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
@@ -131,7 +123,6 @@ namespace UnityEngine
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
-        public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(false); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObject.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>()
@@ -151,7 +142,6 @@ namespace UnityEngine
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
         public Camera camera { get { return GetComponent<Camera>(); } }
-        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
     }
 
     public class Behaviour : Component
@@ -174,11 +164,10 @@ namespace UnityEngine
     {
         internal bool started, awoken;
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public sealed class Transform : Component, IEnumerable
+    public sealed class Transform : Component
     {
         Transform parentField;
         internal readonly List<Transform> children = new List<Transform>();
@@ -200,7 +189,6 @@ namespace UnityEngine
         }
         internal void SetParentRaw(Transform p) { parentField = p; p.children.Add(this); }
         public Transform root { get { return parentField == null ? this : parentField.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int i) { return children[i]; }
         public Vector3 lossyScale
         {
@@ -222,18 +210,13 @@ namespace UnityEngine
                 localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
             }
         }
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public void Translate(Vector3 t) { localPosition += localRotation * t; }
-        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
         public Transform Find(string name)
         {
             foreach (Transform c in children) if (c.gameObject.name == name) return c;
             return null;
         }
-        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         internal void Walk(List<Transform> into)
         {
