@@ -68,8 +68,6 @@ namespace GooglePlayGames
         }
 
         public ILocalUser localUser { get { return this; } }
-        public bool authenticated { get { return signedIn; } }
-        public string userName { get { return signedIn ? "Player" : ""; } }
         public void Authenticate(Action<bool> callback)
         {
             PluginCallbacks.Later(() =>
@@ -96,7 +94,6 @@ namespace GooglePlayGames
             Console.WriteLine("[Play Games] achievements:");
             foreach (KeyValuePair<string, double> a in achievements) Console.WriteLine("  " + a.Key + " " + a.Value + "%");
         }
-        public void ShowLeaderboardUI() { ShowLeaderboardUI(""); }
         public void ShowLeaderboardUI(string board)
         {
             long best;
