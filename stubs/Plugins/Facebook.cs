@@ -14,8 +14,7 @@ namespace Facebook
 public class FBResult
 {
     public string Error { get; private set; }
-    public string Text { get; private set; }
-    public FBResult(string text, string error = null) { Text = text; Error = error; }
+    public FBResult(string error = null) { Error = error; }
 }
 
 public static class FB
@@ -29,7 +28,7 @@ public static class FB
     {
         bool offline = Application.internetReachability == NetworkReachability.NotReachable;
         if (!offline) IsLoggedIn = true;
-        if (callback != null) callback(offline ? new FBResult("", "network unreachable") : new FBResult("logged in: " + scope));
+        if (callback != null) callback(offline ? new FBResult("network unreachable") : new FBResult());
     }
     public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "",
                             string linkDescription = "", string picture = "", string mediaSource = "",
@@ -38,6 +37,6 @@ public static class FB
     {
         bool offline = Application.internetReachability == NetworkReachability.NotReachable;
         if (!offline) Console.WriteLine("[Facebook] feed: " + linkName + " | " + linkCaption + " | " + link);
-        if (callback != null) callback(offline ? new FBResult("", "network unreachable") : new FBResult("posted"));
+        if (callback != null) callback(offline ? new FBResult("network unreachable") : new FBResult());
     }
 }

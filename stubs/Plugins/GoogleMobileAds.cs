@@ -10,10 +10,7 @@ namespace GoogleMobileAds.Api
 {
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize(320, 50);
-        public int Width { get; private set; }
-        public int Height { get; private set; }
-        public AdSize(int width, int height) { Width = width; Height = height; }
+        public static readonly AdSize Banner = new AdSize();
     }
 
     public class AdRequest
@@ -25,10 +22,7 @@ namespace GoogleMobileAds.Api
         }
     }
 
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-        public string Message { get; set; }
-    }
+    public class AdFailedToLoadEventArgs : EventArgs { }
 
     /// <summary>The platform side of both ad kinds: here, the console.</summary>
     internal class ConsoleAdClient : IGoogleMobileAdsBannerClient, IGoogleMobileAdsInterstitialClient
@@ -44,7 +38,7 @@ namespace GoogleMobileAds.Api
         public void LoadAd(AdRequest request)
         {
             loaded = Application.internetReachability != NetworkReachability.NotReachable;
-            answer(loaded ? null : new AdFailedToLoadEventArgs { Message = "Network Error" });
+            answer(loaded ? null : new AdFailedToLoadEventArgs());
         }
         public bool IsLoaded() { return loaded; }
         public void ShowBannerView()
@@ -82,7 +76,6 @@ namespace GoogleMobileAds.Api
                 else if (AdFailedToLoad != null) AdFailedToLoad(this, failed);
             };
         }
-        public bool IsShown { get { return client.shown; } }
         public void LoadAd(AdRequest request)
         {
             client.LoadAd(request);
@@ -96,17 +89,12 @@ namespace GoogleMobileAds.Api
     public class InterstitialAd
     {
         readonly ConsoleAdClient client = new ConsoleAdClient();
-        public event EventHandler<EventArgs> AdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
         public event EventHandler<EventArgs> AdClosed;
         public InterstitialAd(string adUnitId)
         {
             client.CreateInterstitialAd(adUnitId);
-            client.answer = failed =>
-            {
-                if (failed == null) { if (AdLoaded != null) AdLoaded(this, EventArgs.Empty); }
-                else if (AdFailedToLoad != null) AdFailedToLoad(this, failed);
-            };
+            client.answer = failed => { if (failed != null && AdFailedToLoad != null) AdFailedToLoad(this, failed); };
             client.closed = () => { if (AdClosed != null) AdClosed(this, EventArgs.Empty); };
         }
         public void LoadAd(AdRequest request) { client.LoadAd(request); }

@@ -6,7 +6,7 @@ using UnityEngine;
 
 namespace OnePF
 {
-    public enum OptionsVerifyMode { VERIFY_EVERYTHING, VERIFY_SKIP, VERIFY_ONLY_KNOWN }
+    public enum OptionsVerifyMode { VERIFY_EVERYTHING }
 
     public class Options
     {
@@ -43,8 +43,7 @@ namespace OnePF
 
     public static class OpenIAB
     {
-        static readonly Dictionary<string, string> skus = new Dictionary<string, string>();
-        public static void mapSku(string sku, string storeName, string storeSku) { skus[storeName + "/" + sku] = storeSku; }
+        public static void mapSku(string sku, string storeName, string storeSku) { }
         public static void init(Options options)
         {
             if (OpenIABEventManager.billingSupportedEvent != null) OpenIABEventManager.billingSupportedEvent();
