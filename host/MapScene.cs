@@ -135,7 +135,7 @@ public static partial class Scenes
         poacher.myNet.gameObject.tag = "CapturesPlayer";
         poacher.myNet.transform.localPosition = new Vector3(2, 2, 0);
         poacher.myNet.GetComponent<BoxCollider2D>().isTrigger = true;
-        GameObject obstacles = Box("Obstacle Area", null, 0, 0, 17.8f, 10, true, "ObstacleArea");
+        GameObject obstacles = Box("Obstacle Area", null, 0, -0.9f, 17.8f, 0.2f, true, "ObstacleArea"); // the eagles' lane: the bird's row
         ObstacleGenerator og = Add<ObstacleGenerator>(obstacles);
         og.obsPrefabs = new List<GameObject> { Eagle() };
         og.startsAtScore = 25;
@@ -290,6 +290,7 @@ public static partial class Scenes
         Add<AudioSource>(eagle);
         ObstacleRunAcrossScreen o = Add<ObstacleRunAcrossScreen>(eagle);
         o.speed = 6f;
+        o.myDirection = ObstacleRunAcrossScreen.Direction.WEST; // from the right, across the screen
         o.defaultAudio = Resources.Load("eagle") as AudioClip;
         o.deathAudio = Resources.Load("hit") as AudioClip;
         o.notifierPrefab = Effect("Eagle Warning");

@@ -238,8 +238,8 @@ public class RunTests
         GameManager.Score = 25; // the eagles come from score 25
         Assert.True(Host.WaitFor(() => UnityEngine.Object.FindObjectOfType(typeof(ObstacleRunAcrossScreen)) != null, 5));
         ObstacleRunAcrossScreen eagle = (ObstacleRunAcrossScreen)UnityEngine.Object.FindObjectOfType(typeof(ObstacleRunAcrossScreen));
-        Host.Wait(0.1f); // its Start places it at the edge of the screen
-        eagle.transform.position = Runs.Player.transform.position;
+        Host.Wait(0.1f); // its Start places it beyond the edge of the screen, in its lane
+        eagle.transform.position = new Vector3(Runs.Player.transform.position.x, eagle.transform.position.y);
         Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.GAMEOVER, 1));
     }
 }
