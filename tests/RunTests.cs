@@ -226,11 +226,22 @@ public class RunTests
     public void TheNetPoachersCatchAndAnEagleEndTheLife()
     {
         Runs.Enter(1);
-        Host.TapEmpty();
-        Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 2));
+        Runs.Go();
         Poacher poacher = (Poacher)UnityEngine.Object.FindObjectOfType(typeof(Poacher));
-        Runs.Player.transform.position = poacher.myNet.transform.position;
-        Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.GAMEOVER, 1));
+        poacher.Appear();
+        Runs.KeepJumping(10); // it walks in and catches: the bird is on its tree while the net is out
+        Assert.True(poacher.myNet.Status && Runs.Player.myState == PlayerCharacter.State.GAMEOVER);
+
+        Runs.Enter(2);
+        Runs.Go();
+        poacher = (Poacher)UnityEngine.Object.FindObjectOfType(typeof(Poacher));
+        Runs.Airborne();
+        Host.Wait(0.2f);
+        Host.TapEmpty(); // a glide, in the air all through the catch
+        poacher.transform.position = poacher.targetMarker.transform.position;
+        poacher.myState = Poacher.State.IDLE;
+        Assert.True(Host.WaitFor(() => Poacher.QuestCatchFail, 2));
+        Assert.NotEqual(PlayerCharacter.State.GAMEOVER, Runs.Player.myState);
 
         Runs.Enter(1);
         Host.TapEmpty();
