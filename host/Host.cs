@@ -129,11 +129,15 @@ public static class Host
         Engine.Frame(FrameTime);
     }
 
-    /// <summary>What the player sees: the active objects by name, with their texts, button states and positions.</summary>
+    /// <summary>What the player sees and hears: the sounds since the previous show, the active objects by name,
+    /// with their texts, button states and positions.</summary>
     public static string Show()
     {
         StringBuilder s = new StringBuilder();
         s.AppendLine("-- " + Scene + " at " + Time.time.ToString("F1", CultureInfo.InvariantCulture) + " s");
+        List<string> heard = AudioSource.Log.FindAll(clip => !clip.StartsWith("(paused) ")); // sound off: none
+        if (heard.Count > 0) s.AppendLine("  heard: " + string.Join(", ", heard));
+        AudioSource.Log.Clear(); // the next show tells what is heard after this one
         foreach (GameObject go in Engine.Objects())
         {
             if (!go.activeInHierarchy || go.transform.lossyScale.x == 0) continue;

@@ -14,6 +14,7 @@ public class SoundTests
         Runs.JumpTrees(1);
         Assert.Contains("gunshot", AudioSource.Log);
         Assert.Contains("jump", AudioSource.Log);
+        Assert.Matches("heard: .*jump", Host.Show());
 
         Runs.Enter(1);
         OptionsManager.SoundOff();
@@ -24,5 +25,6 @@ public class SoundTests
         Assert.DoesNotContain("gunshot", AudioSource.Log);
         Assert.True(AudioListener.pause);
         Assert.Equal(0, PlayerPrefs.GetInt(GameConstants.OPTIONS_AUDIO));
+        Assert.DoesNotContain("heard", Host.Show());
     }
 }
