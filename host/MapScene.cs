@@ -131,17 +131,14 @@ public static partial class Scenes
 
         // The poacher with the net, and the eagles. The net reaches only while the catch clip plays: it
         // swings out over the bird's place on its tree (from where the poacher stops, at level 1 1.8 short
-        // of its mark) and back at the clip's end.
+        // of its mark) and is back once the clip has ended or was cut short.
         Poacher poacher = Poacher(Obj("Poacher Target", null, -6, -2.5f), Obj("Poacher Spawn", null, -11, -2.5f));
         poacher.GetComponent<Animator>().controller.entry = "INVISIBLE";
-        poacher.GetComponent<Animator>().controller.Then("READY CATCH", "CATCH", 0.5f).Event("READY CATCH", "NetOut", 0)
-            .Then("CATCH", "CATCH END", 0.5f).Event("CATCH", "NetBack", 0.5f);
         Add<NetSwing>(poacher.gameObject);
         poacher.myNet.gameObject.tag = "CapturesPlayer";
         poacher.myNet.transform.localPosition = new Vector3(3, 1.6f, 0);
         poacher.myNet.GetComponent<BoxCollider2D>().isTrigger = true;
         poacher.myNet.GetComponent<BoxCollider2D>().size = new Vector2(3, 0.2f);
-        poacher.myNet.GetComponent<BoxCollider2D>().enabled = false;
         GameObject obstacles = Box("Obstacle Area", null, 0, -0.9f, 17.8f, 0.2f, true, "ObstacleArea"); // the eagles' lane: the bird's row
         ObstacleGenerator og = Add<ObstacleGenerator>(obstacles);
         og.obsPrefabs = new List<GameObject> { Eagle() };
@@ -542,9 +539,8 @@ public static partial class Scenes
     }
 }
 
-/// <summary>What the map poacher's catch clip does to its net, called by the clip's animation events.</summary>
+/// <summary>What the map poacher's catch clip does to its net: out while the clip plays.</summary>
 public class NetSwing : MonoBehaviour
 {
-    void NetOut() { GetComponent<Poacher>().myNet.collider2D.enabled = true; }
-    void NetBack() { GetComponent<Poacher>().myNet.collider2D.enabled = false; }
+    void Update() { GetComponent<Poacher>().myNet.collider2D.enabled = GetComponent<Animator>().State == "READY CATCH"; }
 }
