@@ -20,6 +20,10 @@ public static class Host
         Engine.Reset();
         AudioSource.Log.Clear();
         Engine.SceneIndex = Scenes.IndexOf;
+        foreach (Type t in new[] { typeof(Button), typeof(ButtonAudio), typeof(ButtonMapSelect), typeof(ButtonPowerUp),
+                                   typeof(ButtonQuestNotification), typeof(ButtonToggle), typeof(ButtonVideoOfferwall) })
+            Engine.ExecutionOrder[t] = -2; // the buttons read the touch before the scripts that read them
+        Engine.ExecutionOrder[typeof(MenuMain)] = -1;
         Engine.SceneLoader = index =>
         {
             Out.WriteLine("== scene " + index + " \"" + Scenes.Names[index] + "\"");

@@ -4,9 +4,10 @@ using Xunit;
 public class AssistantTests
 {
     [Fact]
-    public void OnAFirstStartTheHintsWaitForTheirInputAndAnEarlyDeathGetsAFreeRevive()
+    public void AskedForAtTheTitleTheHintsWaitForTheirInputAndAnEarlyDeathGetsAFreeRevive()
     {
         Runs.Enter(1, assistant: true);
+        Assert.True(GameAssistant.AssistantWanted);
         Runs.Go();
         Assert.True(Host.WaitFor(() => Runs.Assistant != null && Runs.Assistant.myState == WindowGameAssistant.State.WAIT_FOR_INPUT, 5));
         string hint = GameObject.Find("Assistant Text").GetComponent<TextMesh>().text;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -25,11 +26,13 @@ public class BossTests
         return seen;
     }
 
-    /// <summary>The eagle waits at its place, the bird (which has no power on) that high above its middle.</summary>
+    /// <summary>The eagle waits at its place, less than 3 s after its last attack (it waits 4 s at least), the bird
+    /// (which has no power on) that high above its middle.</summary>
     static bool InReach(float low, float high)
     {
         float above = Runs.Player.transform.position.y - eagle.transform.position.y;
-        return eagle.myState == BossBird.State.IDLE && Runs.Player.ActivePower == PlayerCharacter.PowerUp.NONE && above > low && above < high;
+        float waited = GameManager.GameTimer - (float)typeof(BossBird).GetField("attackTimer", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(eagle);
+        return eagle.myState == BossBird.State.IDLE && Runs.Player.ActivePower == PlayerCharacter.PowerUp.NONE && above > low && above < high && waited < 3;
     }
 
     static int Count(string name)

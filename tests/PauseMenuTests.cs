@@ -57,8 +57,8 @@ public class PauseMenuTests
     public void OptionsTurnSoundAndBackgroundOffForThisAndTheNextRunAndQuitSaves()
     {
         Runs.Enter(1, coins: 7);
-        Runs.Go();
-        Pause();
+        Pause(); // at the title: the run does not start
+        Assert.Null(GameObject.Find("Score"));
         Assert.True(Host.Tap("Button Options"));
         Assert.True(Host.WaitFor(() => GameObject.Find("Window Options(Clone)") != null, 2));
         Host.Wait(0.5f);

@@ -14,7 +14,7 @@ public static class Runs
         Host.Boot();
         Assert.True(Host.WaitFor(() => Host.Scene == "mainmenu", 20));
         GameManager.myGameSaveData.SetGameLevel(level);
-        GameManager.myGameSaveData.SetForcedAssistant(assistant);
+        GameManager.myGameSaveData.SetForcedAssistant(false);
         GameManager.myGameSaveData.SetCoinPurse(coins);
         GameManager.myGameSaveData.SetGemPurse(gems);
         GameManager.myGameSaveData.SetGameExp(exp);
@@ -28,15 +28,14 @@ public static class Runs
         Title(assistant);
     }
 
-    /// <summary>The map's title: the controls overlay's pages, then, without the assistant, its offer declined.</summary>
+    /// <summary>The map's title: the controls overlay's pages, then the assistant's offer, taken or declined.</summary>
     public static void Title(bool assistant = false)
     {
         Host.Wait(1.5f);
         while (GameObject.Find("Controls Overlay(Clone)") != null) { Host.TapEmpty(); Host.Wait(0.3f); } // a page per unlocked control
-        if (assistant) return;
         Assert.True(Host.WaitFor(() => Assistant != null && Assistant.myState == WindowGameAssistant.State.WAIT_FOR_INPUT, 5));
         Host.Wait(0.5f);
-        Assert.True(Host.Tap("Button Assistant Next"));
+        Assert.True(Host.Tap(assistant ? "Button Assistant" : "Button Assistant Next"));
         Assert.True(Host.WaitFor(() => GameManager.listenToInput && GameManager.myState == GameManager.State.TITLE, 5));
     }
 
