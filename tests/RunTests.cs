@@ -159,8 +159,11 @@ public class RunTests
         Assert.True(GameManager.Score >= 3, "score " + GameManager.Score + " trees " + GameManager.TreesPassed);
         Assert.Equal(GameManager.Score, GameObject.Find("Score").GetComponent<TextMesh>().text == "" ? -99 : long.Parse(GameObject.Find("Score").GetComponent<TextMesh>().text));
 
-        // No more taps: the bird falls off the tree and the life ends.
+        // No more taps: the bird lands, falls off the tree past the next one's side (no score), and the life ends.
+        Assert.True(Host.WaitFor(() => Runs.Standing, 2));
+        long score = GameManager.Score;
         Assert.True(Host.WaitFor(() => Runs.Player.myState == PlayerCharacter.State.GAMEOVER, 5));
+        Assert.Equal(score, GameManager.Score);
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.CONTINUE_PROMPT, 3));
     }
 

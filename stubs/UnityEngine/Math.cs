@@ -123,10 +123,6 @@ namespace UnityEngine
         {
             return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
         }
-        public bool Intersects(Bounds o)
-        {
-            return min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y;
-        }
     }
 
     public static class Mathf

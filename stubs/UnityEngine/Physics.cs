@@ -104,12 +104,15 @@ namespace UnityEngine
             return list;
         }
 
+        /// <summary>Whether two shapes share area: shapes that only touch (to within float error) do not.</summary>
         static bool Touch(Collider2D a, Collider2D b)
         {
+            const float slop = 0.001f;
             CircleCollider2D ca = a as CircleCollider2D, cb = b as CircleCollider2D;
             if (ca != null && cb != null)
-                return Vector2.Distance(ca.Center, cb.Center) <= (ca.bounds.extents.x + cb.bounds.extents.x);
-            return a.bounds.Intersects(b.bounds);
+                return Vector2.Distance(ca.Center, cb.Center) < (ca.bounds.extents.x + cb.bounds.extents.x) - slop;
+            Bounds x = a.bounds, y = b.bounds;
+            return x.min.x < y.max.x - slop && x.max.x > y.min.x + slop && x.min.y < y.max.y - slop && x.max.y > y.min.y + slop;
         }
 
         /// <summary>One fixed step: moves the rigidbodies, then sends the trigger messages.</summary>
