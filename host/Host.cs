@@ -60,11 +60,11 @@ public static class Host
         switch (words[0])
         {
             case "wait": Wait(float.Parse(arg, CultureInfo.InvariantCulture)); break;
-            case "tap": if (arg == "") TapEmpty(); else Tap(arg); break;
+            case "tap": if (arg == "") TapEmpty(); else { string[] nth = arg.Split('#'); Tap(nth[0].Trim(), nth.Length > 1 ? int.Parse(nth[1]) : 1); } break;
             case "swipe": Swipe(arg); break;
             case "key": Key(arg); break;
             case "show": Out.Write(Show()); break;
-            default: Out.WriteLine("? commands: wait SECONDS, tap [NAME], swipe up|down|left|right, key S|D|F|Escape, show"); break;
+            default: Out.WriteLine("? commands: wait SECONDS, tap [NAME [#N]], swipe up|down|left|right, key S|D|F|Escape, show"); break;
         }
         return !Engine.QuitRequested;
     }
@@ -84,13 +84,13 @@ public static class Host
         Engine.Frame(FrameTime);
     }
 
-    /// <summary>A touch at the centre of the collider of the active object of that name.</summary>
-    public static bool Tap(string name)
+    /// <summary>A touch at the centre of the collider of the active object of that name (the nth of them).</summary>
+    public static bool Tap(string name, int n = 1)
     {
         foreach (GameObject go in Engine.Objects())
         {
             Collider2D c = go.GetComponent<Collider2D>();
-            if (go.name == name && go.activeInHierarchy && c != null && c.enabled)
+            if (go.name == name && go.activeInHierarchy && c != null && c.enabled && --n == 0)
             {
                 Vector2 p = ToScreen(c.bounds.center);
                 Touch(p, p);

@@ -66,6 +66,10 @@ public class QuestTests
         Assert.True(Host.Tap("Button-Pause"));
         Host.Wait(1);
         LogSection("Button Quests", "Outrun the poacher");
+        Host.Wait(1);
+        Host.Execute("tap Quest Item(Clone) #5");
+        Host.Wait(0.1f);
+        Assert.Equal(4, MenuQuestLog.currentSelection);
         Assert.DoesNotContain("Jump on 20 trees", Log());
         LogSection("Button Locked Quests", "Upgrade your shield");
         LogSection("Button Completed Quests", "Jump on 20 trees");
