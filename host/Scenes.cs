@@ -71,7 +71,7 @@ public static partial class Scenes
         cam.tag = "MainCamera";
         cam.transform.localPosition = new Vector3(0, 0, -10);
         Add<Camera>(cam);
-        Add<AudioSource>(cam);
+        Add<AudioSource>(cam).clip = Resources.Load("music_" + Names[Application.loadedLevel]) as AudioClip;
     }
 
     /// <summary>The screen tint: FADE IN BLACK ends covering the screen, FADE OUT BLACK clears it.</summary>

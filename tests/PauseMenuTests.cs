@@ -76,6 +76,7 @@ public class PauseMenuTests
         Assert.True(Host.Tap("Button Quit"));
         Assert.True(Host.WaitFor(() => Host.Scene == "mainmenu", 12));
         Assert.Equal(7, GameSaveData.LoadFromPlayerPref().GetCoinPurse());
+        Assert.Equal(0, Engine.Errors);
 
         Assert.True(Host.Tap("Button Play"));
         Assert.True(Host.WaitFor(() => Host.Scene == "mapselect"));
