@@ -320,6 +320,7 @@ public class GameManager : UIInputListener
                 inputBeginTimer = 0;
             }
         }
+        else inputBeginTimer = 0; // a touch that ended unread here (a button's) is not held
 
         //Check if timer exceeds inputBeginThreshold
         if (!released && inputBeginTimer != 0 && GameTimer - inputBeginTimer > inputBeginThreshold)

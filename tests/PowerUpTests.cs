@@ -29,11 +29,14 @@ public class PowerUpTests
         Assert.Equal(PlayerCharacter.PowerUp.NONE, pc.ActivePower);
         Assert.Equal(Button.State.COOLDOWN, gm.DashButton.myState);
 
+        Runs.Airborne();
         long coins = GameManager.CoinPurse;
-        Host.Key("F");
+        Assert.True(Host.Tap("Button-Spitoon"));
         Assert.Equal(PlayerCharacter.PowerUp.SPITOON, pc.ActivePower);
         Assert.Equal(coins - PlayerCharacter.powerUp[2].coinCost, GameManager.CoinPurse);
         Assert.NotNull(Object.FindObjectOfType(typeof(ProjectileStraight)));
+        Host.Wait(0.4f);
+        Assert.Equal(PlayerCharacter.State.JUMP_TRAVEL, pc.myState); // the button's touch is no glide
         GameManager.CoinPurse = PlayerCharacter.powerUp[2].coinCost; // the coins left are its cost: still a cooldown
         Runs.KeepJumping(1.5f);
         Assert.Equal(PlayerCharacter.PowerUp.NONE, pc.ActivePower);
