@@ -33,6 +33,8 @@ public class MenuTests
         Assert.True(GameInit.isDone);
         Assert.True(GameInit.firstRunEver);
         Assert.Equal(5, GameManager.myGameSaveData.GetGemPurse());
+        Assert.Equal(0, GameManager.myGameSaveData.GetCoinPurse());
+        Assert.True(GameManager.myGameSaveData.IsForcedAssistant());
         Assert.True(AdEngine.HasAd);
         Assert.True(SocialPlatform.IsOnline);
         Assert.NotEqual("", StringTable.StringById(StringTable.STRING_ID.TXT_COINS));
