@@ -179,8 +179,8 @@ public class GameConstants : MonoBehaviour {
 	public static string FB_SHARE = "FBSHARE";
 	public static string QUEST_RATING = "QUESTRATING";
 	/// <summary>
-	/// Holds a version string compared by CheckQuestRevision with String.Compare, which orders by
-	/// text rather than number.
+	/// Holds a version string compared by CheckQuestRevision with GameSaveData.CompareVersions,
+	/// which orders by number part by part.
 	/// </summary>
 	public static string QUEST_VER = "QUESTVER";
 

@@ -271,7 +271,7 @@ public class GameInit : MonoBehaviour {
     /// </summary>
     public static void CheckQuestRevision()
     {
-        if (String.Compare(PlayerPrefs.GetString(GameConstants.QUEST_VER, string.Empty), GameManager.myGameSaveData.GetQuestVersion()) < 0)
+        if (GameSaveData.CompareVersions(PlayerPrefs.GetString(GameConstants.QUEST_VER, string.Empty), GameManager.myGameSaveData.GetQuestVersion()) < 0)
         {
             QuestManager.DeleteQuestFromCloud();
             PlayerPrefs.SetString(GameConstants.QUEST_VER, GameManager.myGameSaveData.GetQuestVersion());

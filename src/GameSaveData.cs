@@ -314,6 +314,23 @@ public class GameSaveData
 	{
 		return QuestVersion;
 	}
+	// Dotted versions compare part by part as numbers ("1.10" after "1.9"); an empty one comes first.
+	public static int CompareVersions(string a, string b)
+	{
+		string[] x = a.Split('.');
+		string[] y = b.Split('.');
+		for(int i = 0;i<x.Length || i<y.Length;i++)
+		{
+			string p = i<x.Length ? x[i] : string.Empty;
+			string q = i<y.Length ? y[i] : string.Empty;
+			int c = p.Length != q.Length ? p.Length - q.Length : string.CompareOrdinal(p, q);
+			if(c != 0)
+			{
+				return c;
+			}
+		}
+		return 0;
+	}
 
 	/// <summary>
 	/// The decoder must match the one in ToBytes, since both use the platform default encoding.
@@ -636,8 +653,7 @@ public class GameSaveData
 			{
 				local.GemPurse = cloud.GemPurse;
 			}
-			// Ordinal string comparison: "1.10" sorts before "1.9".
-			if(string.Compare(local.QuestVersion, cloud.QuestVersion) < 0)
+			if(CompareVersions(local.QuestVersion, cloud.QuestVersion) < 0)
 			{
 				local.QuestVersion = cloud.QuestVersion;
 			}

@@ -27,6 +27,7 @@ public class PluginTests
         Assert.True(SignIn());
         GameManager.myGameSaveData.SetCoinPurse(1234);
         GameManager.myGameSaveData.SetGameLevel(7);
+        GameManager.myGameSaveData.SetQuestMap(0, "011");
         SocialPlatform.GameSaveState(GameManager.myGameSaveData);
         Assert.True(SocialPlatform.isSaveSuccess);
         Assert.True(GameManager.CloudSaveTriggered); // the flag GameManager.Update pairs with isSaveSuccess
@@ -36,11 +37,15 @@ public class PluginTests
         Start.Restart();
         GameInit.InitializeGameSaveData();
         GameManager.myGameSaveData.SetCoinPurse(2000);
+        GameManager.myGameSaveData.SetQuestMap(0, "1"); // quest flags: the cloud's map 0 is longer, its map 1 empty
+        GameManager.myGameSaveData.SetQuestMap(1, "01");
         Assert.True(SignIn());
         SocialPlatform.LoadState(GameConstants.GameDataIndex);
         Assert.True(SocialPlatform.isLoadingSuccess);
         Assert.Equal(2000, GameManager.myGameSaveData.GetCoinPurse());
         Assert.Equal(7, GameManager.myGameSaveData.GetGameLevel());
+        Assert.Equal("111", GameManager.myGameSaveData.GetQuestMap(0));
+        Assert.Equal("01", GameManager.myGameSaveData.GetQuestMap(1));
         Assert.Equal(2000, GameSaveData.FromString(PlayerPrefs.GetString("GAMESAVE")).GetCoinPurse());
 
         Start.Restart();
