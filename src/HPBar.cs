@@ -24,11 +24,11 @@ public class HPBar : MonoBehaviour {
 				myAnim.SetTrigger(GameConstants.ANIM_STRING_APPEAR);
 			}
 			// Jumps to IDLE at once; the IDLE case disables the animator only after the state
-			// machine is back in an idle-tagged state.
+			// machine is back in an idle-tagged state and no transition is under way.
 			myState = HPBar.State.IDLE;
 			break;
 		case HPBar.State.IDLE:
-			if(animState.IsTag(GameConstants.ANIM_STRING_IDLE))
+			if(animState.IsTag(GameConstants.ANIM_STRING_IDLE) && !myAnim.IsInTransition(0))
 				myAnim.enabled = false;
 			break;
 		case HPBar.State.DAMAGE:

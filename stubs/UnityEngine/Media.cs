@@ -116,6 +116,7 @@ namespace UnityEngine
         public void SetTrigger(string name) { Enter(name); }
         void Enter(string name) { state = name; stateTime = 0; eventFired = false; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) { return new AnimatorStateInfo { state = State }; }
+        public bool IsInTransition(int layer) { return false; } // a trigger enters its state at once
 
         internal void Advance(float dt)
         {
