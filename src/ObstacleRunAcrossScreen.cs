@@ -82,7 +82,7 @@ public class ObstacleRunAcrossScreen : MonoBehaviour {
 			break;
 		case Direction.NORTH:
 			randomPosition = Random.Range(areaCollider.bounds.min.x,areaCollider.bounds.max.x);
-			notifierPos = new Vector3(randomPosition, bottomLeft.y - 0.65f, 0.0f);
+			notifierPos = new Vector3(randomPosition, bottomLeft.y + 0.65f, 0.0f);
 			transform.position = new Vector3(randomPosition, bottomLeft.y - positionMargin, 0.0f);
 			targetPos = new Vector3(transform.position.x, topRight.y + positionMargin, transform.position.z);
 			break;
@@ -110,16 +110,18 @@ public class ObstacleRunAcrossScreen : MonoBehaviour {
 	
 
 	void Update() {
-		// Velocity is captured every paused frame and restored once on resume so motion continues
-		// where it stopped.
+		// Velocity is captured before the first paused frame puts the body to sleep and restored
+		// once on resume so motion continues where it stopped.
 		if (GameManager.Paused) {
+			if (!myRigidBody.IsSleeping())
+				saveVelocity = myRigidBody.velocity;
 			myAnim.enabled = false;
 			myRigidBody.Sleep ();
-			saveVelocity = myRigidBody.velocity;
 			return;
 		} else if (myRigidBody.IsSleeping()) {
 			myRigidBody.WakeUp ();
 			myRigidBody.velocity = saveVelocity;
+			saveVelocity = Vector2.zero;
 		}		
 
 		myAnim.enabled = true;
@@ -136,7 +138,7 @@ public class ObstacleRunAcrossScreen : MonoBehaviour {
 				questpowDashWhileEagle = true;
 			}
 			if (Vector3.Distance(transform.position, targetPos) < 0.1f) {
-				transform.Translate(targetPos);
+				transform.position = targetPos;
 				myState = State.DESTROY;
 				// Counts an avoided eagle only if it reached its target without touching the
 				// player.
@@ -175,6 +177,7 @@ public class ObstacleRunAcrossScreen : MonoBehaviour {
 					myState = State.DIE;
 					break;
 				default:
+					myState = State.DIE;
 					break;
 				}
 			}
