@@ -337,12 +337,13 @@ public class PlayerCharacter : MonoBehaviour
 		
 		if(GameManager.Paused )
 		{
+			// The velocity is saved before the first paused step puts the body to sleep, and
+			// restored on wake-up, so the character resumes with the motion it had when the game
+			// was paused instead of from rest.
+			if(!myRigidBody.IsSleeping())
+				saveVelocity = myRigidBody.velocity;
 			myAnim.enabled = false;
 			myRigidBody.Sleep();
-			// The velocity is saved every paused physics step and restored on wake-up, so the
-			// character resumes with the motion it had when the game was paused instead of from
-			// rest.
-			saveVelocity = myRigidBody.velocity;
 			return;
 		}
 		else
@@ -353,6 +354,7 @@ public class PlayerCharacter : MonoBehaviour
 			{
 				myRigidBody.WakeUp();
 				myRigidBody.velocity = saveVelocity;
+				saveVelocity = Vector2.zero;
 			}
 			myAnim.enabled = true;
 		}
@@ -757,13 +759,14 @@ public class PlayerCharacter : MonoBehaviour
 			}			
 		}
 		// Falling below the camera's bottom edge (measured at Start) kills the character unless it
-		// is invincible.
+		// is invincible; one already dying is only held there.
 		if(myTransform.position.y < floor.y && !invincible)
 		{
 			horizontalSpeed = 0;
 			myRigidBody.gravityScale = 0;
 			myRigidBody.velocity = Vector2.zero;
-			myState = State.DIE;
+			if(myState != State.TAKE_DAMAGE && myState != State.GAMEOVER)
+				myState = State.DIE;
 		}
 	 	
 	} // Update

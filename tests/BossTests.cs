@@ -43,6 +43,16 @@ public class BossTests
     }
 
     [Fact]
+    public void EachFallCostsOneHeartAndOneDeathSting()
+    {
+        Runs.Enter(5, boss: true);
+        Runs.Go();
+        AudioSource.Log.Clear();
+        Assert.True(Host.WaitFor(() => Runs.Player.life == 3 && Runs.Player.ListeningToInput, 30)); // no taps: it falls twice, each time revived
+        Assert.Equal(2, AudioSource.Log.FindAll(clip => clip == "sting").Count);
+    }
+
+    [Fact]
     public void TheEagleComesAfterTenTreesAttacksByPhaseTakesHitsAndCombosAndFallsEndingTheRun()
     {
         Runs.Enter(8, coins: 1000, boss: true);

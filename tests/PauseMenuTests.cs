@@ -16,7 +16,8 @@ public class PauseMenuTests
         Runs.Enter(3);
         Runs.Go();
         Runs.JumpTrees(1);
-        Pause();
+        Runs.Airborne();
+        Pause(); // on the way up
         Assert.True(GameManager.Paused);
         Assert.NotNull(GameObject.Find("Help Page JUMP"));
         Assert.Equal("1/3", Runs.TextOf("Page"));
@@ -51,6 +52,8 @@ public class PauseMenuTests
         Assert.Equal("2", Runs.TextOf("Countdown(Clone)"));
         Assert.True(Host.WaitFor(() => GameManager.myState == GameManager.State.NORMAL, 3));
         Assert.False(GameManager.Paused);
+        Assert.True(Host.WaitFor(() => !Runs.Player.rigidbody2D.IsSleeping(), 1));
+        Assert.True(Runs.Player.rigidbody2D.velocity.y > 0); // the jump goes on where it was paused
     }
 
     [Fact]
