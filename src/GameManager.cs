@@ -256,8 +256,8 @@ public class GameManager : UIInputListener
         // 8.
         UIControlsOverlay.MaxPage = (Level < 9) ? Level : 8;
 
-        //if GameTimer - interstitialTimerStart >= interstitialInterval then show interstitial ad
-        if (GameTimer - interstitialTimerStart >= interstitialInterval || interstitialTimerStart == 0)
+        //if Time.time - interstitialTimerStart >= interstitialInterval then show interstitial ad
+        if (Time.time - interstitialTimerStart >= interstitialInterval || interstitialTimerStart == 0)
         {
             showBannerAd = false;
             showInterstitialAd = true;
@@ -1776,7 +1776,7 @@ public class GameManager : UIInputListener
                 yield return new WaitForSeconds(1f);
             }
 
-            interstitialTimerStart = GameTimer;
+            interstitialTimerStart = Time.time;
             AdEngine.DestroyAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER);
         }
     }
@@ -1865,13 +1865,12 @@ public class GameManager : UIInputListener
         //Level 2 and up has variable tree distance and level 5 even greater distance during the last stage
         if (Level >= 2)
         {
-            // These ifs don't chain, so a later matching assignment replaces an earlier one. The
-            // 70-and-above line is the last to run for any higher score.
+            // The first matching score band, from the highest down, sets the spacing.
             if (Score >= 180 && Level >= 5) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE * 2.0f; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE * 2.0f; }
-            if (Score >= 150 && Level >= 5) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE * 1.50f; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE * 2.0f; }
-            if (Score >= 130) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE * 1.50f; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE; }
-            if (Score >= 100) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE; }
-            if (Score >= 70) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE * 0.85f; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE; }
+            else if (Score >= 150 && Level >= 5) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE * 1.50f; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE * 2.0f; }
+            else if (Score >= 130) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE * 1.50f; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE; }
+            else if (Score >= 100) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE; }
+            else if (Score >= 70) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE * 0.85f; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE; }
             else
                 if (Score >= 50) { treeGenerator.minDistance = GameConstants.MIN_TREE_DISTANCE * 0.85f; treeGenerator.maxDistance = GameConstants.MAX_TREE_DISTANCE * 0.85f; }
                 else

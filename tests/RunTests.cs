@@ -191,6 +191,10 @@ public class RunTests
         Assert.Equal(1, PlayerCharacter.LiftCount);
         Assert.Equal(1, PlayerCharacter.DiveCount);
         Assert.Equal(1, PlayerCharacter.DashCount);
+
+        GameManager.Score = 180; // the last stage's spacing, the widest
+        Engine.Frame(Host.FrameTime);
+        Assert.Equal(GameConstants.MIN_TREE_DISTANCE * 2f, GameObject.Find("Trees").GetComponent<TreeGenerator>().minDistance);
     }
 
     [Fact]
