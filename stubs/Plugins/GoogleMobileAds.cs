@@ -1,7 +1,8 @@
 // Stand-in for the Google Mobile Ads plug-in (BannerView, InterstitialAd, AdRequest, AdSize and the
 // event arguments). No ad network here: a load succeeds on a reachable network, a loaded banner shows until
 // hidden, what is shown is printed, and a shown interstitial is closed on a later frame as a player closing
-// it would.
+// it would. A destroyed banner or interstitial is done with, as the plug-in's Destroy means: it loads no
+// more.
 using System;
 using UnityEngine;
 using GoogleMobileAds.Common;
@@ -28,7 +29,7 @@ namespace GoogleMobileAds.Api
     internal class ConsoleAdClient : IGoogleMobileAdsBannerClient, IGoogleMobileAdsInterstitialClient
     {
         string unit;
-        bool loaded;
+        bool loaded, destroyed;
         internal bool shown;
         internal Action<AdFailedToLoadEventArgs> answer;
         internal Action closed;
@@ -37,6 +38,7 @@ namespace GoogleMobileAds.Api
         public void CreateInterstitialAd(string adUnitId) { unit = adUnitId; }
         public void LoadAd(AdRequest request)
         {
+            if (destroyed) return;
             loaded = Application.internetReachability != NetworkReachability.NotReachable;
             answer(loaded ? null : new AdFailedToLoadEventArgs());
         }
@@ -51,7 +53,7 @@ namespace GoogleMobileAds.Api
             if (shown && loaded) Console.WriteLine("[Ads] banner hidden " + unit);
             shown = false;
         }
-        public void DestroyBannerView() { shown = loaded = false; }
+        public void DestroyBannerView() { shown = loaded = false; destroyed = true; }
         public void ShowInterstitial()
         {
             if (!loaded) return;
@@ -59,7 +61,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             PluginCallbacks.Later(closed);
         }
-        public void DestroyInterstitial() { loaded = false; }
+        public void DestroyInterstitial() { loaded = false; destroyed = true; }
     }
 
     public class BannerView
