@@ -27,13 +27,14 @@ public class AdEngine {
 		public bool isClosed;
 
 		/// <summary>
-		/// After Destroy this interstitial is not recreated, so a later load or show uses the
-		/// destroyed object.
+		/// An interstitial serves one ad: once destroyed it is replaced by a new one for the next
+		/// load.
 		/// </summary>
 		public void HandleInterstitialClosed(object sender, System.EventArgs args) {
 			isLoaded = false;
 			requestOk = false;
 			interstitial.Destroy();
+			interstitial = new InterstitialAd (adUnitID_Interstitial_GameOver);
 			isClosed = true;
 			Debug.Log ("+++++HandleInterstitialClosed+++++");
 		}
@@ -46,6 +47,7 @@ public class AdEngine {
 			Debug.Log ("+++++HandleInterstitialFailedToLoad+++++");
 
 			interstitial.Destroy();
+			interstitial = new InterstitialAd (adUnitID_Interstitial_GameOver);
 		}
 
 		/// <summary>
@@ -66,6 +68,7 @@ public class AdEngine {
 			Debug.Log ("+++++HandleBannerFailedToLoad+++++");
 
 			bannerView.Destroy();
+			bannerView = new BannerView (adUnitID_Banner_GameOver, AdSize.Banner, AdPosition.Bottom);
 		}
 	};
 	/***** END DEFINE AD STRUCT *****/
@@ -220,6 +223,7 @@ public class AdEngine {
 		}
 
 		myAd [(int)type].bannerView.Destroy ();
+		myAd [(int)type].bannerView = new BannerView (adUnitID_Banner_GameOver, AdSize.Banner, AdPosition.Bottom);
 		Debug.Log ("+++++DestroyAdBanner+++++");
 	}
 

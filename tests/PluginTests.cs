@@ -90,7 +90,7 @@ public class PluginTests
         try
         {
             Runs.Enter(1);
-            for (int run = 0; run < 2; run++)
+            for (int run = 0; run < 3; run++)
             {
                 if (run > 0) { Assert.True(Host.Tap("Button Retry")); Runs.Title(); log.GetStringBuilder().Clear(); }
                 Runs.Go();
@@ -99,10 +99,12 @@ public class PluginTests
                 Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT));
                 Host.Wait(3f);
                 Assert.Equal(run == 0, log.ToString().Contains("HandleInterstitialClosed")); // shown, then closed by the player
-                Assert.Equal(run == 1, log.ToString().Contains("HandleBannerLoaded"));
+                Assert.Equal(run > 0, log.ToString().Contains("HandleBannerLoaded")); // the third after a retry destroyed the second's
             }
         }
         finally { Console.SetError(console); }
         Assert.Equal(0, Engine.Errors);
+        AdEngine.LoadAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER); // the closed one's successor loads
+        Assert.True(AdEngine.CheckAdInterstitialIsLoaded(AdEngine.AdType.INTERSTITIAL_GAME_OVER));
     }
 }
