@@ -149,6 +149,7 @@ public class AdEngine {
 		}
 
 		if (!SocialPlatform.CheckInternet ()) {
+			myAd[(int)type].isClosed = true;
 			return;
 		}
 

@@ -106,5 +106,12 @@ public class PluginTests
         Assert.Equal(0, Engine.Errors);
         AdEngine.LoadAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER); // the closed one's successor loads
         Assert.True(AdEngine.CheckAdInterstitialIsLoaded(AdEngine.AdType.INTERSTITIAL_GAME_OVER));
+
+        Start.Restart(); // no ad closed yet; the network drops between the load and the show
+        AdEngine.Initialize();
+        AdEngine.LoadAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER);
+        Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
+        AdEngine.ShowAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER);
+        Assert.True(AdEngine.CheckAdInterstitialIsClosed(AdEngine.AdType.INTERSTITIAL_GAME_OVER)); // a waiting caller goes on
     }
 }
