@@ -123,9 +123,11 @@ public class AdEngine {
 
 		Debug.Log ("+++++LoadAdInterstitial+++++");
 
-		// Handlers are added on every load, so a second load without a close doubles each
-		// callback.
+		// Each handler is taken off before it is added, so a second load without a close adds
+		// none twice.
+		myAd[(int)type].interstitial.AdClosed -= myAd[(int)type].HandleInterstitialClosed;
 		myAd[(int)type].interstitial.AdClosed += myAd[(int)type].HandleInterstitialClosed;
+		myAd [(int)type].interstitial.AdFailedToLoad -= myAd [(int)type].HandleInterstitialFailedToLoad;
 		myAd [(int)type].interstitial.AdFailedToLoad += myAd [(int)type].HandleInterstitialFailedToLoad;
 
 		myAd [(int)type].interstitial.LoadAd (adRequest);
@@ -207,7 +209,9 @@ public class AdEngine {
 
 		Debug.Log ("+++++LoadAdBanner+++++");
 		
+		myAd [(int)type].bannerView.AdLoaded -= myAd [(int)type].HandleBannerLoaded;
 		myAd [(int)type].bannerView.AdLoaded += myAd [(int)type].HandleBannerLoaded;
+		myAd [(int)type].bannerView.AdFailedToLoad -= myAd[(int)type].HandleBannerFailedToLoad;
 		myAd [(int)type].bannerView.AdFailedToLoad += myAd[(int)type].HandleBannerFailedToLoad;
 
 		myAd [(int)type].bannerView.LoadAd (adRequest);
