@@ -69,7 +69,7 @@ public class PokketDemo : MonoBehaviour {
 	/// </summary>
 	public void coinsResponseListener(string coinsEarned1)
 	{
-        print("coins Earned jordan" + coinsEarned);
+        print("coins Earned jordan" + coinsEarned1);
 
         coinsEarned = int.Parse(coinsEarned1);
 	}
@@ -136,7 +136,7 @@ public class PokketDemo : MonoBehaviour {
 			jo = javaClass.CallStatic<AndroidJavaObject> ("instance");
 		}
 		
-		jo.Call("getVideoNonIncent");
+		jo.Call("getVideo");
 		
 	}
 	

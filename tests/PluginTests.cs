@@ -104,6 +104,8 @@ public class PluginTests
         }
         finally { Console.SetError(console); }
         Assert.Equal(0, Engine.Errors);
+        PokketDemo.SharedInstance.GetVideoIncent(); // the incentivised video pays
+        Assert.Equal(PokktManagerHandler.CoinsPerVideo, PokketDemo.SharedInstance.coinsEarned);
         AdEngine.LoadAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER); // the closed one's successor loads
         Assert.True(AdEngine.CheckAdInterstitialIsLoaded(AdEngine.AdType.INTERSTITIAL_GAME_OVER));
 
