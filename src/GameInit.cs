@@ -170,8 +170,8 @@ public class GameInit : MonoBehaviour {
                     AdEngine.Initialize();
                 }
                 
-                // When sign-in is not attempted, the callback is not expected to fire, so the flow
-                // moves straight to WAIT.
+                // When sign-in is not attempted (offline), the callback has already answered false,
+                // so the flow moves straight to WAIT.
                 if (IsOnlineAttempted)
                 {
                     myState = State.STARTDATALOADING;

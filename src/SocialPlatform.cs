@@ -74,6 +74,7 @@ public class SocialPlatform : OnStateLoadedListener
 			if(callback != null)
 			{
 				callback(false);
+				return false;
 			}
 			else
 			{

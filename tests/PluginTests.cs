@@ -15,7 +15,7 @@ public class PluginTests
         List<bool> answers = new List<bool>();
         SocialPlatform.ProcessSignIn(answers.Add);
         Engine.Frame(Frame); // Play Games answers on a later frame
-        Assert.NotEmpty(answers);
+        Assert.Single(answers); // one answer, offline too
         return answers.TrueForAll(a => a);
     }
 
