@@ -109,6 +109,10 @@ public class SocialPlatform : OnStateLoadedListener
 	            if (result.Error != null) 
 				{
 					Debug.Log("FACEBOOK: ERROR"); 
+					if(error != null)
+					{
+						error(result);
+					}
 				}
 				else if (!FB.IsLoggedIn) 
 				{   

@@ -52,6 +52,9 @@ public class PluginTests
         Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
         Assert.False(SignIn());
         Assert.False(SocialPlatform.IsOnline);
+        int failed = 0;
+        SocialPlatform.FacebookSignIn(null, result => failed++);
+        Assert.Equal(1, failed); // the failed login reaches its error callback
     }
 
     [Fact]
