@@ -208,6 +208,7 @@ public class SocialPlatform : OnStateLoadedListener
 
 	public static void Log(string message)
 	{
+		Debug.Log(message);
 	}
 
 	public static void LogException(SystemException ue)
