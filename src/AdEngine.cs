@@ -27,13 +27,14 @@ public class AdEngine {
 		public bool isClosed;
 
 		/// <summary>
-		/// After Destroy this interstitial is not recreated, so a later load or show uses the
-		/// destroyed object.
+		/// An interstitial serves one ad: once destroyed it is replaced by a new one for the next
+		/// load.
 		/// </summary>
 		public void HandleInterstitialClosed(object sender, System.EventArgs args) {
 			isLoaded = false;
 			requestOk = false;
 			interstitial.Destroy();
+			interstitial = new InterstitialAd (adUnitID_Interstitial_GameOver);
 			isClosed = true;
 			Debug.Log ("+++++HandleInterstitialClosed+++++");
 		}
@@ -46,6 +47,7 @@ public class AdEngine {
 			Debug.Log ("+++++HandleInterstitialFailedToLoad+++++");
 
 			interstitial.Destroy();
+			interstitial = new InterstitialAd (adUnitID_Interstitial_GameOver);
 		}
 
 		/// <summary>
@@ -66,6 +68,7 @@ public class AdEngine {
 			Debug.Log ("+++++HandleBannerFailedToLoad+++++");
 
 			bannerView.Destroy();
+			bannerView = new BannerView (adUnitID_Banner_GameOver, AdSize.Banner, AdPosition.Bottom);
 		}
 	};
 	/***** END DEFINE AD STRUCT *****/
@@ -120,9 +123,11 @@ public class AdEngine {
 
 		Debug.Log ("+++++LoadAdInterstitial+++++");
 
-		// Handlers are added on every load, so a second load without a close doubles each
-		// callback.
+		// Each handler is taken off before it is added, so a second load without a close adds
+		// none twice.
+		myAd[(int)type].interstitial.AdClosed -= myAd[(int)type].HandleInterstitialClosed;
 		myAd[(int)type].interstitial.AdClosed += myAd[(int)type].HandleInterstitialClosed;
+		myAd [(int)type].interstitial.AdFailedToLoad -= myAd [(int)type].HandleInterstitialFailedToLoad;
 		myAd [(int)type].interstitial.AdFailedToLoad += myAd [(int)type].HandleInterstitialFailedToLoad;
 
 		myAd [(int)type].interstitial.LoadAd (adRequest);
@@ -146,6 +151,7 @@ public class AdEngine {
 		}
 
 		if (!SocialPlatform.CheckInternet ()) {
+			myAd[(int)type].isClosed = true;
 			return;
 		}
 
@@ -203,7 +209,9 @@ public class AdEngine {
 
 		Debug.Log ("+++++LoadAdBanner+++++");
 		
+		myAd [(int)type].bannerView.AdLoaded -= myAd [(int)type].HandleBannerLoaded;
 		myAd [(int)type].bannerView.AdLoaded += myAd [(int)type].HandleBannerLoaded;
+		myAd [(int)type].bannerView.AdFailedToLoad -= myAd[(int)type].HandleBannerFailedToLoad;
 		myAd [(int)type].bannerView.AdFailedToLoad += myAd[(int)type].HandleBannerFailedToLoad;
 
 		myAd [(int)type].bannerView.LoadAd (adRequest);
@@ -220,6 +228,7 @@ public class AdEngine {
 		}
 
 		myAd [(int)type].bannerView.Destroy ();
+		myAd [(int)type].bannerView = new BannerView (adUnitID_Banner_GameOver, AdSize.Banner, AdPosition.Bottom);
 		Debug.Log ("+++++DestroyAdBanner+++++");
 	}
 

@@ -74,6 +74,7 @@ public class SocialPlatform : OnStateLoadedListener
 			if(callback != null)
 			{
 				callback(false);
+				return false;
 			}
 			else
 			{
@@ -108,6 +109,10 @@ public class SocialPlatform : OnStateLoadedListener
 	            if (result.Error != null) 
 				{
 					Debug.Log("FACEBOOK: ERROR"); 
+					if(error != null)
+					{
+						error(result);
+					}
 				}
 				else if (!FB.IsLoggedIn) 
 				{   
@@ -203,6 +208,7 @@ public class SocialPlatform : OnStateLoadedListener
 
 	public static void Log(string message)
 	{
+		Debug.Log(message);
 	}
 
 	public static void LogException(SystemException ue)

@@ -15,7 +15,7 @@ public class PluginTests
         List<bool> answers = new List<bool>();
         SocialPlatform.ProcessSignIn(answers.Add);
         Engine.Frame(Frame); // Play Games answers on a later frame
-        Assert.NotEmpty(answers);
+        Assert.Single(answers); // one answer, offline too
         return answers.TrueForAll(a => a);
     }
 
@@ -52,6 +52,9 @@ public class PluginTests
         Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
         Assert.False(SignIn());
         Assert.False(SocialPlatform.IsOnline);
+        int failed = 0;
+        SocialPlatform.FacebookSignIn(null, result => failed++);
+        Assert.Equal(1, failed); // the failed login reaches its error callback
     }
 
     [Fact]
@@ -90,7 +93,7 @@ public class PluginTests
         try
         {
             Runs.Enter(1);
-            for (int run = 0; run < 2; run++)
+            for (int run = 0; run < 3; run++)
             {
                 if (run > 0) { Assert.True(Host.Tap("Button Retry")); Runs.Title(); log.GetStringBuilder().Clear(); }
                 Runs.Go();
@@ -99,10 +102,21 @@ public class PluginTests
                 Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT));
                 Host.Wait(3f);
                 Assert.Equal(run == 0, log.ToString().Contains("HandleInterstitialClosed")); // shown, then closed by the player
-                Assert.Equal(run == 1, log.ToString().Contains("HandleBannerLoaded"));
+                Assert.Equal(run > 0, log.ToString().Contains("HandleBannerLoaded")); // the third after a retry destroyed the second's
             }
         }
         finally { Console.SetError(console); }
         Assert.Equal(0, Engine.Errors);
+        PokketDemo.SharedInstance.GetVideoIncent(); // the incentivised video pays
+        Assert.Equal(PokktManagerHandler.CoinsPerVideo, PokketDemo.SharedInstance.coinsEarned);
+        AdEngine.LoadAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER); // the closed one's successor loads
+        Assert.True(AdEngine.CheckAdInterstitialIsLoaded(AdEngine.AdType.INTERSTITIAL_GAME_OVER));
+
+        Start.Restart(); // no ad closed yet; the network drops between the load and the show
+        AdEngine.Initialize();
+        AdEngine.LoadAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER);
+        Environment.SetEnvironmentVariable("GAME_OFFLINE", "1");
+        AdEngine.ShowAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER);
+        Assert.True(AdEngine.CheckAdInterstitialIsClosed(AdEngine.AdType.INTERSTITIAL_GAME_OVER)); // a waiting caller goes on
     }
 }
