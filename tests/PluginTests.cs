@@ -93,24 +93,23 @@ public class PluginTests
         try
         {
             Runs.Enter(1);
-            for (int run = 0; run < 3; run++)
+            for (int run = 0; run < 4; run++)
             {
+                if (run == 3) Host.Wait(600f); // the interstitial's interval, ten minutes, passes on the game over screen
                 if (run > 0) { Assert.True(Host.Tap("Button Retry")); Runs.Title(); log.GetStringBuilder().Clear(); }
                 Runs.Go();
                 Runs.DieToThePrompt();
                 Assert.True(Host.Tap("Button Skip"));
                 Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT));
                 Host.Wait(3f);
-                Assert.Equal(run == 0, log.ToString().Contains("HandleInterstitialClosed")); // shown, then closed by the player
-                Assert.Equal(run > 0, log.ToString().Contains("HandleBannerLoaded")); // the third after a retry destroyed the second's
+                Assert.Equal(run == 0 || run == 3, log.ToString().Contains("HandleInterstitialClosed")); // shown, then closed by the player
+                Assert.Equal(run == 1 || run == 2, log.ToString().Contains("HandleBannerLoaded")); // the third after a retry destroyed the second's
             }
         }
         finally { Console.SetError(console); }
         Assert.Equal(0, Engine.Errors);
         PokketDemo.SharedInstance.GetVideoIncent(); // the incentivised video pays
         Assert.Equal(PokktManagerHandler.CoinsPerVideo, PokketDemo.SharedInstance.coinsEarned);
-        AdEngine.LoadAdInterstitial(AdEngine.AdType.INTERSTITIAL_GAME_OVER); // the closed one's successor loads
-        Assert.True(AdEngine.CheckAdInterstitialIsLoaded(AdEngine.AdType.INTERSTITIAL_GAME_OVER));
 
         Start.Restart(); // no ad closed yet; the network drops between the load and the show
         AdEngine.Initialize();
