@@ -167,16 +167,17 @@ public class QuestManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Builds the map string only when none exists yet, one '0' per quest, so saved progress is
-    /// never overwritten. Example: 5 quests gives "00000".
+    /// Builds the map string with one '0' per quest, or pads one saved when the map had fewer
+    /// quests, so saved progress is never overwritten. Example: 5 quests gives "00000", and a
+    /// saved "01" becomes "01000".
     /// </summary>
     public void CreateQuestStatusForMap(int mapIndex, int totalQuest)
     {
-        if (GameManager.myGameSaveData.GetQuestMap(mapIndex).Length == 0)
+        if (GameManager.myGameSaveData.GetQuestMap(mapIndex).Length < totalQuest)
         {
             // init map quests data
-            string questmap = "";
-            for (int i = 0; i < totalQuest; i++)
+            string questmap = GameManager.myGameSaveData.GetQuestMap(mapIndex);
+            for (int i = questmap.Length; i < totalQuest; i++)
             {
                 questmap = questmap + "0";
             }

@@ -86,5 +86,15 @@ public class QuestTests
         Assert.True(Host.Tap("Button Skip"));
         Assert.True(Runs.PastQuests(() => GameManager.myState == GameManager.State.GAME_OVER_WAIT));
         Assert.Equal('1', SavedQuests[Slot(ID.DODGEEAGLE)]);
+
+        // A save from when the map had fewer quests: its string grows, its progress kept.
+        GameManager.myGameSaveData.SetQuestMap(0, "01");
+        GameManager.SaveGame();
+        Start.Restart();
+        MenuTests.StartAt("mapselect");
+        Assert.True(Host.Tap("Button Level 1"));
+        Assert.True(Host.WaitFor(() => Host.Scene == "Map01"));
+        Runs.Title();
+        Assert.Equal("01".PadRight(QuestManager.QuestListTotal.Count, '0'), GameManager.myGameSaveData.GetQuestMap(0));
     }
 }
