@@ -48,7 +48,7 @@ public class UIScrollableList : UIInputListener {
 				targetPos = new Vector3(transform.localPosition.x, 0, transform.localPosition.z);
 
 			if (targetPos.y > scrollItemPosIncrement * (itemCount-2))
-				targetPos = Vector3.up * (scrollItemPosIncrement * (itemCount-2));
+				targetPos = new Vector3(transform.localPosition.x, scrollItemPosIncrement * (itemCount-2), transform.localPosition.z);
 
 			// Moves 5% of the remaining distance each frame and snaps to the target once within
 			// 0.1 units.
