@@ -62,6 +62,7 @@ public class WindowGameAssistant : UIInputListener {
 	private float timer = 0.0f;
 	private float curTime = 0.0f;
 	private float inputTimer = 0.0f;
+	private float inputRealTime = 0.0f;
 
 	private string animTag;
 
@@ -221,6 +222,7 @@ public class WindowGameAssistant : UIInputListener {
 				// taken as the answer.
 				Status = InputStatus.RELEASED;
 				inputTimer = Time.time;
+				inputRealTime = Time.realtimeSinceStartup;
 			}
 			break;	
 
@@ -257,9 +259,9 @@ public class WindowGameAssistant : UIInputListener {
 			}
 			if (aInfo.IsTag(animTag)) {				
 				ManageTimeDistortion();
-				// With timeScale 1 and inputTimer 10, the wait ends once Time.time passes 11.5; a
-				// smaller time scale shrinks the subtracted term and ends it sooner.
-				if ((Time.time - (inputTimer * Time.timeScale)) > 1.5f) {
+				// Real time, so a slowed window waits as long: with inputRealTime 10, the wait ends
+				// once realtimeSinceStartup passes 11.5, whatever the time scale.
+				if ((Time.realtimeSinceStartup - inputRealTime) > 1.5f) {
 					myState = State.WAIT_FOR_INPUT;
 					if (requiredInput == RequiredInput.EXTERNAL_BUTTON) {
 						buttonRequired.Unlock();	

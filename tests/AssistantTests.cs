@@ -17,6 +17,17 @@ public class AssistantTests
         Host.TapEmpty();
         Assert.True(Host.WaitFor(() => Runs.Assistant == null || Runs.Assistant.myState != WindowGameAssistant.State.WAIT_FOR_INPUT, 2));
 
+        // Each hint's tap also jumps; tree 3's hint slows time and takes the tap after 1.5 s.
+        Assert.True(Host.WaitFor(() =>
+        {
+            if (Time.timeScale < 1) return true;
+            if (Runs.Assistant != null && Runs.Assistant.myState == WindowGameAssistant.State.WAIT_FOR_INPUT) Host.TapEmpty();
+            return false;
+        }, 20));
+        Host.Wait(0.8f);
+        Assert.Equal(WindowGameAssistant.State.IDLE, Runs.Assistant.myState);
+        Assert.True(Host.WaitFor(() => Runs.Assistant.myState == WindowGameAssistant.State.WAIT_FOR_INPUT, 1));
+
         // An early death: the assistant offers a free revive and waits for the tap.
         Runs.Enter(1);
         Runs.Go();

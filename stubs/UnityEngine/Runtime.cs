@@ -8,15 +8,16 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float time, deltaTime;
+        public static float time, deltaTime, realtimeSinceStartup;
         public static float timeScale = 1f;
         public static float fixedDeltaTime = 0.02f;
         internal static void Advance(float dt)
         {
             deltaTime = dt * timeScale;
             time += deltaTime;
+            realtimeSinceStartup += dt;
         }
-        internal static void Reset() { time = deltaTime = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
+        internal static void Reset() { time = deltaTime = realtimeSinceStartup = 0; timeScale = 1f; fixedDeltaTime = 0.02f; }
     }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended }
