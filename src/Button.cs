@@ -180,9 +180,9 @@ public class Button : MonoBehaviour
 				Vector3 touchPos = Camera.main.ScreenToWorldPoint(touch.position);
 				newTouchPos = new Vector2(touchPos.x, touchPos.y);
 
-				// Release outside the button cancels the press but still restores the default
-				// look.
-				if(this.collider2D == Physics2D.OverlapPoint(newTouchPos, 1<<this.gameObject.layer))
+				// Release outside the button, or of a touch begun elsewhere, cancels the press but
+				// still restores the default look.
+				if(marked && this.collider2D == Physics2D.OverlapPoint(newTouchPos, 1<<this.gameObject.layer))
 				{
 					Press();
 				}
