@@ -59,6 +59,7 @@ public class GameAssistant : MonoBehaviour
 	int fallCount;
 	bool checkPlayerElevation;
 	bool showFallWarning;
+	bool fallKeepsLock;
 	Transform playerTransform;
 	int jumpCount;
 	float jumpTimer;
@@ -251,7 +252,8 @@ public class GameAssistant : MonoBehaviour
 						HideAssistant ();
 						ShowAssistant (StringTable.STRING_ID.TXT_ASSISTANT_AIRLIFT, WindowGameAssistant.RequiredInput.SWIPE_UP, WindowGameAssistant.TimeDistortion.STOP,true,true, WindowGameAssistant.Position.BOTTOM);
 						// The power buttons stay locked while the swipe-up warning is up, so the
-						// only way out is the requested gesture.
+						// only way out is the requested gesture; a lesson's lock outlasts it.
+						fallKeepsLock = buttonShield.Locked || buttonPowerDash.Locked || buttonSpitoon.Locked;
 						buttonShield.Lock (false, false);
 						buttonPowerDash.Lock (false, false);
 						buttonSpitoon.Lock (false, false);
@@ -261,9 +263,11 @@ public class GameAssistant : MonoBehaviour
 				case State.WAIT_FOR_WINDOW:
 					if (CheckAssistantClosed ()) {
 						gameManager.mainMenu.gameObject.SetActive (true);
-						buttonShield.Unlock ();
-						buttonPowerDash.Unlock ();
-						buttonSpitoon.Unlock ();
+						if (!fallKeepsLock) {
+							buttonShield.Unlock ();
+							buttonPowerDash.Unlock ();
+							buttonSpitoon.Unlock ();
+						}
 						buttonQNotification.Listen = true;
 						HideAssistant ();
 						myState = State.IDLE;
