@@ -616,6 +616,8 @@ public class GameAssistant : MonoBehaviour
 						if (sR) {
 							sR.color = Color.white;
 						}
+						// Step 8 waits for a jump after this close, not the one that reached tree 1.
+						jumpCount = 0;
 					}
 				}
 				break;
