@@ -85,6 +85,7 @@ public class WindowChallengeComplete : MonoBehaviour {
 	}
 
 	public void Hide() {
+		isClosed = true;
 		myState = State.DISAPPEAR;
 		Value = Message.CLOSE;
 	}

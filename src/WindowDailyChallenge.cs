@@ -104,6 +104,7 @@ public class WindowDailyChallenge : MonoBehaviour {
 	}
 
 	public void Hide() {
+		isClosed = true;
 		myState = State.DISAPPEAR;
 		Value = Message.CLOSE;
 	}
