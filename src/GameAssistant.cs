@@ -15,7 +15,7 @@ public class GameAssistant : MonoBehaviour
 	/// This is this object's own transform, so its world height is the fall line; move the object
 	/// to move the line.
 	/// </summary>
-	Transform fallTreshold;
+	Transform fallThreshold;
 	WindowGameAssistant wga;
 
 	public enum State
@@ -86,7 +86,7 @@ public class GameAssistant : MonoBehaviour
 		// playerCharacter, gameManager and buttonQNotification must be assigned before Start, or
 		// these reads throw.
 		playerTransform = playerCharacter.transform;
-		fallTreshold = transform;
+		fallThreshold = transform;
 		checkPlayerElevation = true;
 
 		// Get buttons
@@ -175,13 +175,13 @@ public class GameAssistant : MonoBehaviour
 	/// false neither restore time on close nor listen to the player. pos defaults to the enum's
 	/// zero value.
 	/// </summary>
-	void ShowAssistant (StringTable.STRING_ID textId, WindowGameAssistant.RequiredInput ri, WindowGameAssistant.TimeDistortion t, bool restoreTimeAtClose = true, bool hideMainMenu = true, WindowGameAssistant.Position pos = 0, Button buttonRequired = null)
+	void ShowAssistant (StringTable.STRING_ID textId, WindowGameAssistant.RequiredInput requiredInput, WindowGameAssistant.TimeDistortion timeDistortion, bool restoreTimeAtClose = true, bool hideMainMenu = true, WindowGameAssistant.Position pos = 0, Button buttonRequired = null)
 	{
 		GameObject window = Instantiate (windowPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 		wga = window.GetComponent<WindowGameAssistant> ();
 		wga.SetText (textId);
-		wga.SetRequiredInput (ri);
-		wga.SetTimeDistortion (t, restoreTimeAtClose);
+		wga.SetRequiredInput (requiredInput);
+		wga.SetTimeDistortion (timeDistortion, restoreTimeAtClose);
 		wga.SetPosition (pos);
 		wga.SetListenToPlayer (restoreTimeAtClose);
 		if (buttonRequired) {
@@ -205,15 +205,15 @@ public class GameAssistant : MonoBehaviour
 	/// </summary>
 	bool CheckAssistantClosed ()
 	{
-		bool t = true;
+		bool closed = true;
 		if (wga) {
 			if (wga.GetMessage (WindowGameAssistant.Message.NEXT)) {
-				t = true;
+				closed = true;
 			} else {
-				t = false;
+				closed = false;
 			}
 		}
-		return t;
+		return closed;
 	}
 
 	/// <summary>
@@ -222,12 +222,12 @@ public class GameAssistant : MonoBehaviour
 	/// </summary>
 	bool AssistFall ()
 	{
-		bool t = false;
+		bool warningPending = false;
 		if (GameManager.Level < 3) {
-			return t;
+			return warningPending;
 		}
 		if (GameManager.myState == GameManager.State.NORMAL) {
-			if (playerTransform.position.y < fallTreshold.position.y) {
+			if (playerTransform.position.y < fallThreshold.position.y) {
 				if (fallCount < 2) {
 					// Edge trigger: the flag is re-armed only once the player is back above the
 					// line, so one dip below gives one warning, not one per frame.
@@ -245,7 +245,7 @@ public class GameAssistant : MonoBehaviour
 				checkPlayerElevation = true;
 			}
 			if (showFallWarning) {
-				t = true;
+				warningPending = true;
 				switch (myState) {
 				case State.IDLE:
 					if (GameManager.myState == GameManager.State.NORMAL) {
@@ -278,7 +278,7 @@ public class GameAssistant : MonoBehaviour
 				}
 			}
 		}
-		return t;
+		return warningPending;
 	}
 
 	/// <summary>
@@ -287,7 +287,7 @@ public class GameAssistant : MonoBehaviour
 	/// </summary>
 	bool AssistReminder ()
 	{
-		bool t = false;
+		bool assistantAccepted = false;
 		if (GameManager.myState == GameManager.State.TITLE && UIControlsOverlay.StartPage == UIControlsOverlay.PageID.NONE) {
 			// Game input is blocked for as long as the reminder is up; both exit branches turn it
 			// back on.
@@ -314,21 +314,21 @@ public class GameAssistant : MonoBehaviour
 					buttonQNotification.Listen = true;
 					HideAssistant ();
 					myState = State.IDLE;
-					t = true;
+					assistantAccepted = true;
 					GameManager.listenToInput = true;
 				} else if (wga.GetMessage (WindowGameAssistant.Message.NEXT)) {
 					gameManager.mainMenu.gameObject.SetActive (true);
 					buttonQNotification.Listen = true;
 					HideAssistant ();
 					myState = State.IDLE;
-					t = false;
+					assistantAccepted = false;
 					GameManager.listenToInput = true;
 					AssistantAsk = false;
 				}
 				break;
 			}
 		}
-		return t;
+		return assistantAccepted;
 	}
 
 	/// <summary>
@@ -337,15 +337,15 @@ public class GameAssistant : MonoBehaviour
 	/// </summary>
 	bool AssistPlayerDied ()
 	{
-		bool t = false;
+		bool deathHandled = false;
 		// During the death animation any hint is dropped and the flow reset, so after a revive
 		// each flow starts from IDLE.
 		if (playerCharacter.myState == PlayerCharacter.State.DIE) {
 			HideAssistant ();
 			myState = State.IDLE;
-			t = true;
+			deathHandled = true;
 		} else if (playerCharacter.myState == PlayerCharacter.State.GAMEOVER && playerDeathCount < 2) {
-			t = true;
+			deathHandled = true;
 			switch (myState) {
 			case State.IDLE:
 				if (GameManager.myState == GameManager.State.NORMAL) {
@@ -367,7 +367,7 @@ public class GameAssistant : MonoBehaviour
 				break;
 			}
 		}
-		return t;
+		return deathHandled;
 	}
 
 	/// <summary>
