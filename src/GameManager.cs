@@ -451,7 +451,7 @@ public class GameManager : UIInputListener
         wt = hw.GetComponent<WindowTutorial>();
         wt.Initialize();
         wt.SetDefaultPage(defaultPage);
-        wt.SetCloseButtonVisibe(hasCloseButton);
+        wt.SetCloseButtonVisible(hasCloseButton);
         if (wgo != null) wgo.Hide();
         wt.SetMaxPage(Level);        
         wt.Activate();        

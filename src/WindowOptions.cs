@@ -50,7 +50,7 @@ public class WindowOptions : MonoBehaviour {
 		Destroy (gameObject);
 	}
 	
-	public void SetCloseButtonVisibe (bool val) {
+	public void SetCloseButtonVisible (bool val) {
 		if (val) {
 			exitButton.SetActive(true);	
 		}

@@ -75,7 +75,7 @@ public class WindowTutorial : MonoBehaviour
 		
 	}
 
-	public void SetCloseButtonVisibe(bool val)
+	public void SetCloseButtonVisible(bool val)
 	{
 		// True leaves only the close button; false shows navigation and the video offers instead.
 		if(val)
