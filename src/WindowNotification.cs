@@ -48,24 +48,24 @@ public class WindowNotification : UIInputListener {
 		
 	private ButtonActive ActiveButton;
 	
-	public void SetTextMessage (string s) {
-		myText.text = s;
+	public void SetTextMessage (string text) {
+		myText.text = text;
 	}
 	
 	/// <summary>
 	/// Hides both buttons first so at most one is ever shown.
 	/// </summary>
-	public void SetButtonActive (ButtonActive b) {
+	public void SetButtonActive (ButtonActive button) {
 		
-		ActiveButton = b;
+		ActiveButton = button;
 		hintButton.SetActive (false);
 		nextButton.SetActive (false);
 		
 		
-		if (b == ButtonActive.NEXT) {
+		if (button == ButtonActive.NEXT) {
 			nextButton.SetActive (true);	
 		}
-		else if (b == ButtonActive.HINT) {
+		else if (button == ButtonActive.HINT) {
 			hintButton.SetActive (true);
 		}
 		
@@ -73,9 +73,9 @@ public class WindowNotification : UIInputListener {
 	}
 	
 	/// <summary>
-	/// Shows the hint button despite its name.
+	/// Shows the hint button.
 	/// </summary>
-	public void ShowNextButton () {				
+	public void ShowHintButton () {				
 		hintButton.SetActive (true);		
 	}
 	
