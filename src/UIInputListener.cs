@@ -81,7 +81,7 @@ public class UIInputListener : MonoBehaviour {
 	private Vector2 newTouchPos;
 	private Vector2 oldTouchPos;
 
-	private const float touchMoveTreshold = 0.01f;
+	private const float touchMoveThreshold = 0.01f;
 
 	private Touch touch;
 }
