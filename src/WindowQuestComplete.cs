@@ -118,12 +118,12 @@ public class WindowQuestComplete : MonoBehaviour {
 
 
 
-				AnimatorStateInfo aInfo2 = checkBox.GetCurrentAnimatorStateInfo(0);		
-				if (aInfo2.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_INVISIBLE)) {
+				AnimatorStateInfo checkBoxInfo = checkBox.GetCurrentAnimatorStateInfo(0);		
+				if (checkBoxInfo.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_INVISIBLE)) {
 				
 					checkBox.SetTrigger(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_APPEAR);
 				}
-				else if (aInfo2.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_IDLE)) {					
+				else if (checkBoxInfo.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_IDLE)) {					
 					// Measured on the game timer, so a paused game holds the checkbox on screen
 					// longer.
 					checkBoxTimer = GameManager.GameTimer;
