@@ -29,11 +29,9 @@ public class WindowMapLocked : MonoBehaviour {
 		// without it throws on index 1.
 		char[] delimiterChars = { '~' };
 		
-		string tmpMessage = StringTable.StringById(messageId);
+		string[] messageParts = StringTable.StringById(messageId).Split (delimiterChars);
 		
-		string[] tmpStatement = tmpMessage.Split (delimiterChars);
-		
-		message.text = StringTable.Wrap (tmpStatement[0] + reqLevel + tmpStatement[1], 23);
+		message.text = StringTable.Wrap (messageParts[0] + reqLevel + messageParts[1], 23);
 		
 		Value = Message.NONE;
 
