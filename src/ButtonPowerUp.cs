@@ -12,12 +12,12 @@ public class ButtonPowerUp : Button {
 	public bool InsufficientCoin {get; set;}
 
 	/// <summary>
-	/// c is the cooldown length in GameTimer units; the button goes DISABLED first and switches to
+	/// duration is the cooldown length in GameTimer units; the button goes DISABLED first and switches to
 	/// COOLDOWN on its next Update.
 	/// </summary>
-	public void EnterCooldownState(float c)
+	public void EnterCooldownState(float duration)
 	{
-		cdTime = c;
+		cdTime = duration;
 		this.cooldownMeter.renderer.material.SetFloat("_Cutoff", 0.1f);
 		cdValue = 1f;
 		cdStart = GameManager.GameTimer;
