@@ -117,11 +117,11 @@ public class WindowGameAssistant : UIInputListener {
 		text = StringTable.StringById(textId, 27);
 		textDisplay.text = text;
 	}
-	public void SetListenToPlayer(bool v) {
-		listenToPlayerInput = v;
+	public void SetListenToPlayer(bool listen) {
+		listenToPlayerInput = listen;
 	}
-	public void SetTimeDistortion(TimeDistortion t, bool restore) {
-		timeDistortion = t;
+	public void SetTimeDistortion(TimeDistortion distortion, bool restore) {
+		timeDistortion = distortion;
 		restoreTime = restore;
 	}
 	
@@ -129,12 +129,12 @@ public class WindowGameAssistant : UIInputListener {
 		defaultPos = pos;
 	}
 	
-	public void SetRequiredButton (Button b) {
-		buttonRequired = b;
+	public void SetRequiredButton (Button button) {
+		buttonRequired = button;
 	}
 		
-	public void SetRequiredInput (RequiredInput r) {
-		requiredInput = r;
+	public void SetRequiredInput (RequiredInput input) {
+		requiredInput = input;
 	}
 
 	void Start () {
