@@ -69,7 +69,7 @@ public class UILevelUp : MonoBehaviour {
 		}
 	}
 
-	public void SetText(string t) {
-		newLeveltext.text = t;
+	public void SetText(string text) {
+		newLeveltext.text = text;
 	}
 }

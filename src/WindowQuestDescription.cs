@@ -21,14 +21,14 @@ public class WindowQuestDescription : UIWindowListItem
 	public Sprite spriteCheck;
 
 //---=== METHODS ===---
-	public void SetIndicatorIcon(Type t)
+	public void SetIndicatorIcon(Type type)
 	{
-		if(t == Type.COMPLETED)
+		if(type == Type.COMPLETED)
 		{
 			indicatorBackground.enabled = true;
 			indicatorIcon.sprite = spriteCheck;
 		}
-		else if(t == Type.LOCKED)
+		else if(type == Type.LOCKED)
 		{
 			indicatorBackground.enabled = true;
 			indicatorIcon.sprite = spriteLock;

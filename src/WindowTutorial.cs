@@ -26,13 +26,13 @@ public class WindowTutorial : MonoBehaviour
 	int maxPage = 5;
 
 //---=== METHODS ===---
-	public void SetMaxPage(int p)
+	public void SetMaxPage(int pageCount)
 	{
 		// Capped at 5, the number of PageId entries; smaller and negative values pass through
 		// unchanged.
-		if(p > 5)
-			p = 5;
-		maxPage = p;
+		if(pageCount > 5)
+			pageCount = 5;
+		maxPage = pageCount;
 	}
 	public bool GetMessage(Message compare)
 	{
@@ -62,11 +62,11 @@ public class WindowTutorial : MonoBehaviour
 		buttonFreeGems.Unlock();
 	}
 
-	public void SetDefaultPage(PageId p)
+	public void SetDefaultPage(PageId page)
 	{
 		// The PageId ordinal is the index into pages, so pages must follow PageId order: JUMP is
 		// 0, DIVE is 4.
-		currentPage = System.Convert.ToInt32(p);
+		currentPage = System.Convert.ToInt32(page);
 		foreach(GameObject go in pages)
 		{
 			go.SetActive(false);
