@@ -20,7 +20,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void J18_CloudSaveComesBackOnALaterStartAndOfflineSignInFails()
+    public void CloudSaveComesBackOnALaterStartAndOfflineSignInFails()
     {
         Start.Install();
         GameInit.InitializeGameSaveData();
@@ -58,7 +58,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void J13_StorePurchaseCreditsNothingAPaidOneAddsGemsSavesAndIsConsumed()
+    public void StorePurchaseCreditsNothingAPaidOneAddsGemsSavesAndIsConsumed()
     {
         Start.Install();
         GameInit.InitializeGameSaveData();
@@ -85,7 +85,7 @@ public class PluginTests
     }
 
     [Fact]
-    public void J19_TheFirstGameOverShowsTheInterstitialALaterOneTheBanner()
+    public void TheFirstGameOverShowsTheInterstitialALaterOneTheBanner()
     {
         TextWriter console = Console.Error;
         StringWriter log = new StringWriter(); // what the game's AdEngine logs
