@@ -178,7 +178,7 @@ namespace UnityEngine
     {
         public float orthographicSize = 5f;
         public float nearClipPlane = 0.3f;
-        public float aspect { get { return Aspect; } }
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
         public static Camera main
         {
             get
@@ -192,11 +192,10 @@ namespace UnityEngine
                 return null;
             }
         }
-        float Aspect { get { return (float)Screen.width / Screen.height; } }
         public Vector3 ViewportToWorldPoint(Vector3 v)
         {
             Vector3 p = transform.position;
-            return new Vector3(p.x + (v.x - 0.5f) * 2f * orthographicSize * Aspect, p.y + (v.y - 0.5f) * 2f * orthographicSize, p.z + v.z);
+            return new Vector3(p.x + (v.x - 0.5f) * 2f * orthographicSize * aspect, p.y + (v.y - 0.5f) * 2f * orthographicSize, p.z + v.z);
         }
         public Vector3 ScreenToWorldPoint(Vector3 v)
         {
@@ -205,7 +204,7 @@ namespace UnityEngine
         public Vector3 WorldToScreenPoint(Vector3 w)
         {
             Vector3 p = transform.position;
-            return new Vector3(((w.x - p.x) / (2f * orthographicSize * Aspect) + 0.5f) * Screen.width,
+            return new Vector3(((w.x - p.x) / (2f * orthographicSize * aspect) + 0.5f) * Screen.width,
                                ((w.y - p.y) / (2f * orthographicSize) + 0.5f) * Screen.height, w.z - p.z);
         }
     }
