@@ -315,7 +315,7 @@ public static partial class Scenes
 
 public static partial class Scenes
 {
-    static Button Toggle(string name, GameObject parent)
+    static ButtonToggle Toggle(string name, GameObject parent)
     {
         ButtonToggle t = SlotBtn<ButtonToggle>(name, parent);
         t.off = Add<SpriteRenderer>(Obj("Off", t.gameObject));
@@ -410,8 +410,8 @@ public static partial class Scenes
         GameObject options = WindowPrefab("Window Options");
         WindowOptions wo = Add<WindowOptions>(options);
         wo.exitButton = SlotBtn("Button Close Options", options);
-        wo.audioButton = (ButtonToggle)Toggle("Button Sound", options);
-        wo.visualButton = (ButtonToggle)Toggle("Button Background", options);
+        wo.audioButton = Toggle("Button Sound", options);
+        wo.visualButton = Toggle("Button Background", options);
         wo.myState = WindowOptions.State.ACTIVE;
         gm.optionsWindowPrefab = options;
 
