@@ -7,14 +7,12 @@ using Xunit;
 
 public class PluginTests
 {
-    const float Frame = 1f / 60f;
-
     static bool SignIn()
     {
         SocialPlatform.Initialize();
         List<bool> answers = new List<bool>();
         SocialPlatform.ProcessSignIn(answers.Add);
-        Engine.Frame(Frame); // Play Games answers on a later frame
+        Engine.Frame(Host.FrameTime); // Play Games answers on a later frame
         Assert.Single(answers); // one answer, offline too
         return answers.TrueForAll(a => a);
     }
@@ -64,14 +62,14 @@ public class PluginTests
         GameInit.InitializeGameSaveData();
         SocialPlatform.Initialize();
         new GameObject("InApp").AddComponent<InApp>();
-        Engine.Frame(Frame); // InApp.Start: billing init
+        Engine.Frame(Host.FrameTime); // InApp.Start: billing init
         int failed = 0;
         Purchase consumed = null;
         OpenIABEventManager.purchaseFailedEvent += (code, message) => failed++;
         OpenIABEventManager.consumePurchaseSucceededEvent += p => consumed = p;
 
         InApp.PurchaseProduct("sku_gem_2usd"); // signs in first, buys on the answer
-        Engine.Frame(Frame);
+        Engine.Frame(Host.FrameTime);
         OpenIAB.purchaseProduct("sku_gem_2usd"); // as MenuShop buys
         Assert.Equal(2, failed);
         Assert.Equal(5, GameManager.myGameSaveData.GetGemPurse());
