@@ -246,7 +246,7 @@ public class QuestManager : MonoBehaviour {
     void Update () {
         // Read once per frame before any trigger is set, so every completion in the same frame
         // sees the same notification state.
-        AnimatorStateInfo estate = screenNotification.GetCurrentAnimatorStateInfo(0); 
+        AnimatorStateInfo notificationState = screenNotification.GetCurrentAnimatorStateInfo(0); 
 
         // Completions are collected in play and at game over, so a quest met in the last frame of
         // play is saved before the game-over check shows it; in the other states they wait.
@@ -271,8 +271,8 @@ public class QuestManager : MonoBehaviour {
                             totalCompleted++;
 
                             // update saveData with index of the quest, using lambda
-                            int jj = QuestListTotal.FindIndex(obj => obj.QuestID == objectQuest.QuestID);
-                            UpdateQuestStatusForMap(mapIndex - 1, jj);
+                            int questIndex = QuestListTotal.FindIndex(obj => obj.QuestID == objectQuest.QuestID);
+                            UpdateQuestStatusForMap(mapIndex - 1, questIndex);
 
                             completedQText.text = completedQuests.ToString();
 
@@ -283,11 +283,11 @@ public class QuestManager : MonoBehaviour {
                             GameManager.expPool += objectQuest.rewardExp;
 
                             // notification
-                            if (estate.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_INVISIBLE))
+                            if (notificationState.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_INVISIBLE))
                             {
                                 screenNotification.SetTrigger(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_APPEAR);
                             }
-                            else if (estate.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_IDLE))
+                            else if (notificationState.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_IDLE))
                             {
                                 screenNotification.SetTrigger(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_BOUNCE);
                             }
@@ -304,8 +304,8 @@ public class QuestManager : MonoBehaviour {
         {
             // Once experience is awarded, a notification still on screen is sent away; it is not
             // triggered again while already leaving or hidden.
-            if (!estate.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_DISAPPEAR) &&
-                !estate.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_INVISIBLE))
+            if (!notificationState.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_DISAPPEAR) &&
+                !notificationState.IsTag(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_INVISIBLE))
                 screenNotification.SetTrigger(GameConstants.ANIM_STRING_QUEST_NOTIFICATION_DISAPPEAR);
         }
     }
