@@ -257,9 +257,8 @@ public class QuestManager : MonoBehaviour {
         {
             if (QuestListActive != null)
             {
-                foreach (Quest quest in QuestListActive)
+                foreach (Quest objectQuest in QuestListActive)
                 {
-                    Quest objectQuest = quest;
                     if (!objectQuest.check)
                     {
                         // Each quest script sets status itself; here it is only read.
