@@ -96,8 +96,7 @@ public class SkillTable
 
 	public static string GetIconName(SKILL_ID id)
 	{
-		string resString = myStruct[(int)id].icon;
-		return resString;
+		return myStruct[(int)id].icon;
 	}
 
 	public static string GetSkillName(SKILL_ID id)
@@ -118,20 +117,17 @@ public class SkillTable
 
 	public static int GetMaxLevel(SKILL_ID id)
 	{
-		int resInt = myStruct[(int)id].maxLevel;
-		return resInt;
+		return myStruct[(int)id].maxLevel;
 	}
 
 	public static int GetStatCount(SKILL_ID id)
 	{
-		int resInt = myStruct[(int)id].statCount;
-		return resInt;
+		return myStruct[(int)id].statCount;
 	}
 
 	public static int GetCoolDown(SKILL_ID id)
 	{
-		int resInt = myStruct[(int)id].cooldown;
-		return resInt;
+		return myStruct[(int)id].cooldown;
 	}
 
 	/// <summary>
@@ -179,8 +175,7 @@ public class SkillTable
 
 		// A missing item or property makes SelectSingleNode return null, and reading InnerText
 		// then throws. Stats are handled differently below.
-		string resString = xmlDoc.SelectSingleNode("database/item[@id='"+ id.ToString() + "']/property[@id='" + propertyId + "']").InnerText;
-		return resString;
+		return xmlDoc.SelectSingleNode("database/item[@id='"+ id.ToString() + "']/property[@id='" + propertyId + "']").InnerText;
 	}
 
 	private static string GetStatValue(SKILL_ID id, int level, string statId)
