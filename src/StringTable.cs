@@ -306,8 +306,7 @@ public class StringTable
         Debug.Log(id);
         // The id is placed straight into the XPath, so an id containing a single quote would break
         // the query.
-        string txt = xmlDoc.SelectSingleNode("localized/string[@id='" + id + "']/text[@lang='" + activeLanguage +"']").InnerText;
-        return txt;
+        return xmlDoc.SelectSingleNode("localized/string[@id='" + id + "']/text[@lang='" + activeLanguage +"']").InnerText;
     }
     /// <summary>
     /// Greedy word wrap: a word goes on the current line if line length plus word plus one space
