@@ -170,8 +170,7 @@ public class MapSelection : MonoBehaviour {
                             } else if (wmp.GetMessage(WindowMapLocked.Message.UNLOCK)) {
                                 SoundManager.PlaySfx(SoundManager.SfxIndex.COLLECTIBLE1);
                                 ToggleMapSelectButtons(true);
-                                int val = wmp.reqLevel;
-                                GameManager.myGameSaveData.SetGameLevel(val);
+                                GameManager.myGameSaveData.SetGameLevel(wmp.reqLevel);
                                 GameManager.SaveGame();
                                 Application.LoadLevel(Application.loadedLevel);
                             }
