@@ -75,15 +75,15 @@ public class DailyChallenge {
 
 		// Comparing only DayOfYear means the same calendar day a year apart counts as the same
 		// day.
-		int d1 = lastDay.DayOfYear;
-		int d2 = DateTime.Now.DayOfYear;
+		int lastDayOfYear = lastDay.DayOfYear;
+		int todayOfYear = DateTime.Now.DayOfYear;
 
-		Debug.Log("last day: "+d1+", today: "+d2);
+		Debug.Log("last day: "+lastDayOfYear+", today: "+todayOfYear);
 		Debug.Log("completed? "+isCompleted);
 
 		// A new day, or the first run ever, resets completion even if yesterday's challenge was
 		// left unclaimed.
-		if(d1 != d2 || GameInit.firstRunEver) {
+		if(lastDayOfYear != todayOfYear || GameInit.firstRunEver) {
 			Debug.Log("New challenge!");
 			IsAvailable = true;
 			ForceShowWindow = true;
