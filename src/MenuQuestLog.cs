@@ -273,9 +273,9 @@ public class MenuQuestLog : MonoBehaviour
 
 		// Can be cached in list order
 		int idx = 0;
-		// idx holds the matched quest's position; idxTmp numbers the built entries. If the ID is
+		// idx holds the matched quest's position; rowIndex numbers the built entries. If the ID is
 		// not found, idx ends at the list count but currentSelection stays 0.
-		int idxTmp = 0;
+		int rowIndex = 0;
 
 
 		// Find quest by ID
@@ -316,7 +316,7 @@ public class MenuQuestLog : MonoBehaviour
 			desc.textDescription.text = StringTable.StringById(q.missionDesc, 23);
 			// The required level is joined with no space or localisation.
 			desc.textLevel.text = "LEVEL" + q.requiredLevel;
-			desc.Index = idxTmp;
+			desc.Index = rowIndex;
 			
 			// set the indicator
 			if (s == Section.ACTIVE)
@@ -335,7 +335,7 @@ public class MenuQuestLog : MonoBehaviour
 			questDescriptions.Add(desc);
 			
 			// Highlight the currently selected description
-			if (idxTmp == currentSelection)
+			if (rowIndex == currentSelection)
 			{
 				desc.Highlight();
 			}
@@ -348,12 +348,12 @@ public class MenuQuestLog : MonoBehaviour
 			// exactly one row per step. For example, row 3 sits 6.9 below the first.
 			yPosNext -= 2.3f;
 
-			idxTmp++;
+			rowIndex++;
 		} // end foreach
 		
 		// itemCount tells the scroller how far it may scroll; it must match the number of rows
 		// built.
-		listQuestWindows.itemCount = idxTmp;
+		listQuestWindows.itemCount = rowIndex;
 		listQuestWindows.position = 0;
 		listQuestWindows.scrollItemPosIncrement = 2.3f;
 		listQuestWindows.Listen = true;
