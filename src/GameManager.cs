@@ -1912,11 +1912,11 @@ public class GameManager : UIInputListener
             // multipliers, and adds the experience pool. For example, with expPool at EXP_REQ
             // minus 40 and a 1-star score of 40, the sum reaches EXP_REQ and the escape sequence
             // begins.
-            float story100 = GameManager.Score;
-            if (GameManager.Score >= GameConstants.SCORE_STAR3) story100 = GameManager.Score * GameConstants.SCORE_MULTIPLIER_2;
-            else if (GameManager.Score >= GameConstants.SCORE_STAR2) story100 = GameManager.Score * GameConstants.SCORE_MULTIPLIER_1;
-            story100 += expPool;            
-            if ((Level < GameConstants.MAX_LEVEL) && story100 >= GameConstants.EXP_REQ)
+            float projectedExp = GameManager.Score;
+            if (GameManager.Score >= GameConstants.SCORE_STAR3) projectedExp = GameManager.Score * GameConstants.SCORE_MULTIPLIER_2;
+            else if (GameManager.Score >= GameConstants.SCORE_STAR2) projectedExp = GameManager.Score * GameConstants.SCORE_MULTIPLIER_1;
+            projectedExp += expPool;            
+            if ((Level < GameConstants.MAX_LEVEL) && projectedExp >= GameConstants.EXP_REQ)
             {
                 myState = GameManager.State.ESCAPE_SPECIAL;
             }
