@@ -162,7 +162,7 @@ public class GameManager : UIInputListener
     private Vector2 newTouchPos;
     private Touch touch;
     private bool showHelp;
-    private float tempScore;    //-Added exp as incremental values using this variable
+    private float pendingExp;    //-Added exp as incremental values using this variable
     private int questCheckIndex = 0;   //-Quest Status Checker will start here
 
     public static State myState { get; set; }
@@ -232,7 +232,7 @@ public class GameManager : UIInputListener
         // at 1.
         if (bossBattle)Score = 1;
         else Score = -1;
-        tempScore = 0;
+        pendingExp = 0;
         Paused = false;
         gameOver = false;
         HighScore = myGameSaveData.GetHighscore(QuestManager.mapIndex - 1);
@@ -694,7 +694,7 @@ public class GameManager : UIInputListener
             // display.
             if (Level == GameConstants.MAX_LEVEL)
             {
-                tempScore = 0;
+                pendingExp = 0;
                 uiLevel.HideExp();
                 uiLevel.SetSprite(crownSprite);
                 myState = State.CHECK_QUESTS;
@@ -702,7 +702,7 @@ public class GameManager : UIInputListener
             else
             {
                 //Add steadily exp equal to score
-                if (tempScore > 0)
+                if (pendingExp > 0)
                 {
                     // One point moves per tick once more than 0.02 s of GameTimer has passed, and
                     // at most one per frame. So 100 points take at least 2 s, and longer at low
@@ -710,7 +710,7 @@ public class GameManager : UIInputListener
                     if (GameTimer - gameOverTimerStart > 0.02f)
                     {
                         gameOverTimerStart = GameTimer;
-                        tempScore--;
+                        pendingExp--;
                         Exp++;
                         SoundManager.PlaySfx(SoundManager.SfxIndex.BEEP1);
                     }
@@ -723,7 +723,7 @@ public class GameManager : UIInputListener
                 }
 
                 // Exp rises by exactly 1 per tick, so it reaches EXP_REQ exactly and resetting it
-                // to 0 loses nothing. Any tempScore still left is awarded after the level-up
+                // to 0 loses nothing. Any pendingExp still left is awarded after the level-up
                 // display returns here.
                 if (Exp >= GameConstants.EXP_REQ)
                 {
@@ -934,7 +934,7 @@ public class GameManager : UIInputListener
                         Status = InputStatus.RELEASED;
 
                         //add up coins
-                        tempScore = q.rewardExp * GameConstants.EXP_MULTIPLIER;
+                        pendingExp = q.rewardExp * GameConstants.EXP_MULTIPLIER;
                         GameManager.AddCoinPurse(q.rewardCoins);
 						GameManager.AddGemPurse (q.rewardGems);
 
@@ -1172,20 +1172,20 @@ public class GameManager : UIInputListener
                     if (wgo.myState == WindowGameOver.State.WAIT_GAME_MANAGER)
                     {
                         // At MAX_LEVEL no experience is awarded for the run.
-                        if (Level >= GameConstants.MAX_LEVEL) { tempScore = 0; }
+                        if (Level >= GameConstants.MAX_LEVEL) { pendingExp = 0; }
                         else
                         {
                             // Experience for the run is the score scaled by the star count and
                             // rounded. For example, Score 120 with 2 stars gives round(120 *
                             // SCORE_MULTIPLIER_1). With 1 star it stays 120.
-                            tempScore = Score;
-                            if (wgo.starsCount == 2) tempScore *= GameConstants.SCORE_MULTIPLIER_1;
-                            else if (wgo.starsCount == 3) tempScore *= GameConstants.SCORE_MULTIPLIER_2;
-                            tempScore = Mathf.Round(tempScore);
+                            pendingExp = Score;
+                            if (wgo.starsCount == 2) pendingExp *= GameConstants.SCORE_MULTIPLIER_1;
+                            else if (wgo.starsCount == 3) pendingExp *= GameConstants.SCORE_MULTIPLIER_2;
+                            pendingExp = Mathf.Round(pendingExp);
                             gameOverTimerStart = GameTimer;
                         }
                         
-                        // AWARD_EXP then feeds tempScore into Exp one point at a time.
+                        // AWARD_EXP then feeds pendingExp into Exp one point at a time.
                         myState = State.AWARD_EXP;                        
                     }
                 }
