@@ -463,8 +463,8 @@ public class GameManager : UIInputListener
         wt.Deactivate();
         mainMenu.Hide();
 
-        GameObject m = Instantiate(upgradeMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        mup = m.GetComponent<MenuUpgrade>();
+        GameObject menuObject = Instantiate(upgradeMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        mup = menuObject.GetComponent<MenuUpgrade>();
         mup.Initialize();
         mup.Appear();
         myState = State.UPGRADE_MENU;
@@ -479,8 +479,8 @@ public class GameManager : UIInputListener
         wt.Deactivate();
         mainMenu.Hide();
 
-        GameObject m = Instantiate(optionsWindowPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        wo = m.GetComponent<WindowOptions>();
+        GameObject windowObject = Instantiate(optionsWindowPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        wo = windowObject.GetComponent<WindowOptions>();
         myState = State.OPTIONS_WINDOW;
 
         playerCharacter.DisableCollider();
@@ -492,8 +492,8 @@ public class GameManager : UIInputListener
         Paused = true;
         if (wt) wt.Deactivate();
         mainMenu.Hide();
-        GameObject m = Instantiate(shopMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        msp = m.GetComponent<MenuShop>();
+        GameObject menuObject = Instantiate(shopMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        msp = menuObject.GetComponent<MenuShop>();
         msp.Initialize();
         msp.Appear();
         myState = State.SHOP_MENU;
@@ -507,8 +507,8 @@ public class GameManager : UIInputListener
         Paused = true;
         if (wt) wt.Deactivate();
         mainMenu.Hide();
-        GameObject m = Instantiate(questLogMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        mql = m.GetComponent<MenuQuestLog>();
+        GameObject menuObject = Instantiate(questLogMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        mql = menuObject.GetComponent<MenuQuestLog>();
         mql.Initialize();
         mql.Appear(startPage,startIndex);
         myState = State.QUESTLOG_MENU;
@@ -1398,8 +1398,8 @@ public class GameManager : UIInputListener
 
             // The controls overlay is created once per scene. INTRO_TIPS waits until it
             // deactivates itself.
-            GameObject h = Instantiate(controlsOverlayPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-            uiControlsOverlay = h.GetComponent<UIControlsOverlay>();
+            GameObject overlayObject = Instantiate(controlsOverlayPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            uiControlsOverlay = overlayObject.GetComponent<UIControlsOverlay>();
         }
         else if (myState == State.BENCHMARK)
         {
