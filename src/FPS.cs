@@ -27,8 +27,7 @@ public class FPS : MonoBehaviour {
 		// Every 0.5 s the mean rate is published, e.g. 30 frames at 1/60 s each gives 60.00 FPS.
 		if(timeleft <= 0.0) {
 			float fps = accum/frames;
-			string format = System.String.Format("{0:F2} FPS",fps);
-			text = format;
+			text = System.String.Format("{0:F2} FPS",fps);
 
 			Value = fps;
 
