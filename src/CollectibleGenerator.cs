@@ -170,11 +170,10 @@ public class CollectibleGenerator : MonoBehaviour {
 
     private static T GetRandomEnum<T>()
     {
-        System.Array A = System.Enum.GetValues(typeof(T));
+        System.Array values = System.Enum.GetValues(typeof(T));
         // The upper bound of the int Range is exclusive and Length-1 is passed, so the last enum
         // value, HOBBI, is never chosen.
-        T V = (T)A.GetValue(UnityEngine.Random.Range(0, A.Length - 1));
-        return V;
+        return (T)values.GetValue(UnityEngine.Random.Range(0, values.Length - 1));
     }
 
     /// <summary>
