@@ -54,8 +54,6 @@ public class ParallaxManager : MonoBehaviour {
 			return;
 		}
 
-		int totalObjects = objectsList.Length;		
-
 		// With scrollSelf set, scrollSpeed is never updated here and keeps its current value.
 		if (!scrollSelf) {
 			scrollSpeed = GameManager.ScrollSpeed * scrollSpeedModifier;
@@ -65,8 +63,7 @@ public class ParallaxManager : MonoBehaviour {
 		// object, not necessarily itself, to the spawn marker.
 		if (scrollSpeed > 0.0f) {
 			foreach (GameObject onescene in objectsList) {
-				float translateMe = RoundToNearestPixel((Time.deltaTime * scrollSpeed), Camera.main);
-				onescene.transform.Translate(Vector3.left * translateMe);
+				onescene.transform.Translate(Vector3.left * RoundToNearestPixel((Time.deltaTime * scrollSpeed), Camera.main));
 
 				if (onescene.transform.position.x <= vanishMarker.transform.position.x) {
 					SpawnObject(spawnMarker.transform.position);
