@@ -1056,13 +1056,11 @@ public class GameManager : UIInputListener
                 SocialPlatform.FacebookSignIn(
 						success =>
 						{
-							string link = GameConstants.STR_FACEBOOKFEED_PLAYLINK;
-
 							SocialPlatform.FacebookShare(
 								(StringTable.StringById(StringTable.STRING_ID.TXT_FB_HEADER,0) + " " + GameManager.Score + "!"),// message for title line
 								GameConstants.STR_FACEBOOKFEED_PICTURE + wgo.starsCount + ".png", // picture of stars
 								("I'm Level " + GameManager.Level + "! " + StringTable.StringById(StringTable.STRING_ID.TXT_FB_CAPTION,0)), // caption below the link
-								link, response=>
+								GameConstants.STR_FACEBOOKFEED_PLAYLINK, response=>
 								{
 									// A share counts as done only when the feed response carries
 									// no error. The flag is then kept in PlayerPrefs.
