@@ -162,7 +162,7 @@ public class GameManager : UIInputListener
     private Vector2 newTouchPos;
     private Touch touch;
     private bool showHelp;
-    private float tempScore;    //-Added exp as incremental values using this variable
+    private float pendingExp;    //-Added exp as incremental values using this variable
     private int questCheckIndex = 0;   //-Quest Status Checker will start here
 
     public static State myState { get; set; }
@@ -232,7 +232,7 @@ public class GameManager : UIInputListener
         // at 1.
         if (bossBattle)Score = 1;
         else Score = -1;
-        tempScore = 0;
+        pendingExp = 0;
         Paused = false;
         gameOver = false;
         HighScore = myGameSaveData.GetHighscore(QuestManager.mapIndex - 1);
@@ -463,8 +463,8 @@ public class GameManager : UIInputListener
         wt.Deactivate();
         mainMenu.Hide();
 
-        GameObject m = Instantiate(upgradeMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        mup = m.GetComponent<MenuUpgrade>();
+        GameObject menuObject = Instantiate(upgradeMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        mup = menuObject.GetComponent<MenuUpgrade>();
         mup.Initialize();
         mup.Appear();
         myState = State.UPGRADE_MENU;
@@ -479,8 +479,8 @@ public class GameManager : UIInputListener
         wt.Deactivate();
         mainMenu.Hide();
 
-        GameObject m = Instantiate(optionsWindowPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        wo = m.GetComponent<WindowOptions>();
+        GameObject windowObject = Instantiate(optionsWindowPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        wo = windowObject.GetComponent<WindowOptions>();
         myState = State.OPTIONS_WINDOW;
 
         playerCharacter.DisableCollider();
@@ -492,8 +492,8 @@ public class GameManager : UIInputListener
         Paused = true;
         if (wt) wt.Deactivate();
         mainMenu.Hide();
-        GameObject m = Instantiate(shopMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        msp = m.GetComponent<MenuShop>();
+        GameObject menuObject = Instantiate(shopMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        msp = menuObject.GetComponent<MenuShop>();
         msp.Initialize();
         msp.Appear();
         myState = State.SHOP_MENU;
@@ -507,8 +507,8 @@ public class GameManager : UIInputListener
         Paused = true;
         if (wt) wt.Deactivate();
         mainMenu.Hide();
-        GameObject m = Instantiate(questLogMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-        mql = m.GetComponent<MenuQuestLog>();
+        GameObject menuObject = Instantiate(questLogMenuPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+        mql = menuObject.GetComponent<MenuQuestLog>();
         mql.Initialize();
         mql.Appear(startPage,startIndex);
         myState = State.QUESTLOG_MENU;
@@ -694,7 +694,7 @@ public class GameManager : UIInputListener
             // display.
             if (Level == GameConstants.MAX_LEVEL)
             {
-                tempScore = 0;
+                pendingExp = 0;
                 uiLevel.HideExp();
                 uiLevel.SetSprite(crownSprite);
                 myState = State.CHECK_QUESTS;
@@ -702,7 +702,7 @@ public class GameManager : UIInputListener
             else
             {
                 //Add steadily exp equal to score
-                if (tempScore > 0)
+                if (pendingExp > 0)
                 {
                     // One point moves per tick once more than 0.02 s of GameTimer has passed, and
                     // at most one per frame. So 100 points take at least 2 s, and longer at low
@@ -710,7 +710,7 @@ public class GameManager : UIInputListener
                     if (GameTimer - gameOverTimerStart > 0.02f)
                     {
                         gameOverTimerStart = GameTimer;
-                        tempScore--;
+                        pendingExp--;
                         Exp++;
                         SoundManager.PlaySfx(SoundManager.SfxIndex.BEEP1);
                     }
@@ -723,7 +723,7 @@ public class GameManager : UIInputListener
                 }
 
                 // Exp rises by exactly 1 per tick, so it reaches EXP_REQ exactly and resetting it
-                // to 0 loses nothing. Any tempScore still left is awarded after the level-up
+                // to 0 loses nothing. Any pendingExp still left is awarded after the level-up
                 // display returns here.
                 if (Exp >= GameConstants.EXP_REQ)
                 {
@@ -934,7 +934,7 @@ public class GameManager : UIInputListener
                         Status = InputStatus.RELEASED;
 
                         //add up coins
-                        tempScore = q.rewardExp * GameConstants.EXP_MULTIPLIER;
+                        pendingExp = q.rewardExp * GameConstants.EXP_MULTIPLIER;
                         GameManager.AddCoinPurse(q.rewardCoins);
 						GameManager.AddGemPurse (q.rewardGems);
 
@@ -1056,13 +1056,11 @@ public class GameManager : UIInputListener
                 SocialPlatform.FacebookSignIn(
 						success =>
 						{
-							string link = GameConstants.STR_FACEBOOKFEED_PLAYLINK;
-
 							SocialPlatform.FacebookShare(
 								(StringTable.StringById(StringTable.STRING_ID.TXT_FB_HEADER,0) + " " + GameManager.Score + "!"),// message for title line
 								GameConstants.STR_FACEBOOKFEED_PICTURE + wgo.starsCount + ".png", // picture of stars
 								("I'm Level " + GameManager.Level + "! " + StringTable.StringById(StringTable.STRING_ID.TXT_FB_CAPTION,0)), // caption below the link
-								link, response=>
+								GameConstants.STR_FACEBOOKFEED_PLAYLINK, response=>
 								{
 									// A share counts as done only when the feed response carries
 									// no error. The flag is then kept in PlayerPrefs.
@@ -1172,20 +1170,20 @@ public class GameManager : UIInputListener
                     if (wgo.myState == WindowGameOver.State.WAIT_GAME_MANAGER)
                     {
                         // At MAX_LEVEL no experience is awarded for the run.
-                        if (Level >= GameConstants.MAX_LEVEL) { tempScore = 0; }
+                        if (Level >= GameConstants.MAX_LEVEL) { pendingExp = 0; }
                         else
                         {
                             // Experience for the run is the score scaled by the star count and
                             // rounded. For example, Score 120 with 2 stars gives round(120 *
                             // SCORE_MULTIPLIER_1). With 1 star it stays 120.
-                            tempScore = Score;
-                            if (wgo.starsCount == 2) tempScore *= GameConstants.SCORE_MULTIPLIER_1;
-                            else if (wgo.starsCount == 3) tempScore *= GameConstants.SCORE_MULTIPLIER_2;
-                            tempScore = Mathf.Round(tempScore);
+                            pendingExp = Score;
+                            if (wgo.starsCount == 2) pendingExp *= GameConstants.SCORE_MULTIPLIER_1;
+                            else if (wgo.starsCount == 3) pendingExp *= GameConstants.SCORE_MULTIPLIER_2;
+                            pendingExp = Mathf.Round(pendingExp);
                             gameOverTimerStart = GameTimer;
                         }
                         
-                        // AWARD_EXP then feeds tempScore into Exp one point at a time.
+                        // AWARD_EXP then feeds pendingExp into Exp one point at a time.
                         myState = State.AWARD_EXP;                        
                     }
                 }
@@ -1398,8 +1396,8 @@ public class GameManager : UIInputListener
 
             // The controls overlay is created once per scene. INTRO_TIPS waits until it
             // deactivates itself.
-            GameObject h = Instantiate(controlsOverlayPrefab, Vector3.zero, Quaternion.identity) as GameObject;
-            uiControlsOverlay = h.GetComponent<UIControlsOverlay>();
+            GameObject overlayObject = Instantiate(controlsOverlayPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+            uiControlsOverlay = overlayObject.GetComponent<UIControlsOverlay>();
         }
         else if (myState == State.BENCHMARK)
         {
@@ -1912,11 +1910,11 @@ public class GameManager : UIInputListener
             // multipliers, and adds the experience pool. For example, with expPool at EXP_REQ
             // minus 40 and a 1-star score of 40, the sum reaches EXP_REQ and the escape sequence
             // begins.
-            float story100 = GameManager.Score;
-            if (GameManager.Score >= GameConstants.SCORE_STAR3) story100 = GameManager.Score * GameConstants.SCORE_MULTIPLIER_2;
-            else if (GameManager.Score >= GameConstants.SCORE_STAR2) story100 = GameManager.Score * GameConstants.SCORE_MULTIPLIER_1;
-            story100 += expPool;            
-            if ((Level < GameConstants.MAX_LEVEL) && story100 >= GameConstants.EXP_REQ)
+            float projectedExp = GameManager.Score;
+            if (GameManager.Score >= GameConstants.SCORE_STAR3) projectedExp = GameManager.Score * GameConstants.SCORE_MULTIPLIER_2;
+            else if (GameManager.Score >= GameConstants.SCORE_STAR2) projectedExp = GameManager.Score * GameConstants.SCORE_MULTIPLIER_1;
+            projectedExp += expPool;            
+            if ((Level < GameConstants.MAX_LEVEL) && projectedExp >= GameConstants.EXP_REQ)
             {
                 myState = GameManager.State.ESCAPE_SPECIAL;
             }
