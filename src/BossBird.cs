@@ -42,7 +42,7 @@ public class BossBird : Boss {
 	public int questCounterHeart = 0;
 	public int questHPAtAttackStart = 0;
 
-	private GameObject g;
+	private GameObject spawned;
 	
 	private AttackMoves myAttackMoves;
 	private int rainCounter = 0;
@@ -252,8 +252,8 @@ public class BossBird : Boss {
 
 					Vector3 source = new Vector3(x, base.transform.position.y);
 
-					g = Instantiate(projectile2Prefab, source, Quaternion.identity) as GameObject;
-					ProjectileStraight p = g.GetComponent<ProjectileStraight>();
+					spawned = Instantiate(projectile2Prefab, source, Quaternion.identity) as GameObject;
+					ProjectileStraight p = spawned.GetComponent<ProjectileStraight>();
 					p.SetTarget(new Vector3(x, y));
 					p.SetSpeed(UnityEngine.Random.Range(8f, 13f));
 					p.SetDirection(direction);
@@ -295,16 +295,16 @@ public class BossBird : Boss {
 					// absolute world position.
 					float x = direction * Mathf.Abs(myTransform.position.x - screenP1.x);
 
-					g = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
 
-					ProjectileStraight p = g.GetComponent<ProjectileStraight>();
+					ProjectileStraight p = spawned.GetComponent<ProjectileStraight>();
 					p.SetSpeed(8);
 					p.SetDirection(direction);
 					p.SetTarget(new Vector3 (x, playerCharacter.transform.position.y));
 
-					g = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
 
-					p = g.GetComponent<ProjectileStraight>();
+					p = spawned.GetComponent<ProjectileStraight>();
 					p.SetSpeed(6);
 					p.SetDirection(direction);
 					p.SetTarget(new Vector3 (x, playerCharacter.transform.position.y));
@@ -313,21 +313,21 @@ public class BossBird : Boss {
 
 				case AttackMoves.PROJECTILE_T2:
 
-					g = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
 
-					ProjectileStraight p2 = g.GetComponent<ProjectileStraight>();
+					ProjectileStraight p2 = spawned.GetComponent<ProjectileStraight>();
 					p2.SetSpeed(5);
 					p2.SetDirection(direction);
 
-					g = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
 
-					p2 = g.GetComponent<ProjectileStraight>();
+					p2 = spawned.GetComponent<ProjectileStraight>();
 					p2.SetSpeed(5);
 					p2.SetDirection(direction);
 
-					g = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile1Prefab, myTransform.position, Quaternion.identity) as GameObject;
 
-					p2 = g.GetComponent<ProjectileStraight>();
+					p2 = spawned.GetComponent<ProjectileStraight>();
 					p2.SetSpeed(5);
 					p2.SetDirection(direction);
 
@@ -339,18 +339,18 @@ public class BossBird : Boss {
 					// The int Random.Range(-5, 5) gives offsets from -5 to 4, so the spread is not
 					// symmetric.
 					Vector3 source1 = new Vector3(myTransform.position.x, myTransform.position.y + UnityEngine.Random.Range(-5, 5)); 
-					g = Instantiate(projectile1Prefab, source1, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile1Prefab, source1, Quaternion.identity) as GameObject;
 
-					ProjectileStraight ps2 = g.GetComponent<ProjectileStraight>();
-					ps2.SetTarget(new Vector3 (x2, g.transform.position.y)); 
+					ProjectileStraight ps2 = spawned.GetComponent<ProjectileStraight>();
+					ps2.SetTarget(new Vector3 (x2, spawned.transform.position.y)); 
 					ps2.SetSpeed(10);
 					ps2.SetDirection(direction);
 
 					source1 = new Vector3(myTransform.position.x, myTransform.position.y + UnityEngine.Random.Range(-5, 5)); 
-					g = Instantiate(projectile1Prefab, source1, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile1Prefab, source1, Quaternion.identity) as GameObject;
 
-					ps2 = g.GetComponent<ProjectileStraight>();
-					ps2.SetTarget(new Vector3 (x2, g.transform.position.y));
+					ps2 = spawned.GetComponent<ProjectileStraight>();
+					ps2.SetTarget(new Vector3 (x2, spawned.transform.position.y));
 					ps2.SetSpeed(10);
 					ps2.SetDirection(direction);
 
@@ -358,27 +358,27 @@ public class BossBird : Boss {
 
 				case AttackMoves.PROJECTILE_T4:
 
-					g = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
 
-					ProjectileStraight p3 = g.GetComponent<ProjectileStraight>();
+					ProjectileStraight p3 = spawned.GetComponent<ProjectileStraight>();
 					p3.SetSpeed(5);
 					p3.SetDirection(direction);
 
-					g = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
 
-					p3 = g.GetComponent<ProjectileStraight>();
+					p3 = spawned.GetComponent<ProjectileStraight>();
 					p3.SetSpeed(5);
 					p3.SetDirection(direction);
 
-					g = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
 
-					p3 = g.GetComponent<ProjectileStraight>();
+					p3 = spawned.GetComponent<ProjectileStraight>();
 					p3.SetSpeed(12);
 					p3.SetDirection(direction);
 
-					g = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
 
-					p3 = g.GetComponent<ProjectileStraight>();
+					p3 = spawned.GetComponent<ProjectileStraight>();
 					p3.SetSpeed(12);
 					p3.SetDirection(direction);
 
@@ -388,23 +388,23 @@ public class BossBird : Boss {
 
 					float x4 = direction * Mathf.Abs(myTransform.position.x - screenP1.x);
 
-					g = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
 
-					ProjectileStraight p4 = g.GetComponent<ProjectileStraight>();
+					ProjectileStraight p4 = spawned.GetComponent<ProjectileStraight>();
 					p4.SetSpeed(8);
 					p4.SetDirection(direction);
 					p4.SetTarget(new Vector3 (x4, playerCharacter.transform.position.y));
 
-					g = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
 
-					p4 = g.GetComponent<ProjectileStraight>();
+					p4 = spawned.GetComponent<ProjectileStraight>();
 					p4.SetSpeed(UnityEngine.Random.Range(4f, 10f));
 					p4.SetDirection(direction);
 					p4.SetTarget(new Vector3 (x4, playerCharacter.transform.position.y));
 
-					g = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
+					spawned = Instantiate(projectile2Prefab, projectileSource2.position, Quaternion.identity) as GameObject;
 
-					p4 = g.GetComponent<ProjectileStraight>();
+					p4 = spawned.GetComponent<ProjectileStraight>();
 					p4.SetSpeed(UnityEngine.Random.Range(8f, 12f));
 					p4.SetDirection(direction);
 					p4.SetTarget(new Vector3 (x4, playerCharacter.transform.position.y));
@@ -419,8 +419,8 @@ public class BossBird : Boss {
 					}
 
 					Vector3 pos1 = new Vector3(projectileSource1.position.x, projectileSource1.position.y);
-					g = Instantiate(whirlpoolPrefab1, pos1,  Quaternion.identity) as GameObject;
-					ProjectileBounceAround p5 = g.GetComponent<ProjectileBounceAround>();
+					spawned = Instantiate(whirlpoolPrefab1, pos1,  Quaternion.identity) as GameObject;
+					ProjectileBounceAround p5 = spawned.GetComponent<ProjectileBounceAround>();
 					p5.speed = 14;
 					p5.hDirection = this.direction;
 					p5.bounceOnShield = false;
@@ -441,16 +441,16 @@ public class BossBird : Boss {
 					}
 
 					Vector3 pos2 = new Vector3(projectileSource1.position.x, projectileSource1.position.y);
-					g = Instantiate(whirlpoolPrefab2, pos2,  Quaternion.identity) as GameObject;
-					ProjectileBounceAround bla3 = g.GetComponent<ProjectileBounceAround>();
+					spawned = Instantiate(whirlpoolPrefab2, pos2,  Quaternion.identity) as GameObject;
+					ProjectileBounceAround bla3 = spawned.GetComponent<ProjectileBounceAround>();
 					bla3.speed = 6;
 					bla3.hDirection = this.direction;
 					bla3.bounceOnShield = false;
 					bla3.vDirection = -1;
 
 					pos2 = new Vector3(projectileSource1.position.x, projectileSource1.position.y);
-					g = Instantiate(whirlpoolPrefab2, pos2,  Quaternion.identity) as GameObject;
-					bla3 = g.GetComponent<ProjectileBounceAround>();
+					spawned = Instantiate(whirlpoolPrefab2, pos2,  Quaternion.identity) as GameObject;
+					bla3 = spawned.GetComponent<ProjectileBounceAround>();
 					bla3.speed = 4;
 					bla3.bounceOnShield = false;
 					bla3.hDirection = this.direction;
