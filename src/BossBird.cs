@@ -442,19 +442,19 @@ public class BossBird : Boss {
 
 					Vector3 pos2 = new Vector3(projectileSource1.position.x, projectileSource1.position.y);
 					spawned = Instantiate(whirlpoolPrefab2, pos2,  Quaternion.identity) as GameObject;
-					ProjectileBounceAround bla3 = spawned.GetComponent<ProjectileBounceAround>();
-					bla3.speed = 6;
-					bla3.hDirection = this.direction;
-					bla3.bounceOnShield = false;
-					bla3.vDirection = -1;
+					ProjectileBounceAround whirlpool = spawned.GetComponent<ProjectileBounceAround>();
+					whirlpool.speed = 6;
+					whirlpool.hDirection = this.direction;
+					whirlpool.bounceOnShield = false;
+					whirlpool.vDirection = -1;
 
 					pos2 = new Vector3(projectileSource1.position.x, projectileSource1.position.y);
 					spawned = Instantiate(whirlpoolPrefab2, pos2,  Quaternion.identity) as GameObject;
-					bla3 = spawned.GetComponent<ProjectileBounceAround>();
-					bla3.speed = 4;
-					bla3.bounceOnShield = false;
-					bla3.hDirection = this.direction;
-					bla3.vDirection = 1;
+					whirlpool = spawned.GetComponent<ProjectileBounceAround>();
+					whirlpool.speed = 4;
+					whirlpool.bounceOnShield = false;
+					whirlpool.hDirection = this.direction;
+					whirlpool.vDirection = 1;
 
 
 					break;
