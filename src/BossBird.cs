@@ -624,13 +624,9 @@ public class BossBird : Boss {
 
 	private AttackMoves PickFromAvailableMoves(AttackMoves[] moves) {
 
-		AttackMoves res;
-
 		int picked1 = UnityEngine.Random.Range(0,moves.Length);
 
-		res = (AttackMoves)moves[picked1];
-
-		return res;
+		return moves[picked1];
 	}
 
 
