@@ -63,8 +63,8 @@ public class ObstacleGenerator : MonoBehaviour {
 					
 					for (int i = 0; i < maxPerBatch; i++) {
 						int obsIndex = Random.Range(0, obsPrefabs.Count);
-						GameObject firstInstance = Instantiate(obsPrefabs[obsIndex],Vector3.down * 22,Quaternion.identity) as GameObject;
-						firstInstance.transform.parent = this.transform;	
+						GameObject obstacle = Instantiate(obsPrefabs[obsIndex],Vector3.down * 22,Quaternion.identity) as GameObject;
+						obstacle.transform.parent = this.transform;	
 					}
 					// Overwritten, not added, so it holds only the latest batch size.
 					ObstacleCount = maxPerBatch;
