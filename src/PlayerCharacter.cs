@@ -323,8 +323,7 @@ public class PlayerCharacter : MonoBehaviour
 		glideTime = 0;
 		shieldDmgConsec = 0;
 		
-		Vector3 cambottom = Camera.main.ViewportToWorldPoint( new Vector3( 0f, 0f, Camera.main.nearClipPlane ) );
-		floor = cambottom;
+		floor = Camera.main.ViewportToWorldPoint( new Vector3( 0f, 0f, Camera.main.nearClipPlane ) );
 		myTransform = transform;
 		
 		scrollSpeedModifier = 1f;
