@@ -1074,7 +1074,7 @@ public class PlayerCharacter : MonoBehaviour
 	/// <param name="level">Level.</param>
 	public static void SetCurrentSkillLevel(SkillTable.SKILL_ID id, int level)
 	{
-		if((int)id == (int)SkillTable.SKILL_ID.SKILL_SHIELD) 
+		if(id == SkillTable.SKILL_ID.SKILL_SHIELD) 
 			GameManager.myGameSaveData.SetShieldLevel(level);
 		else if(id == SkillTable.SKILL_ID.SKILL_POWERDASH) 
 			GameManager.myGameSaveData.SetPowDashLevel(level);
