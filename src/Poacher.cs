@@ -97,8 +97,7 @@ public class Poacher : MonoBehaviour {
 
         timerStart = 0f;
 
-        GameObject go = GameObject.Find(GameConstants.TAG_PLAYER);
-        player = go.GetComponent<PlayerCharacter>();
+        player = GameObject.Find(GameConstants.TAG_PLAYER).GetComponent<PlayerCharacter>();
         eyeTarget = player.transform;
 
         QuestCatchFail = false;
