@@ -14,8 +14,7 @@ public class ProjectileStraight : Projectile {
         // units times direction on x, to a random y in -20..20. An unset direction is 0.
         if (hasTarget == false)
         {
-            float x = distance * direction;
-            dest = new Vector3(x, Random.Range(-distance, distance), 0);
+            dest = new Vector3(distance * direction, Random.Range(-distance, distance), 0);
             SetOrientation();    
         }
     }
