@@ -323,8 +323,7 @@ public class PlayerCharacter : MonoBehaviour
 		glideTime = 0;
 		shieldDmgConsec = 0;
 		
-		Vector3 cambottom = Camera.main.ViewportToWorldPoint( new Vector3( 0f, 0f, Camera.main.nearClipPlane ) );
-		floor = cambottom;
+		floor = Camera.main.ViewportToWorldPoint( new Vector3( 0f, 0f, Camera.main.nearClipPlane ) );
 		myTransform = transform;
 		
 		scrollSpeedModifier = 1f;
@@ -1075,7 +1074,7 @@ public class PlayerCharacter : MonoBehaviour
 	/// <param name="level">Level.</param>
 	public static void SetCurrentSkillLevel(SkillTable.SKILL_ID id, int level)
 	{
-		if((int)id == (int)SkillTable.SKILL_ID.SKILL_SHIELD) 
+		if(id == SkillTable.SKILL_ID.SKILL_SHIELD) 
 			GameManager.myGameSaveData.SetShieldLevel(level);
 		else if(id == SkillTable.SKILL_ID.SKILL_POWERDASH) 
 			GameManager.myGameSaveData.SetPowDashLevel(level);
