@@ -39,7 +39,7 @@ public class GameInit : MonoBehaviour {
 
     private AnimatorStateInfo aInfo;
 
-    private bool load2ndstate;
+    private bool questStateLoadStarted;
     private State myState;
     private float waitStart, waitDuration;
 
@@ -114,7 +114,7 @@ public class GameInit : MonoBehaviour {
         waitDuration = 3f;
         waitStart = Time.time;
 
-        load2ndstate = false;
+        questStateLoadStarted = false;
 	}
 	
 	// Update is called once per frame
@@ -145,7 +145,7 @@ public class GameInit : MonoBehaviour {
                 DailyChallenge.Initialize();
                 // The callback may run on a later frame. It always moves to DATALOADING, even if
                 // sign-in fails, and DATALOADING falls back to WAIT when offline.
-                bool IsOnlineAttempted = SocialPlatform.ProcessSignIn((bool success) =>
+                bool signInAttempted = SocialPlatform.ProcessSignIn((bool success) =>
                 {
                     if (success)
                     {
@@ -172,7 +172,7 @@ public class GameInit : MonoBehaviour {
                 
                 // When sign-in is not attempted (offline), the callback has already answered false,
                 // so the flow moves straight to WAIT.
-                if (IsOnlineAttempted)
+                if (signInAttempted)
                 {
                     myState = State.STARTDATALOADING;
                     waitStart = Time.time;
@@ -218,10 +218,10 @@ public class GameInit : MonoBehaviour {
                 if (SocialPlatform.IsOnline)
                 {
 
-                    if (!load2ndstate)
+                    if (!questStateLoadStarted)
                     {
                         SocialPlatform.LoadState(GameConstants.QuestDataIndex);
-                        load2ndstate = true;
+                        questStateLoadStarted = true;
                         waitStart = Time.time;
                     }
                     else
