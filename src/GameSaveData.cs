@@ -349,11 +349,11 @@ public class GameSaveData
 		PlayerPrefs.SetString(GameConstants.GAMEDATA_SAVE,testData);
 	}
 
-	public static void SaveToPlayerPref(GameSaveData SaveMyData)
+	public static void SaveToPlayerPref(GameSaveData saveData)
 	{
-		string saveMyData = SaveMyData.ToString();
-		Debug.Log("SAVE "+saveMyData);
-		PlayerPrefs.SetString(GameConstants.GAMEDATA_SAVE,saveMyData);
+		string saveString = saveData.ToString();
+		Debug.Log("SAVE "+saveString);
+		PlayerPrefs.SetString(GameConstants.GAMEDATA_SAVE,saveString);
 	}
 
 	public static GameSaveData LoadFromPlayerPref()
