@@ -675,24 +675,24 @@ public class GameSaveData
 			{
 				// Bitwise OR of per-stage flags: "0110" merged with "1010" gives "1110". Any
 				// character other than '1' becomes '0'; the shorter string is padded with '0'.
-				char[] Local = QuestMaps[i].PadRight(cloud.QuestMaps[i].Length, '0').ToCharArray();
-				char[] Cloud = cloud.QuestMaps[i].PadRight(Local.Length, '0').ToCharArray();
+				char[] localFlags = QuestMaps[i].PadRight(cloud.QuestMaps[i].Length, '0').ToCharArray();
+				char[] cloudFlags = cloud.QuestMaps[i].PadRight(localFlags.Length, '0').ToCharArray();
 				string newLocal = string.Empty;
 				string newCloud = string.Empty;
-				for(int j = 0;j<Local.Length;j++)
+				for(int j = 0;j<localFlags.Length;j++)
 				{
-					if(Local[j] == '1' || Cloud[j] == '1')
+					if(localFlags[j] == '1' || cloudFlags[j] == '1')
 					{
-						Local[j] = '1';
-						Cloud[j] = '1';
+						localFlags[j] = '1';
+						cloudFlags[j] = '1';
 					}
 					else
 					{
-						Local[j] = '0';
-						Cloud[j] = '0';
+						localFlags[j] = '0';
+						cloudFlags[j] = '0';
 					}
-					newLocal = newLocal + Local[j];
-					newCloud = newCloud + Cloud[j];
+					newLocal = newLocal + localFlags[j];
+					newCloud = newCloud + cloudFlags[j];
 				}
 				QuestMaps[i] = newLocal;
 				cloud.QuestMaps[i] = newCloud;
