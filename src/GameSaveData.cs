@@ -379,10 +379,6 @@ public class GameSaveData
 		rootExp = s.Split('*');
 		mainExp = rootExp[0].Split(':');
 
-		if(mainExp[0].Equals("STMv1"))
-		{
-		}
-
 		if(mainExp.Length > 1)
 		{
 			highscoresExp = mainExp[1].Split('~');
@@ -568,10 +564,6 @@ public class GameSaveData
 	/// </summary>
 	public static void ProcessCloudData(byte[] cloudData)
 	{
-		try 
-		{
-		} catch (System.SystemException) {}
-		
 		if(cloudData == null)
 		{
 			GameManager.isCloudNull = true;
