@@ -211,9 +211,9 @@ public class SocialPlatform : OnStateLoadedListener
 		Debug.Log(message);
 	}
 
-	public static void LogException(SystemException ue)
+	public static void LogException(SystemException exception)
 	{
-		Log("UE: " + ue.Message + ue.Source);
+		Log("UE: " + exception.Message + exception.Source);
 	}
 	
 	public static void LoadState(int idx = 0) 
@@ -311,7 +311,7 @@ public class SocialPlatform : OnStateLoadedListener
 		}
 	}
 
-    public static void QuestSaveState(byte[] QuestData)
+    public static void QuestSaveState(byte[] questData)
     {
         isQuestSaveStateComplete = false;
         isQuestSaveSuccess = false;
@@ -328,7 +328,7 @@ public class SocialPlatform : OnStateLoadedListener
             {
                 try
                 {
-                    Debug.Log(QuestData);
+                    Debug.Log(questData);
                 }
                 catch (SystemException e)
                 {
@@ -339,7 +339,7 @@ public class SocialPlatform : OnStateLoadedListener
 
                 Debug.Log("ToSaveQuestData");
 
-                ((PlayGamesPlatform)Social.Active).UpdateState(GameConstants.QuestDataIndex, QuestData, myInstance);
+                ((PlayGamesPlatform)Social.Active).UpdateState(GameConstants.QuestDataIndex, questData, myInstance);
             }
             else
             {
