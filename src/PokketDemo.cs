@@ -67,11 +67,11 @@ public class PokketDemo : MonoBehaviour {
 	/// The plugin calls this by name with the coin count as text. int.Parse throws on empty or
 	/// non-numeric text, leaving coinsEarned unchanged.
 	/// </summary>
-	public void coinsResponseListener(string coinsEarned1)
+	public void coinsResponseListener(string coinsText)
 	{
-        print("coins Earned jordan" + coinsEarned1);
+        print("coins Earned jordan" + coinsText);
 
-        coinsEarned = int.Parse(coinsEarned1);
+        coinsEarned = int.Parse(coinsText);
 	}
 	
 	public void GetFreeCoinsFromPokket() 
