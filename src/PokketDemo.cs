@@ -27,7 +27,7 @@ public class PokketDemo : MonoBehaviour {
         {
             if (_instance == null)
             {
-                _instance = FindObjectOfType(typeof(PokketDemo)) as PokketDemo; ;
+                _instance = FindObjectOfType(typeof(PokketDemo)) as PokketDemo;
             }
 
             return _instance;
