@@ -27,10 +27,10 @@ public class ButtonVideoOfferwall : Button
 		// Runs before the provider lookup; UpdateButtonState does not touch the provider.
 		UpdateButtonState ();
 
-		GameObject g = GameObject.Find("VideoOfferwallProvider");
-		if (g)
+		GameObject providerObject = GameObject.Find("VideoOfferwallProvider");
+		if (providerObject)
 		{
-			provider = g.GetComponent<PokketDemo>();
+			provider = providerObject.GetComponent<PokketDemo>();
 		}
 		// The button hides itself when the provider object is absent or has no video, so Update
 		// can rely on provider being set.
