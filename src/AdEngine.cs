@@ -90,13 +90,13 @@ public class AdEngine {
 	/// </summary>
 	public static void Initialize() {
 		//Bypass, for now only 2 ad
-		myAd = new AdStruct[2];
+		myAd = new AdStruct[(int)AdType.AD_TYPE_COUNT];
 
-		myAd[0] = new AdStruct ();
-		myAd [0].bannerView = new BannerView (adUnitID_Banner_GameOver, AdSize.Banner, AdPosition.Bottom);
+		myAd[(int)AdType.BANNER_GAME_OVER] = new AdStruct ();
+		myAd [(int)AdType.BANNER_GAME_OVER].bannerView = new BannerView (adUnitID_Banner_GameOver, AdSize.Banner, AdPosition.Bottom);
 
-		myAd [1] = new AdStruct ();
-		myAd [1].interstitial = new InterstitialAd (adUnitID_Interstitial_GameOver);
+		myAd [(int)AdType.INTERSTITIAL_GAME_OVER] = new AdStruct ();
+		myAd [(int)AdType.INTERSTITIAL_GAME_OVER].interstitial = new InterstitialAd (adUnitID_Interstitial_GameOver);
 
 		adRequest = RequestAd ();
 
