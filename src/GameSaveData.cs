@@ -507,56 +507,56 @@ public class GameSaveData
 	public override string ToString()
 	{
 		
-		string saveAData;
+		string saveString;
 		// Serializes GameManager.myGameSaveData, not this instance, so calling it on any other
 		// object still prints the global data.
-		GameSaveData SaveMyData = GameManager.myGameSaveData;
+		GameSaveData saveData = GameManager.myGameSaveData;
 
 		// Field order here must stay in step with the indices read in FromString; inserting a
 		// field shifts every later one.
-		saveAData = "STMv1";
+		saveString = "STMv1";
 		// Indexing element zero needs at least one entry in each list; the constructor always
 		// supplies ten.
-		saveAData = saveAData + ":" + SaveMyData.Highscore[0];
-		for(int i = 1;i<SaveMyData.Highscore.Count;i++)
+		saveString = saveString + ":" + saveData.Highscore[0];
+		for(int i = 1;i<saveData.Highscore.Count;i++)
 		{
-			saveAData = saveAData + "~" + SaveMyData.Highscore[i];
+			saveString = saveString + "~" + saveData.Highscore[i];
 		}
-		saveAData = saveAData + ":" + SaveMyData.CoinPurse;
-		saveAData = saveAData + ":" + SaveMyData.GameLevel;
-		saveAData = saveAData + ":" + SaveMyData.GameExp;
-		saveAData = saveAData + ":" + SaveMyData.PowDashLevel;
-		saveAData = saveAData + ":" + SaveMyData.ShieldLevel;
-		saveAData = saveAData + ":" + SaveMyData.TailUpgradeLevel;
-		saveAData = saveAData + ":" + SaveMyData.FeetUpgradeLevel;
-		saveAData = saveAData + ":" + SaveMyData.PremiumApp;
-		saveAData = saveAData + ":" + SaveMyData.GemPurse;
+		saveString = saveString + ":" + saveData.CoinPurse;
+		saveString = saveString + ":" + saveData.GameLevel;
+		saveString = saveString + ":" + saveData.GameExp;
+		saveString = saveString + ":" + saveData.PowDashLevel;
+		saveString = saveString + ":" + saveData.ShieldLevel;
+		saveString = saveString + ":" + saveData.TailUpgradeLevel;
+		saveString = saveString + ":" + saveData.FeetUpgradeLevel;
+		saveString = saveString + ":" + saveData.PremiumApp;
+		saveString = saveString + ":" + saveData.GemPurse;
 
-		saveAData = saveAData + ":" + SaveMyData.QuestVersion;
-		saveAData = saveAData + ":" + SaveMyData.CompletedQuestCount[0];
-		for(int i=1;i<SaveMyData.CompletedQuestCount.Count;i++)
+		saveString = saveString + ":" + saveData.QuestVersion;
+		saveString = saveString + ":" + saveData.CompletedQuestCount[0];
+		for(int i=1;i<saveData.CompletedQuestCount.Count;i++)
 		{
-			saveAData = saveAData + "~" + SaveMyData.CompletedQuestCount[i];
+			saveString = saveString + "~" + saveData.CompletedQuestCount[i];
 		}
-		saveAData = saveAData + ":" + SaveMyData.TotalQuestCount[0];
-		for(int i=1;i<SaveMyData.TotalQuestCount.Count;i++)
+		saveString = saveString + ":" + saveData.TotalQuestCount[0];
+		for(int i=1;i<saveData.TotalQuestCount.Count;i++)
 		{
-			saveAData = saveAData + "~" + SaveMyData.TotalQuestCount[i];
+			saveString = saveString + "~" + saveData.TotalQuestCount[i];
 		}
-		saveAData = saveAData + ":" + SaveMyData.forcedAssistant;
-		saveAData = saveAData + ":" + SaveMyData.SpitoonLevel;
-		saveAData = saveAData + ":" + SaveMyData.IsAwardBonus;
-		saveAData = saveAData + ":" + SaveMyData.QuestMaps[0];
-		for(int i=1;i<SaveMyData.QuestMaps.Count;i++)
+		saveString = saveString + ":" + saveData.forcedAssistant;
+		saveString = saveString + ":" + saveData.SpitoonLevel;
+		saveString = saveString + ":" + saveData.IsAwardBonus;
+		saveString = saveString + ":" + saveData.QuestMaps[0];
+		for(int i=1;i<saveData.QuestMaps.Count;i++)
 		{
-			saveAData = saveAData + "~" + SaveMyData.QuestMaps[i];
+			saveString = saveString + "~" + saveData.QuestMaps[i];
 		}
 
-		saveAData = saveAData + ":" + SaveMyData.dailyChallengeLevel;
-		saveAData = saveAData + ":" + SaveMyData.dailyChallengeCompleted;
+		saveString = saveString + ":" + saveData.dailyChallengeLevel;
+		saveString = saveString + ":" + saveData.dailyChallengeCompleted;
 		
-		Debug.Log("TOSTRING: " + saveAData);
-		return saveAData;
+		Debug.Log("TOSTRING: " + saveString);
+		return saveString;
 	}
 
 	/// <summary>
