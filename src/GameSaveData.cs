@@ -349,11 +349,11 @@ public class GameSaveData
 		PlayerPrefs.SetString(GameConstants.GAMEDATA_SAVE,testData);
 	}
 
-	public static void SaveToPlayerPref(GameSaveData SaveMyData)
+	public static void SaveToPlayerPref(GameSaveData saveData)
 	{
-		string saveMyData = SaveMyData.ToString();
-		Debug.Log("SAVE "+saveMyData);
-		PlayerPrefs.SetString(GameConstants.GAMEDATA_SAVE,saveMyData);
+		string saveString = saveData.ToString();
+		Debug.Log("SAVE "+saveString);
+		PlayerPrefs.SetString(GameConstants.GAMEDATA_SAVE,saveString);
 	}
 
 	public static GameSaveData LoadFromPlayerPref()
@@ -378,10 +378,6 @@ public class GameSaveData
 		// Only the text before the first '*' is read; anything after it is ignored.
 		rootExp = s.Split('*');
 		mainExp = rootExp[0].Split(':');
-
-		if(mainExp[0].Equals("STMv1"))
-		{
-		}
 
 		if(mainExp.Length > 1)
 		{
@@ -511,56 +507,56 @@ public class GameSaveData
 	public override string ToString()
 	{
 		
-		string saveAData;
+		string saveString;
 		// Serializes GameManager.myGameSaveData, not this instance, so calling it on any other
 		// object still prints the global data.
-		GameSaveData SaveMyData = GameManager.myGameSaveData;
+		GameSaveData saveData = GameManager.myGameSaveData;
 
 		// Field order here must stay in step with the indices read in FromString; inserting a
 		// field shifts every later one.
-		saveAData = "STMv1";
+		saveString = "STMv1";
 		// Indexing element zero needs at least one entry in each list; the constructor always
 		// supplies ten.
-		saveAData = saveAData + ":" + SaveMyData.Highscore[0];
-		for(int i = 1;i<SaveMyData.Highscore.Count;i++)
+		saveString = saveString + ":" + saveData.Highscore[0];
+		for(int i = 1;i<saveData.Highscore.Count;i++)
 		{
-			saveAData = saveAData + "~" + SaveMyData.Highscore[i];
+			saveString = saveString + "~" + saveData.Highscore[i];
 		}
-		saveAData = saveAData + ":" + SaveMyData.CoinPurse;
-		saveAData = saveAData + ":" + SaveMyData.GameLevel;
-		saveAData = saveAData + ":" + SaveMyData.GameExp;
-		saveAData = saveAData + ":" + SaveMyData.PowDashLevel;
-		saveAData = saveAData + ":" + SaveMyData.ShieldLevel;
-		saveAData = saveAData + ":" + SaveMyData.TailUpgradeLevel;
-		saveAData = saveAData + ":" + SaveMyData.FeetUpgradeLevel;
-		saveAData = saveAData + ":" + SaveMyData.PremiumApp;
-		saveAData = saveAData + ":" + SaveMyData.GemPurse;
+		saveString = saveString + ":" + saveData.CoinPurse;
+		saveString = saveString + ":" + saveData.GameLevel;
+		saveString = saveString + ":" + saveData.GameExp;
+		saveString = saveString + ":" + saveData.PowDashLevel;
+		saveString = saveString + ":" + saveData.ShieldLevel;
+		saveString = saveString + ":" + saveData.TailUpgradeLevel;
+		saveString = saveString + ":" + saveData.FeetUpgradeLevel;
+		saveString = saveString + ":" + saveData.PremiumApp;
+		saveString = saveString + ":" + saveData.GemPurse;
 
-		saveAData = saveAData + ":" + SaveMyData.QuestVersion;
-		saveAData = saveAData + ":" + SaveMyData.CompletedQuestCount[0];
-		for(int i=1;i<SaveMyData.CompletedQuestCount.Count;i++)
+		saveString = saveString + ":" + saveData.QuestVersion;
+		saveString = saveString + ":" + saveData.CompletedQuestCount[0];
+		for(int i=1;i<saveData.CompletedQuestCount.Count;i++)
 		{
-			saveAData = saveAData + "~" + SaveMyData.CompletedQuestCount[i];
+			saveString = saveString + "~" + saveData.CompletedQuestCount[i];
 		}
-		saveAData = saveAData + ":" + SaveMyData.TotalQuestCount[0];
-		for(int i=1;i<SaveMyData.TotalQuestCount.Count;i++)
+		saveString = saveString + ":" + saveData.TotalQuestCount[0];
+		for(int i=1;i<saveData.TotalQuestCount.Count;i++)
 		{
-			saveAData = saveAData + "~" + SaveMyData.TotalQuestCount[i];
+			saveString = saveString + "~" + saveData.TotalQuestCount[i];
 		}
-		saveAData = saveAData + ":" + SaveMyData.forcedAssistant;
-		saveAData = saveAData + ":" + SaveMyData.SpitoonLevel;
-		saveAData = saveAData + ":" + SaveMyData.IsAwardBonus;
-		saveAData = saveAData + ":" + SaveMyData.QuestMaps[0];
-		for(int i=1;i<SaveMyData.QuestMaps.Count;i++)
+		saveString = saveString + ":" + saveData.forcedAssistant;
+		saveString = saveString + ":" + saveData.SpitoonLevel;
+		saveString = saveString + ":" + saveData.IsAwardBonus;
+		saveString = saveString + ":" + saveData.QuestMaps[0];
+		for(int i=1;i<saveData.QuestMaps.Count;i++)
 		{
-			saveAData = saveAData + "~" + SaveMyData.QuestMaps[i];
+			saveString = saveString + "~" + saveData.QuestMaps[i];
 		}
 
-		saveAData = saveAData + ":" + SaveMyData.dailyChallengeLevel;
-		saveAData = saveAData + ":" + SaveMyData.dailyChallengeCompleted;
+		saveString = saveString + ":" + saveData.dailyChallengeLevel;
+		saveString = saveString + ":" + saveData.dailyChallengeCompleted;
 		
-		Debug.Log("TOSTRING: " + saveAData);
-		return saveAData;
+		Debug.Log("TOSTRING: " + saveString);
+		return saveString;
 	}
 
 	/// <summary>
@@ -568,10 +564,6 @@ public class GameSaveData
 	/// </summary>
 	public static void ProcessCloudData(byte[] cloudData)
 	{
-		try 
-		{
-		} catch (System.SystemException) {}
-		
 		if(cloudData == null)
 		{
 			GameManager.isCloudNull = true;
@@ -675,24 +667,24 @@ public class GameSaveData
 			{
 				// Bitwise OR of per-stage flags: "0110" merged with "1010" gives "1110". Any
 				// character other than '1' becomes '0'; the shorter string is padded with '0'.
-				char[] Local = QuestMaps[i].PadRight(cloud.QuestMaps[i].Length, '0').ToCharArray();
-				char[] Cloud = cloud.QuestMaps[i].PadRight(Local.Length, '0').ToCharArray();
+				char[] localFlags = QuestMaps[i].PadRight(cloud.QuestMaps[i].Length, '0').ToCharArray();
+				char[] cloudFlags = cloud.QuestMaps[i].PadRight(localFlags.Length, '0').ToCharArray();
 				string newLocal = string.Empty;
 				string newCloud = string.Empty;
-				for(int j = 0;j<Local.Length;j++)
+				for(int j = 0;j<localFlags.Length;j++)
 				{
-					if(Local[j] == '1' || Cloud[j] == '1')
+					if(localFlags[j] == '1' || cloudFlags[j] == '1')
 					{
-						Local[j] = '1';
-						Cloud[j] = '1';
+						localFlags[j] = '1';
+						cloudFlags[j] = '1';
 					}
 					else
 					{
-						Local[j] = '0';
-						Cloud[j] = '0';
+						localFlags[j] = '0';
+						cloudFlags[j] = '0';
 					}
-					newLocal = newLocal + Local[j];
-					newCloud = newCloud + Cloud[j];
+					newLocal = newLocal + localFlags[j];
+					newCloud = newCloud + cloudFlags[j];
 				}
 				QuestMaps[i] = newLocal;
 				cloud.QuestMaps[i] = newCloud;

@@ -27,7 +27,7 @@ public class PokketDemo : MonoBehaviour {
         {
             if (_instance == null)
             {
-                _instance = FindObjectOfType(typeof(PokketDemo)) as PokketDemo; ;
+                _instance = FindObjectOfType(typeof(PokketDemo)) as PokketDemo;
             }
 
             return _instance;
@@ -67,11 +67,11 @@ public class PokketDemo : MonoBehaviour {
 	/// The plugin calls this by name with the coin count as text. int.Parse throws on empty or
 	/// non-numeric text, leaving coinsEarned unchanged.
 	/// </summary>
-	public void coinsResponseListener(string coinsEarned1)
+	public void coinsResponseListener(string coinsText)
 	{
-        print("coins Earned jordan" + coinsEarned1);
+        print("coins Earned jordan" + coinsText);
 
-        coinsEarned = int.Parse(coinsEarned1);
+        coinsEarned = int.Parse(coinsText);
 	}
 	
 	public void GetFreeCoinsFromPokket() 
