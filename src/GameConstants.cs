@@ -231,7 +231,7 @@ public class GameConstants : MonoBehaviour {
 	/// </summary>
 	public static float	NORMAL_TREE_DISTANCE = 3.8f;
 
-	public static int OFFERWALL_TIMER_TRESHOLD = 300;
+	public static int OFFERWALL_TIMER_THRESHOLD = 300;
 
 	public static float EXP_MULTIPLIER = 1.00f;
 	public static long EXP_REQ = 400;

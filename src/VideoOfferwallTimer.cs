@@ -31,11 +31,11 @@ public class VideoOfferwallTimer : MonoBehaviour {
 	}
 
 	public static void StartFreeCoinCountdown() {
-		freeCoinTimer = GameConstants.OFFERWALL_TIMER_TRESHOLD;
+		freeCoinTimer = GameConstants.OFFERWALL_TIMER_THRESHOLD;
 	}
 
 	public static void StartFreeGemCountdown() {
-		freeGemTimer = GameConstants.OFFERWALL_TIMER_TRESHOLD;
+		freeGemTimer = GameConstants.OFFERWALL_TIMER_THRESHOLD;
 	}
 
 	public static int  GetFreeCoinTimer() {
